@@ -1,0 +1,49 @@
+using System;
+using UnityEngine;
+
+using Data_UnitTable = ExcelData.Data_UnitTable;
+using Data_StageWavePattern = ExcelData.Data_StageWavePattern;
+using GameManager = Utility.Singleton<InGame.GameManagerInterface>;
+using UnitManager = InGame.UnitManager;
+using UnitModel = InGame.UnitModel;
+using UnitEffectManager = InGame.UnitEffectManager;
+using ActionSkillController = InGame.ActionSkillController;
+using UpgradeStatController = InGame.UpgradeStatController;
+
+
+/// <summary>
+/// 기본 상태(RPG 모드)
+/// </summary>
+public class BattleState_Mining_WaveEnd : BattleStateInterface
+{
+    /// <summary>
+    /// Wave-end state for mining mode: reports the cleared wave and starts the next one.
+    /// </summary>
+    public BattleState_Mining_WaveEnd(BattleStateController controller)
+        : base(controller)
+    {
+    }
+
+    public override BattleState Type
+    {
+        get { return BattleState.WaveEnd; }
+    }
+
+    public override void Start()
+    {
+        if (GameApplication.LogRPGMessage)
+            Debug.Log(string.Format("[BattleState_Mining_WaveEnd] {0}", _Controller.RPGPlayer.DeckID));
+        // The count has not been raised yet, so this reports the wave just cleared.
+        GameManager.Instance.WaveClear(_Controller.RPGPlayer, _Controller.RPGPlayer.BattleInfo.waveCount);
+
+        _Controller.SwitchState(BattleState.WaveStart);
+    }
+
+    public override void End()
+    {
+    }
+
+    public override void Update(float deltaTime)
+    {
+    }
+}

@@ -1,0 +1,84 @@
+using System;
+using UnityEngine;
+using NodeCanvas.Tasks.Actions;
+using InGame;
+using Data_UnitTable = ExcelData.Data_UnitTable;
+using Data_StageWavePattern = ExcelData.Data_StageWavePattern;
+using GameManager = Utility.Singleton<InGame.GameManagerInterface>;
+using UnitManager = InGame.UnitManager;
+using UnitModel = InGame.UnitModel;
+using UnitEffectManager = InGame.UnitEffectManager;
+using ActionSkillController = InGame.ActionSkillController;
+using UpgradeStatController = InGame.UpgradeStatController;
+
+/// <summary>
+/// 기본 상태(RPG 모드)
+/// </summary>
+public class BattleState_Training_Loading : BattleStateInterface
+{
+    /// <summary>
+    /// Loading state for training mode: clears the last stage, loads the background, then creates
+    /// heroes on first entry.
+    /// </summary>
+    public BattleState_Training_Loading(BattleStateController controller)
+    : base(controller)
+    {
+    }
+
+    public override BattleState Type
+    {
+        get { return BattleState.Loading; }
+    }
+
+    public override void Start()
+    {
+        if (GameApplication.LogRPGMessage)
+            Debug.Log(string.Format("[BattleState_Training_Loading] {0}", _Controller.RPGPlayer.DeckID));
+
+        // Cleanup runs before the background load, so callbacks from the last stage cannot fire.
+        _Controller.RPGPlayer.TriggerManager.RemoveAll();
+        _Controller.RPGPlayer.UnitManager.RemoveDeadUnit();
+        _Controller.RPGPlayer.BG.DeleteStageBG();
+
+        _Controller.RPGPlayer.PlayBGM(BattleInfo.stageData.BGM_SoundID);
+
+        // 배경
+        CreateBG(() =>
+        {
+            // Moves to WaveStart only once the background and heroes are ready.
+            CreateHeroUnit();
+            _Controller.SwitchState(BattleState.WaveStart);
+        });
+    }
+
+    public override void End()
+    {
+    }
+
+    public override void Update(float deltaTime)
+    {
+    }
+
+    private void CreateBG(Action onComplete)
+    {
+        _Controller.RPGPlayer.BG.LoadStageBG(_Controller.RPGPlayer.BattleInfo.stageData.BGData, () =>
+        {
+            onComplete();
+        });
+    }
+
+    private void CreateHeroUnit()
+    {
+        // -1 means the first load. Heroes are kept between later loads.
+        if (BattleInfo.waveCount == -1)		// 첫 시작에 자기 덱 정보 로드해서 유닛들 생성
+        {
+            UnitFactory.Create_DeckHeroList(_Controller.RPGPlayer);
+
+            _Controller.RPGPlayer.UnitManager.RecalculateDistID(TeamType.Left);
+            _Controller.RPGPlayer.UnitManager.MoveToStartPos(TeamType.Left);
+            _Controller.RPGPlayer.UnitManager.LoadUnitModel(TeamType.Left, true);
+
+            _Controller.RPGPlayer.Camera.FindTargetUnit();
+        }
+    }
+}

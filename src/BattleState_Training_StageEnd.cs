@@ -1,0 +1,90 @@
+using System;
+using UnityEngine;
+using InGame;
+using Data_UnitTable = ExcelData.Data_UnitTable;
+using Data_StageWavePattern = ExcelData.Data_StageWavePattern;
+using GameManager = Utility.Singleton<InGame.GameManagerInterface>;
+using UnitManager = InGame.UnitManager;
+using UnitModel = InGame.UnitModel;
+using UnitEffectManager = InGame.UnitEffectManager;
+using ActionSkillController = InGame.ActionSkillController;
+using UpgradeStatController = InGame.UpgradeStatController;
+
+/// <summary>
+/// 기본 상태(RPG 모드)
+/// </summary>
+public class BattleState_Training_StageEnd : BattleStateInterface
+{
+    /// <summary>
+    /// Stage-end state for training mode: reports a timeout, a loss or a clear.
+    /// </summary>
+    public BattleState_Training_StageEnd(BattleStateController controller)
+    : base(controller)
+    {
+    }
+
+    public override BattleState Type
+    {
+        get { return BattleState.StageEnd; }
+    }
+
+    public override void Start()
+    {
+        if (GameApplication.LogRPGMessage)
+            Debug.Log(string.Format("[BattleState_Training_StageEnd] {0}", _Controller.RPGPlayer.DeckID));
+
+        int leftCount = _Controller.RPGPlayer.UnitManager.GetAliveList(TeamType.Left).Count;
+        int rightCount = _Controller.RPGPlayer.UnitManager.GetAliveList(TeamType.Right).Count;
+
+        // The timeout check comes first and overrides any kill result.
+        if (_Controller.RPGPlayer.BattleInfo.battleTimer > _Controller.RPGPlayer.BattleInfo.stageData.LimitTime)
+        {
+            OnTimeOver();
+            return;
+        }
+
+        // If neither team is empty and there was no timeout, nothing is reported.
+        if (rightCount == 0)
+        {
+            OnDeadAllUnit(TeamType.Right);
+            return;
+        }
+
+        if (leftCount == 0)
+        {
+            OnDeadAllUnit(TeamType.Left);
+            return;
+        }
+    }
+
+    public override void End()
+    {
+    }
+
+    public override void Update(float deltaTime)
+    {
+    }
+
+    private void OnTimeOver()
+    {
+        UnitBroardCastEvent.OnStageFailed(_Controller.RPGPlayer.UnitManager);
+        GameManager.Instance.GameFailed(_Controller.RPGPlayer, GameEndType.TimeOver);
+    }
+
+    /// <summary>
+    /// An empty left team means failure. An empty right team means a clear.
+    /// </summary>
+    private void OnDeadAllUnit(TeamType team)
+    {
+        if (team == TeamType.Left)
+        {
+            UnitBroardCastEvent.OnStageFailed(_Controller.RPGPlayer.UnitManager);
+            GameManager.Instance.GameFailed(_Controller.RPGPlayer, GameEndType.AllyDeath);
+        }
+        else
+        {
+            UnitBroardCastEvent.OnStageClear(_Controller.RPGPlayer.UnitManager);
+            GameManager.Instance.StageClear(_Controller.RPGPlayer);
+        }
+    }
+}

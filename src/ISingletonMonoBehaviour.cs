@@ -1,0 +1,7 @@
+/// <summary>
+/// Lets a MonoBehaviour report whether it is the singleton copy.
+/// </summary>
+interface ISingletonMonoBehaviour
+{
+    bool isSingletonObject { get; }
+}

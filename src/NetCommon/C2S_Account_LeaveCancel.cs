@@ -1,0 +1,24 @@
+using System;
+
+namespace NetCommon
+{
+	/// <summary>
+	/// Auth-server request over HTTPS with no payload; its reply is S2C_Account_LeaveCancel.
+	/// </summary>
+	[System.Serializable]
+	[NetCommon.UseHttps]
+	[NetCommon.ServerType( ServerType.Auth )]
+	public class C2S_Account_LeaveCancel : HTTP_C2S_AuthPacket
+	{
+		public C2S_Account_LeaveCancel() : base( PacketType.Account_LeaveCancel ) { }
+	
+		[Newtonsoft.Json.JsonIgnore]
+		public override System.Type GetS2CType
+		{
+			get
+			{
+				return typeof( S2C_Account_LeaveCancel );
+			}
+		}
+	}
+}

@@ -1,0 +1,24 @@
+using System;
+
+namespace NetCommon
+{
+	/// <summary>
+	/// Auth-server request over HTTPS with no payload of its own; its reply is S2C_Account_Login.
+	/// </summary>
+	[System.Serializable]
+	[NetCommon.ServerType( ServerType.Auth )]
+	[NetCommon.UseHttps]
+	public class C2S_Account_Login : HTTP_C2S_AuthPacket
+	{
+		public C2S_Account_Login() : base( PacketType.Account_Login ) { }
+	
+		[Newtonsoft.Json.JsonIgnore]
+		public override System.Type GetS2CType
+		{
+			get
+			{
+				return typeof( S2C_Account_Login );
+			}
+		}
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class Tutorial_Function_RPGCompleteIndun : Tutorial_Function
+{
+	/// <summary>
+	/// Does nothing when executed.
+	/// </summary>
+	public override void OnExecuteFunction ()
+	{
+	}
+}
