@@ -29,7 +29,7 @@ public static class BattleFormula
 
     /// <summary>
     /// Example: Damage 100, PSD 40, ARM 20 gives (100+40-10)/2 = 65, or 130 on a critical. High
-    /// armour can make the result negative. The cast truncates toward zero.
+    /// armour can bring it to 0, never below. The cast truncates toward zero.
     /// </summary>
     public static int CalcPhysicalDamage(bool cri, AUnit caster, SkillBase skill, AUnitBattle hit)
     {
@@ -44,7 +44,7 @@ public static class BattleFormula
             dmg = dmg * 2f;
         }
 
-        return (int)dmg;
+        return Mathf.Max(0, (int)dmg);
     }
 
     public static int CalcMagicalDamage(bool cri, AUnit caster, SkillBase skill, AUnitBattle hit)
@@ -60,7 +60,7 @@ public static class BattleFormula
             dmg = dmg * 2f;
         }
 
-        return (int)dmg;
+        return Mathf.Max(0, (int)dmg);
     }
 
     /// <summary>

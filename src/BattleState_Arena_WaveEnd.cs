@@ -1,5 +1,4 @@
 using UnityEngine;
-using Json;
 
 /// <summary>
 /// Reports the finished wave to the game manager, then starts the next wave.

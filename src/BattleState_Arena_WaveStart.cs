@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Json;
 
 /// <summary>
 /// Starts an arena wave by spawning the opposing heroes through a coroutine, then enters Playing.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Json;
 
 /// <summary>
 /// Reports the cleared wave, then goes back to WaveStart, which increments the count.

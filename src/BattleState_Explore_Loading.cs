@@ -4,6 +4,7 @@ using InGame;
 using NetCommon;
 using System;
 using Utility;
+using Vector3 = UnityEngine.Vector3;
 
 public class BattleState_Explore_Loading : BattleStateInterface
 {

@@ -1,14 +1,8 @@
 using System;
 using UnityEngine;
 
-using Data_UnitTable = ExcelData.Data_UnitTable;
 using Data_StageWavePattern = ExcelData.Data_StageWavePattern;
 using GameManager = Utility.Singleton<InGame.GameManagerInterface>;
-using UnitManager = InGame.UnitManager;
-using UnitModel = InGame.UnitModel;
-using UnitEffectManager = InGame.UnitEffectManager;
-using ActionSkillController = InGame.ActionSkillController;
-using UpgradeStatController = InGame.UpgradeStatController;
 
 
 /// <summary>

@@ -4,6 +4,7 @@ using ExcelData;
 using InGame;
 using UnityEngine;
 using Utility;
+using Vector3 = UnityEngine.Vector3;
 
 public static class BattleUtil
 {
@@ -402,7 +403,7 @@ public static class BattleUtil
 					returnUnitList.Add(unitList[i]);
 				}
 			}
-			else if (projectileData.TargetingType == TargetingType.FocusTargeting)
+			else if (projectileData.TargetingType == TargetingType.Targeting)
 			{
 				returnUnitList.Add(unitList[i]);
 			}
@@ -509,7 +510,7 @@ public static class BattleUtil
 
 	public static List<AUnitBattle> GetTargetList(AUnit caster, Data_Projectile dataProjectile)
 	{
-		InGame.UnitManager manager = caster.RpgPlayer.UnitManager;
+		UnitManager manager = caster.RpgPlayer.UnitManager;
 		List<AUnitBattle> list = manager.GetAliveList(caster, dataProjectile.TargetTeamType);
 
 		switch (dataProjectile.TargetSelectType)
@@ -757,7 +758,7 @@ public static class BattleUtil
 		{
 			// A move toward the target starts only from Idle, Straight or ToTarget states. Other
 			// move states return false.
-			if (unit.Move.MoveState == MoveState.Idle || unit.Move.MoveState == MoveState.Straight || unit.Move.MoveState == MoveState.ToTarget)
+			if (unit.Move.MoveState == MoveState.Stop || unit.Move.MoveState == MoveState.Straight || unit.Move.MoveState == MoveState.ToTarget)
 			{
 				return unit.Move.MoveToTarget(deafultSkillTarget);
 			}

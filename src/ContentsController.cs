@@ -1,3 +1,4 @@
+using NetCommon;
 /// <summary>
 /// Holds one instance of each feature module for the whole process; the instances outlive scene
 /// reloads and are re-wired by Initialize.
@@ -90,7 +91,7 @@ public static class ContentsController
         // throw on the next line.
         NetCommon.HTTP_S2C_PacketBase TempPacket = packet as NetCommon.HTTP_S2C_PacketBase;
 
-        if (NetCommon.ErrorCode.NONE == TempPacket.ErrorCodeEnum)
+        if (NetCommon.ErrorCode.Success == TempPacket.ErrorCodeEnum)
         {
             return;
         }

@@ -326,7 +326,7 @@ public class Contents_Alarm : AContentsController
 				NetCommon.IndunInfo check_info = NetDataContainer.GetIndunInfo(data.LimitClearDungeonId);
 				if(check_info == null)
 					continue;
-				NetCommon.StageInfo stage_info = check_info.GetStageInfo(data.StageCount);
+				NetCommon.StageInfo stage_info = check_info.GetStageInfo(data.StageCount, false);
 				if(check_info == null || stage_info == null || stage_info.TotalStageClearCount <= 0)
 					continue;
 			}

@@ -26,7 +26,7 @@ public class Contents_Bag : AContentsController
             var tpkt = packet as S2C_Item_Sell;
             // Only a Default error code updates the UI and plays the sound; any other code leaves
             // both untouched.
-            if (tpkt.ErrorCodeEnum == MetaInfo.ErrorCode.Default)
+            if (tpkt.ErrorCodeEnum == ErrorCode.Success)
             {
                 UIContentsUpdater.EventCall(Event.ItemSell, tpkt.Info);
                 Singleton<GameManagerInterface>.Instance.PlaySound(Singleton<GameConstData>.Instance.InGameEffectList.Sound_Item_Sell);

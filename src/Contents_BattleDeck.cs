@@ -1,4 +1,5 @@
 using System;
+using NetCommon;
 using System.Collections;
 using System.Collections.Generic;
 using System.Text;
@@ -342,10 +343,10 @@ public class Contents_BattleDeck : AContentsController
             int[] currentHp = rpg.GetHeroSlotHpList();
             NetCommon.NetDataContainer.UpdateHeroHP(deck, currentHp);
 
-            // A failed stage is reported as Fail only in SinglePlay. Other dungeon types except
+            // A failed stage is reported as Fail only in Normal dungeons. Other dungeon types except
             // Arena report Success, so the rewards earned so far are still claimed. Arena sends
             // nothing from here.
-            if (rpg.BattleInfo.indunData.DungeonType == ExcelData.DungeonType.SinglePlay)
+            if (rpg.BattleInfo.indunData.DungeonType == ExcelData.DungeonType.Normal)
                 Send_StageComplete(deck, rpg.BattleInfo.createInfo.isHellMode, NetCommon.StageResultType.Fail, currentHp);
             else if (rpg.BattleInfo.indunData.DungeonType != ExcelData.DungeonType.Arena)
                 Send_StageComplete(deck, rpg.BattleInfo.createInfo.isHellMode, NetCommon.StageResultType.Success, currentHp);
@@ -391,7 +392,7 @@ public class Contents_BattleDeck : AContentsController
         NetCommon.HTTP_S2C_PacketBase recv = packet as NetCommon.HTTP_S2C_PacketBase;
         // Replies carrying any error code are ignored, so none of the handlers below run on
         // failure.
-        if (recv.ErrorCodeEnum != ErrorCode._Del_ErrorSuccess)
+        if (recv.ErrorCodeEnum != NetCommon.ErrorCode.Success)
             return;
 
         if (packet.packetType == NetCommon.PacketType.InitializeLoading)
@@ -404,7 +405,7 @@ public class Contents_BattleDeck : AContentsController
         else if (packet.packetType == NetCommon.PacketType.Recharge_HpByTime)
         {
             NetCommon.S2C_Recharge_HpByTime recv_packet = packet as NetCommon.S2C_Recharge_HpByTime;
-            if (recv.ErrorCodeEnum == ErrorCode._Del_ErrorSuccess)
+            if (recv.ErrorCodeEnum == NetCommon.ErrorCode.Success)
             {
                 UIContentsUpdater.EventCall(Event.HpRechargeByTime, recv_packet);
                 // Each successful time-based recharge schedules the next tick. Together with
@@ -416,13 +417,13 @@ public class Contents_BattleDeck : AContentsController
         else if (packet.packetType == NetCommon.PacketType.Recharge_HpByRuby)
         {
             NetCommon.S2C_Recharge_HpByRuby recv_packet = packet as NetCommon.S2C_Recharge_HpByRuby;
-            if (recv.ErrorCodeEnum == ErrorCode._Del_ErrorSuccess)
+            if (recv.ErrorCodeEnum == NetCommon.ErrorCode.Success)
                 UIContentsUpdater.EventCall(Event.HpRechargeByRuby, recv_packet);
         }
         else if (packet.packetType == NetCommon.PacketType.Deck_Unlock)
         {
             NetCommon.S2C_Deck_Unlock recv_packet = packet as NetCommon.S2C_Deck_Unlock;
-            if (recv.ErrorCodeEnum == ErrorCode._Del_ErrorSuccess)
+            if (recv.ErrorCodeEnum == NetCommon.ErrorCode.Success)
             {
                 // The new deck is registered before the camp is played and screens are told, so
                 // they can look it up by ID.
@@ -442,7 +443,7 @@ public class Contents_BattleDeck : AContentsController
         else if (packet.packetType == NetCommon.PacketType.Deck_UnlockFree)
         {
             NetCommon.S2C_Deck_UnlockFree recv_packet = packet as NetCommon.S2C_Deck_UnlockFree;
-            if (recv.ErrorCodeEnum == ErrorCode._Del_ErrorSuccess)
+            if (recv.ErrorCodeEnum == NetCommon.ErrorCode.Success)
             {
                 NetCommon.NetDataContainer.AddDeckInfo(recv_packet.DeckInfo);
                 Utility.Singleton<InGame.GameManagerInterface>.Instance.PlaySound(Utility.Singleton<InGame.GameConstData>.Instance.InGameEffectList.Sound_Deck_Unlock);
@@ -462,7 +463,7 @@ public class Contents_BattleDeck : AContentsController
         else if (packet.packetType == NetCommon.PacketType.Deck_Indun_TicketBuy)
         {
             NetCommon.S2C_Deck_Indun_TicketBuy recv_packet = packet as NetCommon.S2C_Deck_Indun_TicketBuy;
-            if (recv.ErrorCodeEnum == ErrorCode._Del_ErrorSuccess)
+            if (recv.ErrorCodeEnum == NetCommon.ErrorCode.Success)
             {
                 NetCommon.DeckInfo deck = NetCommon.NetDataContainer.GetDeckInfo(recv_packet.DeckID);
                 UIContentsUpdater.EventCall(Event.Deck_BuyPlayCount, deck, recv_packet);
@@ -471,7 +472,7 @@ public class Contents_BattleDeck : AContentsController
         else if (packet.packetType == NetCommon.PacketType.Deck_Indun_Change)
         {
             NetCommon.S2C_Deck_Indun_Change recv_packet = packet as NetCommon.S2C_Deck_Indun_Change;
-            if (recv.ErrorCodeEnum == ErrorCode._Del_ErrorSuccess)
+            if (recv.ErrorCodeEnum == NetCommon.ErrorCode.Success)
             {
                 NetCommon.DeckInfo deck = NetCommon.NetDataContainer.GetDeckInfo(recv_packet.DeckID);
                 if (deck != null)
@@ -490,7 +491,7 @@ public class Contents_BattleDeck : AContentsController
         else if (packet.packetType == NetCommon.PacketType.Deck_Indun_Stage_Start)
         {
             NetCommon.S2C_Deck_Indun_Stage_Start recv_packet = packet as NetCommon.S2C_Deck_Indun_Stage_Start;
-            if (recv.ErrorCodeEnum == ErrorCode._Del_ErrorSuccess)
+            if (recv.ErrorCodeEnum == NetCommon.ErrorCode.Success)
             {
                 NetCommon.DeckInfo info = NetCommon.NetDataContainer.GetDeckInfo(recv_packet.DeckID);
                 ExcelData.Data_StageInstanceDungeon indun = ExcelData.DataManager.Data_StageInstanceDungeon.Find(info.IndunID);
@@ -514,7 +515,7 @@ public class Contents_BattleDeck : AContentsController
         else if (packet.packetType == NetCommon.PacketType.Deck_Indun_Stage_Complete)
         {
             NetCommon.S2C_Deck_Indun_Stage_Complete recv_packet = packet as NetCommon.S2C_Deck_Indun_Stage_Complete;
-            if (recv.ErrorCodeEnum == ErrorCode._Del_ErrorSuccess)
+            if (recv.ErrorCodeEnum == NetCommon.ErrorCode.Success)
             {
                 NetCommon.DeckInfo info = NetCommon.NetDataContainer.GetDeckInfo(recv_packet.DeckID);
                 ExcelData.Data_StageInstanceDungeon indun = ExcelData.DataManager.Data_StageInstanceDungeon.Find(info.IndunID);
@@ -535,7 +536,7 @@ public class Contents_BattleDeck : AContentsController
                 if (recv_packet.ResultType == NetCommon.StageResultType.Success)
                 {
                     Utility.Singleton<InGame.GameManagerInterface>.Instance.PlaySound(recv_packet.DeckID, Utility.Singleton<InGame.GameConstData>.Instance.InGameEffectList.Sound_Stage_Clear);
-                    if (indun.DungeonType == ExcelData.DungeonType.SinglePlay)
+                    if (indun.DungeonType == ExcelData.DungeonType.Normal)
                     {
                         UIPopupDialog_GameMessage.Show(ExcelData.DataManager.GetString("IDS_TEAMNOTICE_title_3"));
                         rpg.TriggerManager.CreateHammer(rpg.UnitManager.MonsterLastDeathPosition,
@@ -572,7 +573,7 @@ public class Contents_BattleDeck : AContentsController
                 else if (recv_packet.ResultType == NetCommon.StageResultType.Fail)
                 {
                     Utility.Singleton<InGame.GameManagerInterface>.Instance.PlaySound(recv_packet.DeckID, Utility.Singleton<InGame.GameConstData>.Instance.InGameEffectList.Sound_Stage_Fail);
-                    if (indun.DungeonType == ExcelData.DungeonType.SinglePlay)
+                    if (indun.DungeonType == ExcelData.DungeonType.Normal)
                         UIPopupDialog_GameMessage.Show(ExcelData.DataManager.GetString("IDS_TEAMNOTICE_title_4"));
                 }
                 else if (recv_packet.ResultType == NetCommon.StageResultType.Camp)
@@ -587,7 +588,7 @@ public class Contents_BattleDeck : AContentsController
         else if (packet.packetType == NetCommon.PacketType.Deck_Indun_Stage_ClearBonus)
         {
             NetCommon.S2C_Deck_Indun_Stage_ClearBonus recv_packet = packet as NetCommon.S2C_Deck_Indun_Stage_ClearBonus;
-            if (recv.ErrorCodeEnum == ErrorCode._Del_ErrorSuccess)
+            if (recv.ErrorCodeEnum == NetCommon.ErrorCode.Success)
             {
                 UIContentsUpdater.EventCall(Event.RPG_StageClearBonus, NetCommon.NetDataContainer.GetDeckInfo(recv_packet.DeckID), recv_packet);
             }
@@ -595,7 +596,7 @@ public class Contents_BattleDeck : AContentsController
         else if (packet.packetType == NetCommon.PacketType.Deck_Indun_Wave_Start)
         {
             NetCommon.S2C_Deck_Indun_Wave_Start recv_packet = packet as NetCommon.S2C_Deck_Indun_Wave_Start;
-            if (recv.ErrorCodeEnum == ErrorCode._Del_ErrorSuccess)
+            if (recv.ErrorCodeEnum == NetCommon.ErrorCode.Success)
             {
                 // This resumes the battle that was paused when the StartWave game event sent the
                 // request.
@@ -606,7 +607,7 @@ public class Contents_BattleDeck : AContentsController
         else if (packet.packetType == NetCommon.PacketType.Deck_Indun_Wave_Complete)
         {
             NetCommon.S2C_Deck_Indun_Wave_Complete recv_packet = packet as NetCommon.S2C_Deck_Indun_Wave_Complete;
-            if (recv.ErrorCodeEnum == ErrorCode._Del_ErrorSuccess)
+            if (recv.ErrorCodeEnum == NetCommon.ErrorCode.Success)
             {
                 NetCommon.DeckInfo deck = NetCommon.NetDataContainer.GetDeckInfo(recv_packet.DeckID);
                 ExcelData.Data_StageInstanceDungeon indun = ExcelData.DataManager.Data_StageInstanceDungeon.Find(deck.IndunID);
@@ -615,7 +616,7 @@ public class Contents_BattleDeck : AContentsController
                 NetCommon.NetDataContainer.UpdateHeroHP(deck, rpg.GetHeroSlotHpList());
                 UIContentsUpdater.EventCall(Event.RPG_StageWaveClear, deck, recv_packet);
 
-                if (indun.DungeonType == ExcelData.DungeonType.SinglePlay)
+                if (indun.DungeonType == ExcelData.DungeonType.Normal)
                 {
                     // The coin count is passed only when it differs from the value saved just
                     // before the wave-clear request. If it is unchanged, 0 is passed. The last
@@ -624,7 +625,7 @@ public class Contents_BattleDeck : AContentsController
                     ExcelData.Data_StageInfoBase stageInfo = ExcelData.DataManager.GetStageInfo<ExcelData.Data_StageInfoBase>(new ExcelData.TwoKey(deck.IndunID, deck.RecentStageID));
                     // Waves are counted from zero, so the stage ends after the wave whose index
                     // plus one equals MaxWave. For example, with MaxWave 3, the reply for wave 2
-                    // sends the stage-complete request. Only SinglePlay dungeons finish this way.
+                    // sends the stage-complete request. Only Normal dungeons finish this way.
                     if (stageInfo.MaxWave == recv_packet.Wave + 1)
                         Send_StageComplete(deck, rpg.BattleInfo.createInfo.isHellMode, NetCommon.StageResultType.Success, rpg.GetHeroSlotHpList());
                 }
@@ -637,7 +638,7 @@ public class Contents_BattleDeck : AContentsController
         else if (packet.packetType == NetCommon.PacketType.Deck_Indun_Farming_Start)
         {
             NetCommon.S2C_Deck_Indun_Farming_Start recv_packet = packet as NetCommon.S2C_Deck_Indun_Farming_Start;
-            if (recv.ErrorCodeEnum == ErrorCode._Del_ErrorSuccess)
+            if (recv.ErrorCodeEnum == NetCommon.ErrorCode.Success)
             {
                 NetCommon.DeckInfo info = NetCommon.NetDataContainer.GetDeckInfo(recv_packet.DeckID);
                 ExcelData.Data_StageInstanceDungeon indun = ExcelData.DataManager.Data_StageInstanceDungeon.Find(info.IndunID);
@@ -661,7 +662,7 @@ public class Contents_BattleDeck : AContentsController
         else if (packet.packetType == NetCommon.PacketType.Deck_Indun_Farming_Complete)
         {
             NetCommon.S2C_Deck_Indun_Farming_Complete recv_packet = packet as NetCommon.S2C_Deck_Indun_Farming_Complete;
-            if (recv.ErrorCodeEnum == ErrorCode._Del_ErrorSuccess)
+            if (recv.ErrorCodeEnum == NetCommon.ErrorCode.Success)
             {
                 NetCommon.DeckInfo info = NetCommon.NetDataContainer.GetDeckInfo(recv_packet.DeckID);
                 ExcelData.Data_StageInstanceDungeon indun = ExcelData.DataManager.Data_StageInstanceDungeon.Find(info.IndunID);
@@ -687,7 +688,7 @@ public class Contents_BattleDeck : AContentsController
         else if (packet.packetType == NetCommon.PacketType.Hero_HpHeal)
         {
             NetCommon.S2C_Hero_HpHeal recv_packet = packet as NetCommon.S2C_Hero_HpHeal;
-            if (recv.ErrorCodeEnum == ErrorCode._Del_ErrorSuccess)
+            if (recv.ErrorCodeEnum == NetCommon.ErrorCode.Success)
             {
                 // Healing can bring HP below the cap again, so the recharge timer is restarted if
                 // needed.

@@ -27,7 +27,7 @@ public class Contents_Cheat : AContentsController
         // The cast assumes every packet reaching this handler is an HTTP server response; any
         // other PacketBase would give null here and throw on the next line.
         NetCommon.HTTP_S2C_PacketBase TempPacket = packet as NetCommon.HTTP_S2C_PacketBase;
-        if (NetCommon.ErrorCode.NONE != TempPacket.ErrorCodeEnum)
+        if (NetCommon.ErrorCode.Success != TempPacket.ErrorCodeEnum)
         {
             return;
         }

@@ -1,3 +1,4 @@
+using NetCommon;
 /// <summary>
 /// <para>이벤트 전문 컨텐츠 컨트롤러 클래스이다.</para>
 /// <para>AContentsController를 이용해 다양한 기능 이-이-벤-트-를 수행한다.</para>
@@ -46,7 +47,7 @@ public class Contents_Event : AContentsController
         // Failed responses are dropped here; the global receive hook has already shown any error
         // popup.
         NetCommon.HTTP_S2C_PacketBase TempPacket = packet as NetCommon.HTTP_S2C_PacketBase;
-        if (NetCommon.ErrorCode.NONE != TempPacket.ErrorCodeEnum)
+        if (NetCommon.ErrorCode.Success != TempPacket.ErrorCodeEnum)
         {
             return;
         }
@@ -57,7 +58,7 @@ public class Contents_Event : AContentsController
             // This second error check cannot fail after the guard above; it is kept per branch in
             // the same style as the other modules.
             NetCommon.S2C_Event_Login TempResult = packet as NetCommon.S2C_Event_Login;
-            if (NetCommon.ErrorCode.NONE == TempResult.ErrorCodeEnum)
+            if (NetCommon.ErrorCode.Success == TempResult.ErrorCodeEnum)
             {
                 UI.UIContentsUpdater.EventCall(Event.Login);
             }
@@ -66,7 +67,7 @@ public class Contents_Event : AContentsController
         else if (packet.packetType == NetCommon.PacketType.Event_Review)
         {
             NetCommon.S2C_Event_Review TempResult = packet as NetCommon.S2C_Event_Review;
-            if (NetCommon.ErrorCode.NONE == TempResult.ErrorCodeEnum)
+            if (NetCommon.ErrorCode.Success == TempResult.ErrorCodeEnum)
             {
                 // The reward popup is opened before the update event, so listeners see it already
                 // shown.

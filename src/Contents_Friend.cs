@@ -46,7 +46,7 @@ public class Contents_Friend : AContentsController
         // Failed responses return early, so UI listeners only get success events and errors are
         // shown by the global popup handler.
         NetCommon.HTTP_S2C_PacketBase TempPacket = packet as NetCommon.HTTP_S2C_PacketBase;
-        if (NetCommon.ErrorCode.NONE != TempPacket.ErrorCodeEnum)
+        if (NetCommon.ErrorCode.Success != TempPacket.ErrorCodeEnum)
         {
             return;
         }
@@ -58,7 +58,7 @@ public class Contents_Friend : AContentsController
         else if (packet.packetType == NetCommon.PacketType.Friend_List)
         {
             NetCommon.S2C_Friend_List result = packet as NetCommon.S2C_Friend_List;
-            if (NetCommon.ErrorCode.NONE == result.ErrorCodeEnum)
+            if (NetCommon.ErrorCode.Success == result.ErrorCodeEnum)
             {
                 // The full response packet is the payload, so listeners cast it back to
                 // S2C_Friend_List.
@@ -68,7 +68,7 @@ public class Contents_Friend : AContentsController
         else if (packet.packetType == NetCommon.PacketType.Friend_AddRequest)
         {
             NetCommon.S2C_Friend_AddRequest result = packet as NetCommon.S2C_Friend_AddRequest;
-            if (NetCommon.ErrorCode.NONE == result.ErrorCodeEnum)
+            if (NetCommon.ErrorCode.Success == result.ErrorCodeEnum)
             {
                 UI.UIContentsUpdater.EventCall(Event.Friend_AddRequest, result);
             }
@@ -76,7 +76,7 @@ public class Contents_Friend : AContentsController
         else if (packet.packetType == NetCommon.PacketType.Friend_AddSummit)
         {
             NetCommon.S2C_Friend_AddSummit result = packet as NetCommon.S2C_Friend_AddSummit;
-            if (NetCommon.ErrorCode.NONE == result.ErrorCodeEnum)
+            if (NetCommon.ErrorCode.Success == result.ErrorCodeEnum)
             {
                 UI.UIContentsUpdater.EventCall(Event.Friend_AddSummit, result);
             }
@@ -84,7 +84,7 @@ public class Contents_Friend : AContentsController
         else if (packet.packetType == NetCommon.PacketType.Friend_Remove)
         {
             NetCommon.S2C_Friend_Remove result = packet as NetCommon.S2C_Friend_Remove;
-            if (NetCommon.ErrorCode.NONE == result.ErrorCodeEnum)
+            if (NetCommon.ErrorCode.Success == result.ErrorCodeEnum)
             {
                 UI.UIContentsUpdater.EventCall(Event.Friend_Remove, result);
             }
@@ -92,7 +92,7 @@ public class Contents_Friend : AContentsController
         else if (packet.packetType == NetCommon.PacketType.Friend_SendGift)
         {
             NetCommon.S2C_Friend_SendGift result = packet as NetCommon.S2C_Friend_SendGift;
-            if (NetCommon.ErrorCode.NONE == result.ErrorCodeEnum)
+            if (NetCommon.ErrorCode.Success == result.ErrorCodeEnum)
             {
                 UI.UIContentsUpdater.EventCall(Event.Friend_SendGift, result);
             }

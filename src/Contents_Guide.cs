@@ -101,7 +101,9 @@ public class Contents_Guide : AContentsController
         /// <summary>
         /// 룬 이벤트 : 룬 장착
         /// </summary>
-        UIEvent_4012_OnButton_SwitchRune
+        UIEvent_4012_OnButton_SwitchRune,
+        BattleDeck_From_Adventure,
+        UIEvent_4000_BuyTreasure_Normal_Advanced,
     }
 
     /// <summary>
@@ -126,7 +128,7 @@ public class Contents_Guide : AContentsController
     protected override void OnNetworkEvent(NetCommon.PacketBase packet)
     {
         NetCommon.HTTP_S2C_PacketBase TempPacket = packet as NetCommon.HTTP_S2C_PacketBase;
-        if (NetCommon.ErrorCode.NONE != TempPacket.ErrorCodeEnum)
+        if (NetCommon.ErrorCode.Success != TempPacket.ErrorCodeEnum)
         {
             return;
         }
@@ -136,7 +138,7 @@ public class Contents_Guide : AContentsController
         if (packet.packetType == NetCommon.PacketType.Quest_Complete)
         {
             NetCommon.S2C_Quest_Complete result = packet as NetCommon.S2C_Quest_Complete;
-            if (NetCommon.ErrorCode.NONE == result.ErrorCodeEnum)
+            if (NetCommon.ErrorCode.Success == result.ErrorCodeEnum)
             {
                 this.RecalculateGuideList();
             }

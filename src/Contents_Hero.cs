@@ -131,7 +131,7 @@ public class Contents_Hero : AContentsController
 			// arg1 is expected to be an AUnitBattle for UnitDeath events, since its fields are
 			// read directly.
 			if ( AUnit.Type.Hero != unitBattle.UnitType ||
-				 AllyTeam.Attacker != unitBattle.AllyTeam )
+				 TeamType.Left != unitBattle.AllyTeam )
 			{
 				return;
 			}
@@ -147,7 +147,7 @@ public class Contents_Hero : AContentsController
 	{
 		var http_packet = packet as HTTP_S2C_PacketBase;
 		// Every failed reply is dropped here, so none of the handlers below run on an error code.
-		if ( ErrorCode.None != http_packet.ErrorCodeEnum )
+		if ( ErrorCode.Success != http_packet.ErrorCodeEnum )
 		{
 			return;
 		}
@@ -162,7 +162,7 @@ public class Contents_Hero : AContentsController
 		if ( packet.packetType == PacketType.Hero_Create )
 		{
 			var res = packet as NetCommon.S2C_Hero_Create;
-			if ( ErrorCode.None == res.ErrorCodeEnum )
+			if ( ErrorCode.Success == res.ErrorCodeEnum )
 			{
 				// Hero alarms are rebuilt before popups and UI events so listeners see up-to-date
 				// alarm state.
@@ -179,7 +179,7 @@ public class Contents_Hero : AContentsController
 		if ( packet.packetType == PacketType.Hero_EquipmentPromotion )
 		{
 			var res = packet as NetCommon.S2C_Hero_EquipmentPromotion;
-			if ( ErrorCode.None == res.ErrorCodeEnum )
+			if ( ErrorCode.Success == res.ErrorCodeEnum )
 			{
 				HeroAlarmDictionary.Rebuild();
 				var heroInfo = NetDataContainer.GetHeroInfo( res.HeroID );
@@ -196,7 +196,7 @@ public class Contents_Hero : AContentsController
 		if ( packet.packetType == PacketType.Hero_ReincarnationByTime )
 		{
 			var res = packet as NetCommon.S2C_Hero_ReincarnationByTime;
-			if ( ErrorCode.None == res.ErrorCodeEnum )
+			if ( ErrorCode.Success == res.ErrorCodeEnum )
 			{
 				HeroAlarmDictionary.Rebuild();
 				var heroInfo = NetDataContainer.GetHeroInfo( res.HeroID );
@@ -216,7 +216,7 @@ public class Contents_Hero : AContentsController
 		if ( packet.packetType == PacketType.Hero_ReincarnationByRuby )
 		{
 			var res = packet as NetCommon.S2C_Hero_ReincarnationByRuby;
-			if ( ErrorCode.None == res.ErrorCodeEnum )
+			if ( ErrorCode.Success == res.ErrorCodeEnum )
 			{
 				HeroAlarmDictionary.Rebuild();
 				var heroInfo = NetDataContainer.GetHeroInfo( res.HeroID );
@@ -242,7 +242,7 @@ public class Contents_Hero : AContentsController
 		if ( packet.packetType == PacketType.Hero_ReincarnationCompleteByTime )
 		{
 			var res = packet as NetCommon.S2C_Hero_ReincarnationCompleteByTime;
-			if ( ErrorCode.None == res.ErrorCodeEnum )
+			if ( ErrorCode.Success == res.ErrorCodeEnum )
 			{
 				HeroAlarmDictionary.Rebuild();
 				var heroInfo = NetDataContainer.GetHeroInfo( res.HeroID );
@@ -266,7 +266,7 @@ public class Contents_Hero : AContentsController
 		if ( packet.packetType == PacketType.Hero_ReincarnationCompleteByRuby )
 		{
 			var res = packet as NetCommon.S2C_Hero_ReincarnationCompleteByRuby;
-			if ( ErrorCode.None == res.ErrorCodeEnum )
+			if ( ErrorCode.Success == res.ErrorCodeEnum )
 			{
 				HeroAlarmDictionary.Rebuild();
 				var heroInfo = NetDataContainer.GetHeroInfo( res.HeroID );
@@ -290,7 +290,7 @@ public class Contents_Hero : AContentsController
 		if ( packet.packetType == PacketType.Hero_Awake )
 		{
 			var res = packet as NetCommon.S2C_Hero_Awake;
-			if ( ErrorCode.None == res.ErrorCodeEnum )
+			if ( ErrorCode.Success == res.ErrorCodeEnum )
 			{
 				HeroAlarmDictionary.Rebuild();
 				var heroInfo = NetDataContainer.GetHeroInfo( res.HeroID );
@@ -305,7 +305,7 @@ public class Contents_Hero : AContentsController
 		if ( packet.packetType == PacketType.Hero_HpHeal )
 		{
 			var res = packet as NetCommon.S2C_Hero_HpHeal;
-			if ( ErrorCode.None == res.ErrorCodeEnum )
+			if ( ErrorCode.Success == res.ErrorCodeEnum )
 			{
 				var deckInfo = NetDataContainer.GetHeroDeck( res.HeroID );
 				var heroInfo = NetDataContainer.GetHeroInfo( res.HeroID );
@@ -324,7 +324,7 @@ public class Contents_Hero : AContentsController
 		if ( packet.packetType == PacketType.Hero_EquipmentEnchant )
 		{
 			var res = packet as NetCommon.S2C_Hero_EquipmentEnchant;
-			if ( ErrorCode.None == res.ErrorCodeEnum )
+			if ( ErrorCode.Success == res.ErrorCodeEnum )
 			{
 				HeroAlarmDictionary.Rebuild();
 				var deckInfo = NetDataContainer.GetHeroDeck( res.HeroID );
@@ -336,7 +336,7 @@ public class Contents_Hero : AContentsController
 		if ( packet.packetType == PacketType.Hero_LevelUp )
 		{
 			var res = packet as NetCommon.S2C_Hero_LevelUp;
-			if ( ErrorCode.None == res.ErrorCodeEnum )
+			if ( ErrorCode.Success == res.ErrorCodeEnum )
 			{
 				HeroAlarmDictionary.Rebuild();
 				var heroInfo = NetDataContainer.GetHeroInfo( res.HeroID );
@@ -375,7 +375,7 @@ public class Contents_Hero : AContentsController
 		if ( packet.packetType == PacketType.Hero_Death )
 		{
 			var res = packet as NetCommon.S2C_Hero_Death;
-			if ( ErrorCode.None == res.ErrorCodeEnum )
+			if ( ErrorCode.Success == res.ErrorCodeEnum )
 			{
 				long utcNow = UnixDateTimeHelper.ToUnixTimeTotalSecond( System.DateTime.UtcNow, DataManager.GMT );
 				// HpFullTimeSec from the death reply is the revival time; when the timer fires, it
@@ -388,7 +388,7 @@ public class Contents_Hero : AContentsController
 		if ( packet.packetType == PacketType.Hero_RebirthByTime )
 		{
 			var res = packet as NetCommon.S2C_Hero_RebirthByTime;
-			if ( ErrorCode.None == res.ErrorCodeEnum )
+			if ( ErrorCode.Success == res.ErrorCodeEnum )
 			{
 				var heroInfo = NetDataContainer.GetHeroInfo( res.HeroID );
 				var deckInfo = NetDataContainer.GetDeckInfo( heroInfo );
@@ -408,7 +408,7 @@ public class Contents_Hero : AContentsController
 		if ( packet.packetType == PacketType.Hero_RebirthByRuby )
 		{
 			var res = packet as NetCommon.S2C_Hero_RebirthByRuby;
-			if ( ErrorCode.None == res.ErrorCodeEnum )
+			if ( ErrorCode.Success == res.ErrorCodeEnum )
 			{
 				var heroInfo = NetDataContainer.GetHeroInfo( res.HeroID );
 				var deckInfo = NetDataContainer.GetDeckInfo( heroInfo );
@@ -427,7 +427,7 @@ public class Contents_Hero : AContentsController
 		if ( packet.packetType == PacketType.Hero_Change )
 		{
 			var res = packet as NetCommon.S2C_Hero_Change;
-			if ( ErrorCode.None == res.ErrorCodeEnum )
+			if ( ErrorCode.Success == res.ErrorCodeEnum )
 			{
 				Singleton<GameManagerInterface>.Instance.HeroChange( res.DeckID, res.DeckHeroSlotID );
 				// The equip sound plays only when a hero was placed in the slot; 0 or less means

@@ -1,14 +1,10 @@
 using System;
 using UnityEngine;
 using ExcelData;
-using CodeStage.AntiCheat.ObscuredTypes;
-using WebNetWork;
 using UI;
-using LitJson;
 using NetCommon;
 using NetCommon.Client;
 using InGame;
-using Condition;
 using Utility;
 using System.Security.Cryptography;
 
@@ -37,7 +33,7 @@ public class Contents_LocalPush : AContentsController
         // A null here would mean a packet that is not an HTTP reply, which would throw on the next
         // line; every later branch assumes the error code was NONE.
         HTTP_S2C_PacketBase res = packet as HTTP_S2C_PacketBase;
-        if (res.ErrorCodeEnum != NetCommon.ErrorCode.NONE)
+        if (res.ErrorCodeEnum != NetCommon.ErrorCode.Success)
         {
             return;
         }
@@ -53,7 +49,7 @@ public class Contents_LocalPush : AContentsController
         {
             NetCommon.S2C_Hero_HpHeal res2 = packet as NetCommon.S2C_Hero_HpHeal;
 
-            if (res2.ErrorCodeEnum == NetCommon.ErrorCode.NONE)
+            if (res2.ErrorCodeEnum == NetCommon.ErrorCode.Success)
             {
                 // Healing, timed recharge and ruby recharge all change the current stamina, so the
                 // full-refill reminder is recomputed from scratch each time.
@@ -65,7 +61,7 @@ public class Contents_LocalPush : AContentsController
         {
             NetCommon.S2C_Recharge_HpByTime res2 = packet as NetCommon.S2C_Recharge_HpByTime;
 
-            if (res2.ErrorCodeEnum == NetCommon.ErrorCode.NONE)
+            if (res2.ErrorCodeEnum == NetCommon.ErrorCode.Success)
             {
                 HpFullRechargeAlarm();
             }
@@ -75,7 +71,7 @@ public class Contents_LocalPush : AContentsController
         {
             NetCommon.S2C_Recharge_HpByRuby res2 = packet as NetCommon.S2C_Recharge_HpByRuby;
 
-            if (res2.ErrorCodeEnum == NetCommon.ErrorCode.NONE)
+            if (res2.ErrorCodeEnum == NetCommon.ErrorCode.Success)
             {
                 HpFullRechargeAlarm();
             }
@@ -87,7 +83,7 @@ public class Contents_LocalPush : AContentsController
         {
             NetCommon.S2C_Tactic_LevelUpStart res2 = packet as NetCommon.S2C_Tactic_LevelUpStart;
 
-            if (res2.ErrorCodeEnum == NetCommon.ErrorCode.NONE)
+            if (res2.ErrorCodeEnum == NetCommon.ErrorCode.Success)
             {
                 // Scheduling uses the completion time the server sent; the cancel branches below
                 // remove id TacticID + 2000000.
@@ -99,7 +95,7 @@ public class Contents_LocalPush : AContentsController
         {
             NetCommon.S2C_Tactic_LevelUpCompleteByRuby res2 = packet as NetCommon.S2C_Tactic_LevelUpCompleteByRuby;
 
-            if (res2.ErrorCodeEnum == NetCommon.ErrorCode.NONE)
+            if (res2.ErrorCodeEnum == NetCommon.ErrorCode.Success)
             {
                 // Finishing early cancels the pending reminder; for tactic 15 the id is 2000015.
                 LocalPushAlarmManager.RemoveAlarm(res2.TacticID + 2000000);
@@ -110,7 +106,7 @@ public class Contents_LocalPush : AContentsController
         {
             NetCommon.S2C_Tactic_LevelUpCompleteByTime res2 = packet as NetCommon.S2C_Tactic_LevelUpCompleteByTime;
 
-            if (res2.ErrorCodeEnum == NetCommon.ErrorCode.NONE)
+            if (res2.ErrorCodeEnum == NetCommon.ErrorCode.Success)
             {
                 LocalPushAlarmManager.RemoveAlarm(res2.TacticID + 2000000);
             }
@@ -122,7 +118,7 @@ public class Contents_LocalPush : AContentsController
         {
             NetCommon.S2C_Hero_Death res2 = packet as NetCommon.S2C_Hero_Death;
 
-            if (res2.ErrorCodeEnum == NetCommon.ErrorCode.NONE)
+            if (res2.ErrorCodeEnum == NetCommon.ErrorCode.Success)
             {
                 // Revival reminders are cancelled as HeroID + 3000000, so hero 7 maps to 3000007.
                 LocalPushAlarmManager.AddHeroRebirth(res2.HpFullTimeSec, res2.HeroID);
@@ -133,7 +129,7 @@ public class Contents_LocalPush : AContentsController
         {
             NetCommon.S2C_Hero_RebirthByRuby res2 = packet as NetCommon.S2C_Hero_RebirthByRuby;
 
-            if (res2.ErrorCodeEnum == NetCommon.ErrorCode.NONE)
+            if (res2.ErrorCodeEnum == NetCommon.ErrorCode.Success)
             {
                 LocalPushAlarmManager.RemoveAlarm(res2.HeroID + 3000000);
             }
@@ -143,7 +139,7 @@ public class Contents_LocalPush : AContentsController
         {
             NetCommon.S2C_Hero_RebirthByTime res2 = packet as NetCommon.S2C_Hero_RebirthByTime;
 
-            if (res2.ErrorCodeEnum == NetCommon.ErrorCode.NONE)
+            if (res2.ErrorCodeEnum == NetCommon.ErrorCode.Success)
             {
                 LocalPushAlarmManager.RemoveAlarm(res2.HeroID + 3000000);
             }
@@ -155,7 +151,7 @@ public class Contents_LocalPush : AContentsController
         {
             NetCommon.S2C_Deck_Indun_Farming_Start res2 = packet as NetCommon.S2C_Deck_Indun_Farming_Start;
 
-            if (res2.ErrorCodeEnum == NetCommon.ErrorCode.NONE)
+            if (res2.ErrorCodeEnum == NetCommon.ErrorCode.Success)
             {
                 // Only one farming reminder exists at a time, identified by the fixed id 4000000.
                 LocalPushAlarmManager.AddFarming(res2.FarmingExpireTimeSec);
@@ -166,7 +162,7 @@ public class Contents_LocalPush : AContentsController
         {
             NetCommon.S2C_Deck_Indun_Farming_Complete res2 = packet as NetCommon.S2C_Deck_Indun_Farming_Complete;
 
-            if (res2.ErrorCodeEnum == NetCommon.ErrorCode.NONE)
+            if (res2.ErrorCodeEnum == NetCommon.ErrorCode.Success)
             {
                 LocalPushAlarmManager.RemoveAlarm(4000000);
             }

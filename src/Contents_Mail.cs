@@ -1,5 +1,4 @@
 using System;
-using CodeStage.AntiCheat.ObscuredTypes;
 using InGame;
 using NetCommon;
 using NetCommon.Client;
@@ -32,7 +31,7 @@ public class Contents_Mail : AContentsController
     protected override void OnNetworkEvent(PacketBase packet)
     {
         HTTP_S2C_PacketBase res = packet as HTTP_S2C_PacketBase;
-        if (res.ErrorCodeEnum != NetCommon.ErrorCode.NONE)
+        if (res.ErrorCodeEnum != NetCommon.ErrorCode.Success)
         {
             return;
         }
@@ -41,7 +40,7 @@ public class Contents_Mail : AContentsController
         {
             NetCommon.S2C_Mail_List res2 = packet as NetCommon.S2C_Mail_List;
 
-            if (res2.ErrorCodeEnum == NetCommon.ErrorCode.NONE)
+            if (res2.ErrorCodeEnum == NetCommon.ErrorCode.Success)
             {
                 UIContentsUpdater.EventCall(Contents_Mail.Event.Mail_List);
             }
@@ -49,7 +48,7 @@ public class Contents_Mail : AContentsController
         else if (packet.packetType == NetCommon.PacketType.Mail_Read)
         {
             NetCommon.S2C_Mail_Read res2 = packet as NetCommon.S2C_Mail_Read;
-            if (res2.ErrorCodeEnum == NetCommon.ErrorCode.NONE)
+            if (res2.ErrorCodeEnum == NetCommon.ErrorCode.Success)
             {
                 UIContentsUpdater.EventCall(Contents_Mail.Event.Mail_Read, res2.SN);
 
@@ -86,7 +85,7 @@ public class Contents_Mail : AContentsController
         {
             NetCommon.S2C_Mail_AcceptGift res2 = packet as NetCommon.S2C_Mail_AcceptGift;
 
-            if (res2.ErrorCodeEnum == NetCommon.ErrorCode.NONE)
+            if (res2.ErrorCodeEnum == NetCommon.ErrorCode.Success)
             {
                 UIContentsUpdater.EventCall(Contents_Mail.Event.Mail_AcceptGift, res2.SN);
                 // The pickup sound plays only after the server confirms the gift.

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using CodeStage.AntiCheat.ObscuredTypes;
+using ExcelData;
 using InGame;
 using NetCommon;
 using NetCommon.Client;
@@ -28,7 +28,7 @@ public class Contents_Quest : AContentsController
     protected override void OnNetworkEvent(PacketBase packet)
     {
         HTTP_S2C_PacketBase res = packet as HTTP_S2C_PacketBase;
-        if (res.ErrorCodeEnum != NetCommon.ErrorCode.NONE)
+        if (res.ErrorCodeEnum != NetCommon.ErrorCode.Success)
         {
             return;
         }
@@ -37,7 +37,7 @@ public class Contents_Quest : AContentsController
         {
             NetCommon.S2C_Quest_Complete res2 = packet as NetCommon.S2C_Quest_Complete;
 
-            if (res2.ErrorCodeEnum == NetCommon.ErrorCode.NONE)
+            if (res2.ErrorCodeEnum == NetCommon.ErrorCode.Success)
             {
                 // The finished quest stops being tracked and any follow-up quests the server
                 // unlocked start being tracked, so progress is counted for them.
@@ -66,7 +66,7 @@ public class Contents_Quest : AContentsController
         else if(packet.packetType == NetCommon.PacketType.Quest_Complete_Daily)
         {
             NetCommon.S2C_Quest_Complete_Daily res2 = packet as NetCommon.S2C_Quest_Complete_Daily;
-            if (res2.ErrorCodeEnum == NetCommon.ErrorCode.NONE)
+            if (res2.ErrorCodeEnum == NetCommon.ErrorCode.Success)
             {
                 BattleUtil.PlaySound(Utility.Singleton<GameConstData>.Instance.InGameEffectList.Sound_Quest_Complete);
                 // Daily completion unlocks nothing new, so it only stops tracking the finished

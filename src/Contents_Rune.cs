@@ -1,5 +1,4 @@
 using System;
-using CodeStage.AntiCheat.ObscuredTypes;
 using InGame;
 using NetCommon;
 using NetCommon.Client;
@@ -32,7 +31,7 @@ public class Contents_Rune : AContentsController
     protected override void OnNetworkEvent(PacketBase packet)
     {
         HTTP_S2C_PacketBase res = packet as HTTP_S2C_PacketBase;
-        if (res.ErrorCodeEnum != NetCommon.ErrorCode.NONE)
+        if (res.ErrorCodeEnum != NetCommon.ErrorCode.Success)
         {
             return;
         }
@@ -41,7 +40,7 @@ public class Contents_Rune : AContentsController
         {
             NetCommon.S2C_Rune_TableRemove res2 = packet as NetCommon.S2C_Rune_TableRemove;
 
-            if (res2.ErrorCodeEnum == NetCommon.ErrorCode.NONE)
+            if (res2.ErrorCodeEnum == NetCommon.ErrorCode.Success)
             {
                 NetCommon.HeroInfo hero = NetDataContainer.GetHeroInfo(res2.HeroID);
                 // The UI receives the hero record together with the slot and rune serial from the
@@ -54,7 +53,7 @@ public class Contents_Rune : AContentsController
         {
             NetCommon.S2C_Rune_TablePush res2 = packet as NetCommon.S2C_Rune_TablePush;
 
-            if(res2.ErrorCodeEnum == NetCommon.ErrorCode.NONE)
+            if(res2.ErrorCodeEnum == NetCommon.ErrorCode.Success)
             {
                 NetCommon.HeroInfo hero = NetDataContainer.GetHeroInfo(res2.HeroID);
                 // Push replies carry no slot, so the rune's direction from the item data tells the
@@ -67,7 +66,7 @@ public class Contents_Rune : AContentsController
         {
             NetCommon.S2C_Rune_TablePop res2 = packet as NetCommon.S2C_Rune_TablePop;
 
-            if(res2.ErrorCodeEnum == NetCommon.ErrorCode.NONE)
+            if(res2.ErrorCodeEnum == NetCommon.ErrorCode.Success)
             {
                 NetCommon.HeroInfo hero = NetDataContainer.GetHeroInfo(res2.HeroID);
                 UIContentsUpdater.EventCall(Contents_Rune.Event.Rune_TablePop, hero, res2.SlotId, res2.SN);

@@ -1,4 +1,5 @@
 using System;
+using NetCommon;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -96,7 +97,7 @@ public class Contents_Shop : AContentsController
 		NetCommon.HTTP_S2C_PacketBase httpPacket = packet as NetCommon.HTTP_S2C_PacketBase;
 		// Any reply with a non-success code stops here, so the SUCCESS checks in the branches
 		// below are repeats of this one.
-		if( httpPacket.ErrorCodeEnum != NetCommon.ErrorCode.SUCCESS )
+		if( httpPacket.ErrorCodeEnum != NetCommon.ErrorCode.Success )
 		{
 			return;
 		}
@@ -104,7 +105,7 @@ public class Contents_Shop : AContentsController
 		if( packet.packetType == NetCommon.PacketType.InitializeLoading )
 		{
 			NetCommon.S2C_InitializeLoading p = ( NetCommon.S2C_InitializeLoading )packet;
-			if( p.ErrorCodeEnum == NetCommon.ErrorCode.SUCCESS )
+			if( p.ErrorCodeEnum == NetCommon.ErrorCode.Success )
 			{
 				// The first refresh timer is only set once the loading reply arrives. From then on
 				// it is rearmed by OnScheduleEvent.
@@ -114,7 +115,7 @@ public class Contents_Shop : AContentsController
 		else if( packet.packetType == NetCommon.PacketType.DailyReloading )
 		{
 			NetCommon.S2C_DailyReloading p = ( NetCommon.S2C_DailyReloading )packet;
-			if( p.ErrorCodeEnum == NetCommon.ErrorCode.SUCCESS )
+			if( p.ErrorCodeEnum == NetCommon.ErrorCode.Success )
 			{
 			}
 		}
@@ -122,7 +123,7 @@ public class Contents_Shop : AContentsController
 		else if( packet.packetType == NetCommon.PacketType.Shop_CreateEvent )
 		{
 			NetCommon.S2C_Shop_CreateEvent p = ( NetCommon.S2C_Shop_CreateEvent )packet;
-			if( p.ErrorCodeEnum == NetCommon.ErrorCode.SUCCESS )
+			if( p.ErrorCodeEnum == NetCommon.ErrorCode.Success )
 			{
 				UIContentsUpdater.EventCall( Event.Shop_CreateEvent, p );
 
@@ -136,7 +137,7 @@ public class Contents_Shop : AContentsController
 		else if( packet.packetType == NetCommon.PacketType.Shop_RefreshGoodsList )
 		{
 			NetCommon.S2C_Shop_RefreshGoodsList p = ( NetCommon.S2C_Shop_RefreshGoodsList )packet;
-			if( p.ErrorCodeEnum == NetCommon.ErrorCode.SUCCESS )
+			if( p.ErrorCodeEnum == NetCommon.ErrorCode.Success )
 			{
 				UIContentsUpdater.EventCall( Event.Shop_RefreshGoodsList, p );
 			}
@@ -145,7 +146,7 @@ public class Contents_Shop : AContentsController
 		else if( packet.packetType == NetCommon.PacketType.Shop_RefreshGoodsList_By_Time )
 		{
 			NetCommon.S2C_Shop_RefreshGoodsList_By_Time p = ( NetCommon.S2C_Shop_RefreshGoodsList_By_Time )packet;
-			if( p.ErrorCodeEnum == NetCommon.ErrorCode.SUCCESS )
+			if( p.ErrorCodeEnum == NetCommon.ErrorCode.Success )
 			{
 				// The timed refresh raises the same UI event as the manual one, so listeners do
 				// not need to know which triggered it.
@@ -156,7 +157,7 @@ public class Contents_Shop : AContentsController
 		else if( packet.packetType == NetCommon.PacketType.Shop_BuyGoods )
 		{
 			NetCommon.S2C_Shop_BuyGoods p = ( NetCommon.S2C_Shop_BuyGoods )packet;
-			if( p.ErrorCodeEnum == NetCommon.ErrorCode.SUCCESS )
+			if( p.ErrorCodeEnum == NetCommon.ErrorCode.Success )
 			{
 				UIContentsUpdater.EventCall( Event.Shop_BuyGoods, p );
 
@@ -168,7 +169,7 @@ public class Contents_Shop : AContentsController
 		else if( packet.packetType == NetCommon.PacketType.Recharge_CoinByRuby )
 		{
 			NetCommon.S2C_Recharge_CoinByRuby p = ( NetCommon.S2C_Recharge_CoinByRuby )packet;
-			if( p.ErrorCodeEnum == NetCommon.ErrorCode.SUCCESS )
+			if( p.ErrorCodeEnum == NetCommon.ErrorCode.Success )
 			{
 				UIContentsUpdater.EventCall( Event.Shop_Recharge_CoinByRuby, p );
 				UI.UIScreen_SystemPopup.PopupShopItemBuyComplete( null );
@@ -178,7 +179,7 @@ public class Contents_Shop : AContentsController
 		else if( packet.packetType == NetCommon.PacketType.Recharge_RubyByCash_DevelopPayload )
 		{
 			NetCommon.S2C_Recharge_RubyByCash_DevelopPayload res = ( NetCommon.S2C_Recharge_RubyByCash_DevelopPayload )packet;
-			if( res.ErrorCodeEnum == NetCommon.ErrorCode.SUCCESS )
+			if( res.ErrorCodeEnum == NetCommon.ErrorCode.Success )
 			{
                 //Logic :  3. 포인트 변경 패킷 복호화에 필요한 DevelopPayload와 로컬 패키지 정보를 이용하여 인앱 요청 패킷을 만든후 요청을 보낸다.
                 ExcelData.Data_ShopPackageItem package = ExcelData.DataManager.Data_ShopPackageItem.Find(res.PackageId);
@@ -210,7 +211,7 @@ public class Contents_Shop : AContentsController
 		else if( packet.packetType == NetCommon.PacketType.Recharge_RubyByCash )
 		{
 			NetCommon.S2C_Recharge_RubyByCash p = ( NetCommon.S2C_Recharge_RubyByCash )packet;
-			if ( p.ErrorCodeEnum == NetCommon.ErrorCode.SUCCESS )
+			if ( p.ErrorCodeEnum == NetCommon.ErrorCode.Success )
 			{
 				UI.UIScreen_SystemPopup.PopupShopItemBuyComplete( null );
 				UIContentsUpdater.EventCall( Event.Shop_Recharge_RubyByCash, p );
@@ -222,7 +223,7 @@ public class Contents_Shop : AContentsController
 		else if( packet.packetType == NetCommon.PacketType.Shop_BuyMonthlyItem_DevelopPayload )
 		{
 			NetCommon.S2C_Shop_BuyMonthlyItem_DevelopPayload res = (NetCommon.S2C_Shop_BuyMonthlyItem_DevelopPayload)packet;
-			if (res.ErrorCodeEnum == NetCommon.ErrorCode.SUCCESS)
+			if (res.ErrorCodeEnum == NetCommon.ErrorCode.Success)
 			{
 				//Logic :  3. 포인트 변경 패킷 복호화에 필요한 DevelopPayload와 로컬 패키지 정보를 이용하여 인앱 요청 패킷을 만든후 요청을 보낸다.
 				ExcelData.Data_EventItemMonthyShop package = ExcelData.DataManager.Data_EventItemMonthyShop.Find(res.ItemMonthlyShopID);
@@ -261,7 +262,7 @@ public class Contents_Shop : AContentsController
 		else if( packet.packetType == NetCommon.PacketType.Shop_BuyMonthlyItem )
 		{
 			NetCommon.S2C_Shop_BuyMonthlyItem p = ( NetCommon.S2C_Shop_BuyMonthlyItem )packet;
-			if ( p.ErrorCodeEnum == NetCommon.ErrorCode.SUCCESS )
+			if ( p.ErrorCodeEnum == NetCommon.ErrorCode.Success )
 			{
 				UI.UIScreen_SystemPopup.PopupShopItemBuyComplete( null );
 				UIContentsUpdater.EventCall( Event.Shop_BuyMonthlyItem, p );

@@ -1,4 +1,5 @@
 using System;
+using NetCommon;
 using UI;
 using Utility;
 
@@ -31,7 +32,7 @@ public class Contents_Tactic : AContentsController
 	protected override void OnNetworkEvent( NetCommon.PacketBase packet )
 	{
 		NetCommon.HTTP_S2C_PacketBase httpPacket = packet as NetCommon.HTTP_S2C_PacketBase;
-		if( httpPacket.ErrorCodeEnum != NetCommon.ErrorCode.SUCCESS )
+		if( httpPacket.ErrorCodeEnum != NetCommon.ErrorCode.Success )
 		{
 			return;
 		}
@@ -43,7 +44,7 @@ public class Contents_Tactic : AContentsController
 		else if( packet.packetType == NetCommon.PacketType.Tactic_Create )
 		{
 			NetCommon.S2C_Tactic_Create p = (NetCommon.S2C_Tactic_Create)packet;
-			if( p.ErrorCodeEnum == NetCommon.ErrorCode.SUCCESS )
+			if( p.ErrorCodeEnum == NetCommon.ErrorCode.Success )
 			{
 				// Alarm data is rebuilt before the popup and the UI event, so both read the new
 				// tactic state.
@@ -59,7 +60,7 @@ public class Contents_Tactic : AContentsController
 		else if( packet.packetType == NetCommon.PacketType.Tactic_LevelUpStart )
 		{
 			NetCommon.S2C_Tactic_LevelUpStart p = (NetCommon.S2C_Tactic_LevelUpStart)packet;
-			if( p.ErrorCodeEnum == NetCommon.ErrorCode.SUCCESS )
+			if( p.ErrorCodeEnum == NetCommon.ErrorCode.Success )
 			{
 				// A new level-up adds its completion timer. Tactics that already have one are
 				// skipped inside AddEventTimer.
@@ -71,7 +72,7 @@ public class Contents_Tactic : AContentsController
 		else if( packet.packetType == NetCommon.PacketType.Tactic_LevelUpCompleteByTime )
 		{
 			NetCommon.S2C_Tactic_LevelUpCompleteByTime p = (NetCommon.S2C_Tactic_LevelUpCompleteByTime)packet;
-			if( p.ErrorCodeEnum == NetCommon.ErrorCode.SUCCESS )
+			if( p.ErrorCodeEnum == NetCommon.ErrorCode.Success )
 			{
 				TacticAlarmDictionary.Rebuild();
 				NetCommon.TacticInfo info = NetCommon.NetDataContainer.GetTacticInfo(p.TacticID);
@@ -81,7 +82,7 @@ public class Contents_Tactic : AContentsController
 		else if( packet.packetType == NetCommon.PacketType.Tactic_LevelUpCompleteByRuby )
 		{
 			NetCommon.S2C_Tactic_LevelUpCompleteByRuby p = (NetCommon.S2C_Tactic_LevelUpCompleteByRuby)packet;
-			if( p.ErrorCodeEnum == NetCommon.ErrorCode.SUCCESS )
+			if( p.ErrorCodeEnum == NetCommon.ErrorCode.Success )
 			{
 				TacticAlarmDictionary.Rebuild();
 				NetCommon.TacticInfo info = NetCommon.NetDataContainer.GetTacticInfo(p.TacticID);
@@ -91,7 +92,7 @@ public class Contents_Tactic : AContentsController
 		else if( packet.packetType == NetCommon.PacketType.Tactic_Change )
 		{
 			NetCommon.S2C_Tactic_Change p = ( NetCommon.S2C_Tactic_Change )packet;
-			if( p.ErrorCodeEnum == NetCommon.ErrorCode.SUCCESS )
+			if( p.ErrorCodeEnum == NetCommon.ErrorCode.Success )
 			{
 				// The game-side swap receives the equipped tactic's info looked up after the
 				// reply, so it needs the container already updated.

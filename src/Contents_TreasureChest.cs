@@ -1,4 +1,5 @@
 using System;
+using NetCommon;
 using UI;
 using Utility;
 
@@ -46,7 +47,7 @@ public class Contents_TreasureChest : AContentsController
 	protected override void OnNetworkEvent( NetCommon.PacketBase packet )
 	{
 		NetCommon.HTTP_S2C_PacketBase httpPacket = packet as NetCommon.HTTP_S2C_PacketBase;
-		if( httpPacket.ErrorCodeEnum != NetCommon.ErrorCode.SUCCESS )
+		if( httpPacket.ErrorCodeEnum != NetCommon.ErrorCode.Success )
 		{
 			return;
 		}
@@ -58,7 +59,7 @@ public class Contents_TreasureChest : AContentsController
 		else if( packet.packetType == NetCommon.PacketType.Treasure_FirstGamble )
 		{
 			NetCommon.S2C_Treasure_FirstGamble p = (NetCommon.S2C_Treasure_FirstGamble)packet;
-			if( p.ErrorCodeEnum == NetCommon.ErrorCode.SUCCESS )
+			if( p.ErrorCodeEnum == NetCommon.ErrorCode.Success )
 			{
 				UIContentsUpdater.EventCall( Event.Treasure_FirstGamble, p );
 			}
@@ -71,7 +72,7 @@ public class Contents_TreasureChest : AContentsController
 		else if( packet.packetType == NetCommon.PacketType.Treasure_SecondGamble )
 		{
 			NetCommon.S2C_Treasure_SecondGamble p = (NetCommon.S2C_Treasure_SecondGamble)packet;
-			if( p.ErrorCodeEnum == NetCommon.ErrorCode.SUCCESS )
+			if( p.ErrorCodeEnum == NetCommon.ErrorCode.Success )
 			{
 				UIContentsUpdater.EventCall(Event.Treasure_SecondGamble, p );
 			}
@@ -79,7 +80,7 @@ public class Contents_TreasureChest : AContentsController
 		else if( packet.packetType == NetCommon.PacketType.Treasure_FirstConfirm )
 		{
 			NetCommon.S2C_Treasure_FirstConfirm p = (NetCommon.S2C_Treasure_FirstConfirm)packet;
-			if( p.ErrorCodeEnum == NetCommon.ErrorCode.SUCCESS )
+			if( p.ErrorCodeEnum == NetCommon.ErrorCode.Success )
 			{
 				UIContentsUpdater.EventCall( Event.Treasure_FirstConfirm, p );
 			}

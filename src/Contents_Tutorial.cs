@@ -72,7 +72,7 @@ public class Contents_Tutorial : AContentsController
 		// The cast is not null-checked, so a packet that is not an HTTP_S2C_PacketBase would throw
 		// here; failed responses stop before any UI event or analytics change.
 		HTTP_S2C_PacketBase responsePacket = packet as HTTP_S2C_PacketBase;
-		if (responsePacket.ErrorCodeEnum != ErrorCodeEnum.None)
+		if (responsePacket.ErrorCodeEnum != ErrorCode.Success)
 			return;
 
 		if (packet.packetType == PacketType.CreateNickname) {

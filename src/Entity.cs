@@ -3,6 +3,7 @@ using System;
 using PathologicalGames;
 using UnityLibrary.AssetBundle;
 using Utility;
+using Vector3 = UnityEngine.Vector3;
 
 // 게임 컴포넌트 엔티티 베이스
 public abstract class Entity : IUpdateObject, IRelease

@@ -4,6 +4,7 @@ using UnityEngine.Rendering;
 using Utility;
 using InGame;
 using System;
+using Vector3 = UnityEngine.Vector3;
 
 [System.Serializable]
 public abstract class EntityAnimator : IRelease

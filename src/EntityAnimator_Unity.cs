@@ -6,6 +6,7 @@ using InGame;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using Vector3 = UnityEngine.Vector3;
 
 public class EntityAnimator_Unity : EntityAnimator 
 {

@@ -7,6 +7,7 @@ using ExcelData;
 using CharacterTool;
 using InGame;
 using Utility;
+using NetCommon.Client;
 using UnityLibrary.AssetBundle;
 using UnityLibrary.InAppBilling;
 using UnityLibrary.Log;
@@ -219,7 +220,7 @@ public class GameApplication : Utility.Singleton<GameApplication>
 	private void AddSystemDianosticDebugListeners()
 	{
 		Debug.Log("AddSystemDianosticDebugListeners");
-		System.Diagnostics.Debug.Listeners.Add(new UnityDebugTraceListener());
+		System.Diagnostics.Trace.Listeners.Add(new UnityDebugTraceListener());
 	}
 	
 	/////////////////////////////////////////////////////////////////////////////

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using NetCommon;
 using ExcelData;
 using UnityEngine;
-using Common;
 
 /// <summary>
 /// Caches, for each open quest, whether its objective is met, so UI checks don't have to recompute
@@ -227,7 +226,7 @@ public static class QuestConditionDictionary
 		}
 
         // 일일 퀘스트 - 노말 스테이지 클리어
-        if (data.ObjectiveType == QuestObjectiveType.Daily_NormalDungeonStageClearCount)
+        if (data.ObjectiveType == QuestObjectiveType.Daily_DungeonNormalStageClearCount)
 		{
 			int result = 0;
 
@@ -244,7 +243,7 @@ public static class QuestConditionDictionary
 				Data_StageInstanceDungeon indunData = DataManager.Data_StageInstanceDungeon.Find(info.ID);
 				
 				// 일반 던전인지 체크
-				if (indunData.DungeonType != DungeonType.NormalDungeon)
+				if (indunData.DungeonType != DungeonType.Normal)
 				{
 					continue;
 				}
@@ -272,7 +271,7 @@ public static class QuestConditionDictionary
 				Data_StageInstanceDungeon indunData = DataManager.Data_StageInstanceDungeon.Find(info.ID);
 
                 // 일반 던전인지 체크
-                if (indunData.DungeonType != DungeonType.NormalDungeon)
+                if (indunData.DungeonType != DungeonType.Normal)
 				{
 					continue;
 				}
@@ -296,7 +295,7 @@ public static class QuestConditionDictionary
                 // 인던 정보 가져오기
                 var indunData = DataManager.Data_StageInstanceDungeon.Find(info.ID);
                 // Special dungeons are taken as everything except normal and tutorial dungeons.
-                if (indunData.DungeonType == DungeonType.NormalDungeon || indunData.DungeonType == DungeonType.Tutorial)
+                if (indunData.DungeonType == DungeonType.Normal || indunData.DungeonType == DungeonType.Tutorial)
 				{
 					continue;
 				}
@@ -472,7 +471,7 @@ public static class QuestConditionDictionary
 			while (itr.MoveNext())
 			{
 				var indunData = (Data_StageInstanceDungeon)itr.Value;
-				if (indunData.DungeonType != DungeonType.NormalDungeon)
+				if (indunData.DungeonType != DungeonType.Normal)
 				{
 					continue;
 				}
@@ -505,7 +504,7 @@ public static class QuestConditionDictionary
 					continue;
 				}
 
-				if (indunData.DungeonType != DungeonType.NormalDungeon)
+				if (indunData.DungeonType != DungeonType.Normal)
 				{
 					continue;
 				}
@@ -533,7 +532,7 @@ public static class QuestConditionDictionary
 					continue;
 				}
 
-				if (indunData.DungeonType != DungeonType.NormalDungeon)
+				if (indunData.DungeonType != DungeonType.Normal)
 				{
 					continue;
 				}
@@ -575,7 +574,7 @@ public static class QuestConditionDictionary
 					continue;
 				}
 
-				if (indunData.DungeonType != DungeonType.NormalDungeon)
+				if (indunData.DungeonType != DungeonType.Normal)
 				{
 					continue;
 				}
@@ -595,7 +594,7 @@ public static class QuestConditionDictionary
 			for (int index = 0; index < indunInfoList.Count; ++index)
 			{
                 var indunData = DataManager.Data_StageInstanceDungeon.Find(indunInfoList[index].ID);
-				if (indunData.DungeonType == DungeonType.NormalDungeon || indunData.DungeonType == DungeonType.Tutorial)
+				if (indunData.DungeonType == DungeonType.Normal || indunData.DungeonType == DungeonType.Tutorial)
 				{
 					continue;
 				}

@@ -23,7 +23,7 @@ public class SimpleHttpClientCommander : Singleton<SimpleHttpClientCommander>
 
 		// Registers the auth server endpoint before any send; SendToAuth relies on an Auth entry
 		// being present.
-		NetManager.instance.AddServerInfo(new HttpConnectServerInfo{serverType = ServerType.Auth, baseURL = "https://203.0.113.20:10500", osType = RuntimePlatform.Android});
+		NetManager.Instance.AddServerInfo(new HttpConnectServerInfo{serverType = ServerType.Auth, baseURL = "https://203.0.113.20:10500", osType = RuntimePlatform.Android});
 	}
 
 	void OnGUI()
@@ -47,7 +47,7 @@ public class SimpleHttpClientCommander : Singleton<SimpleHttpClientCommander>
 			NetManager.AESGame = new AESRijndaelManaged();	
 			C2S_Account_Info p = new C2S_Account_Info();
 			string guid = HTTP_PacketBase.Serialize(p, NetManager.AESSession);
-			NetManager.instance.SendToAuth(p);			
+			NetManager.Instance.SendToAuth(p);			
 		}
 
 		scroll = GUILayout.BeginScrollView(scroll);

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Utility;
 using InGame;
+using Vector3 = UnityEngine.Vector3;
 
 /// <summary>
 /// Holds at most one campfire, ship and hammer, plus lists of active coin and item drop groups.

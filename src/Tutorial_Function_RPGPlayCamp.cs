@@ -16,7 +16,7 @@ public class Tutorial_Function_RPGPlayCamp : Tutorial_Function
 		RPG_Player rpg = Singleton<GameManagerInterface>.Instance.GetRPGByDeckID(0);
 		// Camp mode is restarted only when the player is not already camping or its camp is idle;
 		// otherwise the step does nothing.
-		if(false == rpg.BattleInfo.createInfo.isCampMode || (rpg.BattleInfo.createInfo.isCampMode && InGameStates.IDLE == rpg.BattleState))
+		if(false == rpg.BattleInfo.createInfo.isCampMode || (rpg.BattleInfo.createInfo.isCampMode && BattleState.Playing == rpg.BattleState))
 		{
 			// Deck 0 is updated with the indun and recent stage before the camp starts, so the
 			// deck UI notified below shows the new stage.

@@ -21,6 +21,7 @@ public class Tutorial_Function_UIVisible : Tutorial_Function
 		HeroSwitch_Slot1,
 		HeroSwitch_Slot2,
 		HeroSwitch_Slot3,
+		Lobby_RightTop,
 	}
 
 	[SerializeField]

@@ -1,12 +1,12 @@
 using System;
 using NetCommon;
 using InGame;
-using IF;
 using Utility;
 using ExcelData;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using Vector3 = UnityEngine.Vector3;
 
 /// <summary>
 /// Holds every battle unit in two lists split by TeamType; anything not Left goes to the right
@@ -184,7 +184,7 @@ public class UnitManager : RPGController, IInitialize, IRelease
         }
     }
 
-    public void LoadUnitModel(TeamType teamType, bool autoStart)
+    public void LoadUnitModel(TeamType teamType, bool autoStart = true)
     {
         AUnitBattle[] array = null;
         if (TeamType.Left == teamType)

@@ -33,6 +33,7 @@ namespace ExcelData {
 		public TextAsset Text_LvStatTacticSkill;
 		public TextAsset Text_LvStatUnit;
 		public TextAsset Text_LvStatUnitSkill;
+		public TextAsset Text_LvStatMiscSkill;
 		public TextAsset Text_LvUpPrice;
 		public TextAsset Text_LvUpSummoner;
 		public TextAsset Text_Projectile;
@@ -272,6 +273,8 @@ namespace ExcelData {
 			Load_DoubleKey( ref Data_LvStatUnit, Text_LvStatUnit );
 			yield return 0;
 			Load_DoubleKey( ref Data_LvStatUnitSkill, Text_LvStatUnitSkill );
+			yield return 0;
+			Load_DoubleKey( ref Data_LvStatMiscSkill, Text_LvStatMiscSkill );
 			yield return 0;
 			Load_SingleKey( ref Data_LvUpSummoner, Text_LvUpSummoner );
 			yield return 0;

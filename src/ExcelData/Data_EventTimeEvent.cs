@@ -1,4 +1,5 @@
 using System;
+using NetCommon;
 namespace ExcelData
 {
     /// <summary>

@@ -78,7 +78,7 @@ namespace InGame
 	/// Controller bound to a single trigger; subclasses do their set-up in OnInitializeController.
 	/// </summary>
 	[System.Serializable]
-    public abstract class ATriggerController : Utility.IUpdateObject
+    public abstract class ATriggerController : IUpdateObject
     {
         protected abstract void OnInitializeController();
         public abstract void Pause();

@@ -202,7 +202,7 @@ namespace InGame
       this.Effect.Initialize(effectName);
     }
 
-    public virtual void LoadModel (bool autoStart)
+    public virtual void LoadModel (bool autoStart = true)
     {
     }
 

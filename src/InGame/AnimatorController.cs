@@ -97,7 +97,7 @@ namespace InGame
 				_animator.SetEnableAnimation( enable );
 				if( enable && Unit.IsAlive )
 				{
-					if ( Unit.Move.MoveState == MoveState.Idle )
+					if ( Unit.Move.MoveState == MoveState.Stop )
 					{
 						Play( AnimationType.Idle );
 					}

@@ -149,7 +149,7 @@ namespace InGame
         {
             if (!Enabled) { return; }
 			if (_camera == null){return;}
-            if (RPGPlayer.BattleState == BattleState.End) { return; }
+            if (RPGPlayer.BattleState == BattleState.StageEnd) { return; }
 
             if (_camMode == Mode.FollowTarget)
             {

@@ -6,7 +6,7 @@ namespace InGame
     /// Per-battle UI controller whose shared 3D UI root panel is created on first Init and
     /// destroyed on Release.
     /// </summary>
-    public class BattleUI : RPGController, Utility.IInitialize, Utility.IRelease
+    public class BattleUI : RPGController, IInitialize, IRelease
     {
         /// <summary>
         /// Static, so the last battle to call Init owns it, and any Release clears it for all

@@ -267,18 +267,17 @@ namespace InGame
 
 			_tick += timeDelta;
 
-			// Several ticks can fire in one frame, one per whole Tick interval elapsed. Only one
-			// interval is subtracted afterwards, so after a long frame the leftover can keep
-			// triggering extra ticks next frame.
+			// Several ticks can fire in one frame, one per whole Tick interval elapsed.
 			if ( _tick > _StatData.Tick )
 			{
-				for ( int i = 0, count = (int) (_tick / _StatData.Tick); i < count; ++i )
+				int count = (int) (_tick / _StatData.Tick);
+				for ( int i = 0; i < count; ++i )
 				{
 					CreateDotSkill();
 				}
 
 				// Keeping the remainder instead of zeroing it preserves the tick phase.
-				_tick -= _StatData.Tick;
+				_tick -= count * _StatData.Tick;
 			}
 		}
 		

@@ -111,7 +111,7 @@ namespace InGame
 	/// arg1 and arg2 are plain objects, so the signature does not fix what they hold for a given
 	/// eventType.
 	/// </summary>
-	public delegate void OnGameEvent( GameEvent eventType, RPG_Player rpg, object arg1, object arg2 );
+	public delegate void OnGameEvent( GameEvent eventType, RPG_Player rpg, object arg1 = null, object arg2 = null );
 
 	public enum TeamType
 	{

@@ -3,6 +3,7 @@ using ExcelData;
 using System;
 using Holoville.HOTween;
 using Utility;
+using Vector3 = UnityEngine.Vector3;
 
 namespace InGame
 {

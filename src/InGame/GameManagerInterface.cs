@@ -4,6 +4,7 @@ using System.Linq;
 using UnityEngine;
 using UnityLibrary.Log;
 using Utility;
+using Vector3 = UnityEngine.Vector3;
 
 namespace InGame
 {
@@ -365,7 +366,7 @@ namespace InGame
 				
 				// Players still waiting or already at stage end are skipped, so the swap is not
 				// applied there.
-				if (rpg.BattleStateController.CurState == BattleState.Wait || 
+				if (rpg.BattleStateController.CurState == BattleState.None || 
 				    rpg.BattleStateController.CurState == BattleState.StageEnd)
 				{
 					continue;
@@ -434,7 +435,7 @@ namespace InGame
 				RPG_Player rpg = _rpgList[i];
 				// Unlike HeroRebirth, only Wait is skipped, and only the first matching deck is
 				// changed.
-				if (rpg.BattleStateController.CurState == BattleState.Wait)
+				if (rpg.BattleStateController.CurState == BattleState.None)
 				{
 					continue;
 				}
@@ -460,7 +461,7 @@ namespace InGame
 		}
 
 
-		public virtual void PlayStage(int deckID, int indunID, int stageID, bool isHellMode, NetCommon.Hero_InfoList supportTeam)
+		public virtual void PlayStage(int deckID, int indunID, int stageID, bool isHellMode = false, NetCommon.Hero_InfoList supportTeam = null)
 		{
 			RPG_Player rpg = GetRPGByDeckID(deckID);
 			

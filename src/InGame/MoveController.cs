@@ -131,7 +131,7 @@ namespace InGame
         public void SetLineIndex(int lineIndex)
         {
             LineIndex = lineIndex;
-            if (AllyTeamType.Left == Unit.AllyTeam)
+            if (TeamType.Left == Unit.AllyTeam)
             {
                 // Left and right teams use separate line-center Y values but share the same line
                 // interval.
@@ -660,7 +660,7 @@ namespace InGame
             }
 
             var pos = Unit.LocalPos;
-            if (AllyTeamType.Left == Unit.AllyTeam)
+            if (TeamType.Left == Unit.AllyTeam)
             {
                 pos.x -= 1000;
             }
@@ -672,7 +672,7 @@ namespace InGame
 
             // Terror always flees toward the unit's own side: left team moves -X, right team moves
             // +X.
-            _dir.x = AllyTeamType.Left == Unit.AllyTeam ? -1 : 1;
+            _dir.x = TeamType.Left == Unit.AllyTeam ? -1 : 1;
             _dir.y = 0;
             _dir.z = 0;
             _dir.Normalize();

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityLibrary.AssetBundle;
 using System;
+using Vector3 = UnityEngine.Vector3;
 
 namespace InGame
 {

@@ -8,7 +8,7 @@ namespace InGame
     /// <summary>
     /// Base for battle subsystems, each tied to the RPG_Player that owns it.
     /// </summary>
-    public abstract class RPGController : Utility.IUpdateObject
+    public abstract class RPGController : IUpdateObject
 	{
         public RPG_Player RPGPlayer;
         public RPGController(RPG_Player player)

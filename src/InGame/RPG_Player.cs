@@ -1,6 +1,7 @@
 using Utility;
 using UnityEngine;
 using InGame;
+using Vector3 = UnityEngine.Vector3;
 
 namespace InGame
 {

@@ -125,7 +125,7 @@ namespace InGame
 				skill.Init(Unit, skillData, Unit.Data.SkillStatData[i]);
 				skill.ResetStartCoolTime();
 				_skillList.Add(skill);
-				if(unitSkillData.UnitSkillType == UnitSkillType.Default)
+				if(unitSkillData.UnitSkillType == UnitSkillType.UnitDefault)
 				{
 					// When several entries are Default, the last one loaded becomes DefaultSkill.
 					DefaultSkill = skill;

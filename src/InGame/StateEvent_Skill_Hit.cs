@@ -28,11 +28,10 @@ namespace InGame
 
 		private void Process(SkillHitInfo skill)
 		{
-			// The dead-unit early return only happens when logging is enabled; with logging off,
-			// processing continues for a dead unit.
-			if (Unit.EnableLog && !BattleUnit.IsAlive)
+			if (!BattleUnit.IsAlive)
 			{
-				Unit.Log(string.Format("StateEvent_Skill_Hit {0} But aleady dead", skill._SkillData.Id));
+				if (Unit.EnableLog)
+					Unit.Log(string.Format("StateEvent_Skill_Hit {0} But aleady dead", skill._SkillData.Id));
 				return;
 			}
 			BattleUnit.IsBattleState = true;
@@ -219,7 +218,7 @@ namespace InGame
 				}
 
 				// ※ 추가 공격 스킬은 레벨에 상관없이 lv은 무조건 1로 해야하며, 셋팅된 스킬 level은 무시한다.
-				ExcelData.Data_LvStatActiveSkill skillStatData = ExcelData.DataManager.Data_LvStatMiscSkill.Find(new ExcelData.TwoKey(id, 1));
+				ExcelData.Data_LvStatActiveSkill skillStatData = ExcelData.DataManager.Data_LvStatMiscSkill.Find(new ExcelData.TwoKey(int.Parse(id), 1));
 				if (skillStatData == null)
 				{
 					Debug.LogError(string.Format("[StateEvent_Skill_Hit] skill stat data cant find, id={0},lv={1}", id, 1));
@@ -271,7 +270,7 @@ namespace InGame
 
 		private void KnockbackMove(SkillHitInfo skill)
 		{
-			if (skill._SkillData.KnockbackDirection == ExcelData.KnockbackDirectionType.None)
+			if (skill._SkillData.KnockbackDirection == ExcelData.KnockbackDirectionType.PushFromCaster)
 			{
 				BattleUnit.Move.MoveKnockback(skill._SkillData.Knockback, skill.direction);
 			}

@@ -150,9 +150,9 @@ namespace InGame
 		  
 		private void SkillCancel(SkillUseInfo skill)
 		{
-			// Only NormalSkill, non-passive skills with an animation interrupt a skill already
+			// Only unit skills, non-passive and with an animation, interrupt a skill already
 			// playing.
-			if (skill._SkillData.SkillType != ExcelData.SkillType.NormalSkill)
+			if (skill._SkillData.SkillType != ExcelData.SkillType.Unit)
 				return;
 
 			ExcelData.Data_SkillUnit unitSkillData = skill._SkillData as ExcelData.Data_SkillUnit;

@@ -298,7 +298,7 @@ namespace InGame
             
             // Any movement at all, voluntary or forced, blocks casting, so a unit must be standing
             // still.
-            if(unit.Move.MoveState != MoveState.None)
+            if(unit.Move.MoveState != MoveState.Stop)
             {
                 return false;
             }
@@ -318,7 +318,7 @@ namespace InGame
             }
 
             // A provoked unit may cast only its Normal skill.
-            if(unit.Buff.IsBuffState(BuffStateType.Provoke) && unitSkill.UnitSkillType != UnitSkillType.Normal)
+            if(unit.Buff.IsBuffState(BuffStateType.Provoke) && unitSkill.UnitSkillType != UnitSkillType.UnitDefault)
             {
                 return false;
             }
@@ -410,7 +410,7 @@ namespace InGame
                 return false;
             }
             
-            if(unit.Move.MoveState != MoveState.None)
+            if(unit.Move.MoveState != MoveState.Stop)
             {
                 return false;
             }

@@ -3,6 +3,7 @@ using System.Collections;
 using Holoville.HOTween;
 using System;
 using Utility;
+using Vector3 = UnityEngine.Vector3;
 
 namespace InGame
 {

@@ -81,7 +81,7 @@ namespace InGame
 
       // Only the plain coin type uses the default data; every other type falls through to the boss
       // data.
-      if (type == DropCoinEntity.Type.Coin)
+      if (type == DropCoinEntity.Type.Monster)
         animData = Utility.Singleton<GameConstData>.Instance.CoinDropAnimationData_Default;
       else
         animData = Utility.Singleton<GameConstData>.Instance.CoinDropAnimationData_Boss;

@@ -5,6 +5,7 @@ using ExcelData;
 using InGame;
 using Utility;
 using System;
+using Vector3 = UnityEngine.Vector3;
 
 public static class UnitFactory
 {
@@ -336,7 +337,7 @@ public static class UnitFactory
 
 			// If several skills are of the Default type, the last one in the array becomes
 			// DefaultSkillData.
-			if (skillBasicData.UnitSkillType == SkillType.Default)
+			if (skillBasicData.UnitSkillType == UnitSkillType.UnitDefault)
 			{
 				data.DefaultSkillData = skillBasicData;
 			}
@@ -574,7 +575,7 @@ public static class UnitFactory
 			
 			data.SkillStatData.Add ( skillStat );
 			
-			if ( skillData.UnitSkillType == SkillType.Default )
+			if ( skillData.UnitSkillType == UnitSkillType.UnitDefault )
 			{
 				data.DefaultSkillData   = skillData;
 			}
@@ -741,7 +742,7 @@ public static class UnitFactory
 			// entries.
 			data.SkillStatData.Add(skillStat);
 
-			if (skillData.UnitSkillType == SkillType.Default)
+			if (skillData.UnitSkillType == UnitSkillType.UnitDefault)
 			{
 				data.DefaultSkillData = skillData;
 			}

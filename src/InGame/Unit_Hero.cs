@@ -199,7 +199,7 @@ namespace InGame
 
                 StatCalculator.Make(ref this.Data.Stat, this.Data.LV, this.Data.UnitData.Job);
             }
-            this.Data.BattlePower = Stat.CalcBattlePower(this.Data.Stat);
+            this.Data.BattlePower = NetCommon.Stat.CalcBattlePower(this.Data.Stat);
 
             if (EnableLog)
                 Log(string.Format("Update Stat = [{0}]", this.Data.Stat.ToString()));

@@ -48,7 +48,7 @@ namespace InGame
             Model.SetDefaultModel(_excelData.PrefabPath, () => {
                 
                 // 디버그용.
-                if(this.Entity.EntityNameCheck)
+                if(Entity.EntityNameCheck)
                 {
                     this.GameObject.name = string.Format("[Unit_Monster] id={0} ", Data.ID);
                     this.ModelObject.name = string.Format("[Model_Monster] res={0} ", Data.UnitData.PrefabPath);

@@ -59,11 +59,11 @@ namespace InGame
 
                 this.Shadow.LoadShadow(GameConstData.Instance.InGameCommonSetting.Res_ShadowCommon);
 
-                // Walk animation plays only if the unit may move and its move state is not
-                // NotMove.
+                // Walk animation plays only if the unit may move and it is already moving (not
+                // Stop).
                 if (StateLimitations.CanMove(this))
                 {
-                    if (this.Move.MoveState != MoveState.NotMove)
+                    if (this.Move.MoveState != MoveState.Stop)
                         this.Animation.Play(AnimationType.Walk);
                 }
 

@@ -4,6 +4,7 @@ using ExcelData;
 using System;
 using UnityEngine;
 using System.Collections.Generic;
+using Vector3 = UnityEngine.Vector3;
 
 namespace InGame
 {

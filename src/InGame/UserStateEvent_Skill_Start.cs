@@ -20,7 +20,7 @@ namespace InGame
             SkillUseInfo skill = (SkillUseInfo)arg;
             Data_SkillTactic userSkillData = skill._SkillData as Data_SkillTactic;
             // User-team skills face right and all others face left.
-            if ((int)skill._UnitBase.AllyTeam == (int)AllyTeam.User)
+            if ((int)skill._UnitBase.AllyTeam == (int)TeamType.Left)
             {
                 skill.direction = DirectionType.Right;
             }

@@ -59,7 +59,7 @@ namespace InGame
             if (skill._CameraSetting == null)
                 return;
             
-            if (skill._CameraSetting.Type != CameraSettingType.Shake)
+            if (skill._CameraSetting.Type != CameraShakeSetting.StartType.SkillStart)
                 return;
             
             Unit.RpgPlayer.Camera.Shake (skill._CameraSetting);

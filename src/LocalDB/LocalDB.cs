@@ -324,6 +324,7 @@ namespace LocalDB
 			public int exp;
 			public int coin;
 			public int hp;
+			public long nextHpRechargeTimeSec;
 			public int normalHammer;
 			public int advancedHammer;
 			
@@ -472,7 +473,7 @@ namespace NetCommon
 				// UUID; with no account created yet the stored data is the default one.
 				bool process = LocalDB.LocalDBManager.DB_ACCOUNT.data.UUID == info.UUID;
 				
-				return new S2C_Account_Info() {ErrorCodeEnum = process ? ErrorCode.Success : ErrorCode.NoCreatedAccountInDB};
+				return new S2C_Account_Info() {ErrorCodeEnum = process ? ErrorCode.Success : ErrorCode.Auth_Account_IsNotExist};
 			}
 			else if(packet.packetType == PacketType.Account_Create)
 			{
@@ -494,7 +495,7 @@ namespace NetCommon
 				
 				bool process = LocalDB.LocalDBManager.DB_ACCOUNT.data.UUID == login.UUID;
 				
-				return new S2C_Account_Login() {ErrorCodeEnum = process ? ErrorCode.Success : ErrorCode.NoCreatedAccountInDB  };
+				return new S2C_Account_Login() {ErrorCodeEnum = process ? ErrorCode.Success : ErrorCode.Auth_Account_IsNotExist  };
 			}		
 			else if(packet.packetType  == PacketType.GameServerInfo)
 			{

@@ -32,7 +32,7 @@ namespace NetCommon
         /// </summary>
         public S2C_Hero_Create() : base(PacketType.Hero_Create)
         {
-            ErrorCodeEnum = ErrorCode.Success;
+            ErrorCodeEnum = NetCommon.ErrorCode.Success;
         }
         /// <summary>
         /// 소환된 영웅 정보
@@ -64,7 +64,7 @@ namespace NetCommon
         public long r;
         public S2C_Hero_Death() : base(PacketType.Hero_Death)
         {
-            ErrorCodeEnum = ErrorCode.Success;
+            ErrorCodeEnum = NetCommon.ErrorCode.Success;
         }
         /// <summary>
         /// 영웅 ID
@@ -101,7 +101,7 @@ namespace NetCommon
         public List<ItemInfo> i = new List<ItemInfo>();
         public S2C_Hero_EquipmentEnchant() : base(PacketType.Hero_EquipmentEnchant)
         {
-            ErrorCodeEnum = ErrorCode.Success;
+            ErrorCodeEnum = NetCommon.ErrorCode.Success;
         }
         /// <summary>
         /// 영웅 ID
@@ -151,7 +151,7 @@ namespace NetCommon
         public int c;
         public S2C_Hero_EquipmentPromotion() : base(PacketType.Hero_EquipmentPromotion)
         {
-            ErrorCodeEnum = ErrorCode.Success;
+            ErrorCodeEnum = NetCommon.ErrorCode.Success;
         }
         /// <summary>
         /// 영웅 ID
@@ -189,7 +189,7 @@ namespace NetCommon
         public int i;
         public S2C_Hero_HpHeal() : base(PacketType.Hero_HpHeal)
         {
-            ErrorCodeEnum = ErrorCode.Success;
+            ErrorCodeEnum = NetCommon.ErrorCode.Success;
         }
         /// <summary>
         /// 영웅 ID
@@ -240,7 +240,7 @@ namespace NetCommon
         public int t3;
         public S2C_Hero_LevelUp() : base(PacketType.Hero_LevelUp)
         {
-            ErrorCodeEnum = ErrorCode.Success;
+            ErrorCodeEnum = NetCommon.ErrorCode.Success;
         }
         /// <summary>
         /// 영웅 ID
@@ -280,7 +280,7 @@ namespace NetCommon
         public int r;
         public S2C_Hero_RebirthByRuby() : base(PacketType.Hero_RebirthByRuby)
         {
-            ErrorCodeEnum = ErrorCode.Success;
+            ErrorCodeEnum = NetCommon.ErrorCode.Success;
         }
         /// <summary>
         /// 영웅 Id
@@ -308,7 +308,7 @@ namespace NetCommon
         public int p;
         public S2C_Hero_RebirthByTime() : base(PacketType.Hero_RebirthByTime)
         {
-            ErrorCodeEnum = ErrorCode.Success;
+            ErrorCodeEnum = NetCommon.ErrorCode.Success;
         }
         /// <summary>
         /// 영웅 Id
@@ -339,7 +339,7 @@ namespace NetCommon
         public int c4;
         public S2C_Hero_ReincarnationByRuby() : base(PacketType.Hero_ReincarnationByRuby)
         {
-            ErrorCodeEnum = ErrorCode.Success;
+            ErrorCodeEnum = NetCommon.ErrorCode.Success;
         }
         /// <summary>
         /// 영웅 Id
@@ -392,7 +392,7 @@ namespace NetCommon
         public int h2;
         public S2C_Hero_ReincarnationByTime() : base(PacketType.Hero_ReincarnationByTime)
         {
-            ErrorCodeEnum = ErrorCode.Success;
+            ErrorCodeEnum = NetCommon.ErrorCode.Success;
         }
         /// <summary>
         /// 영웅 Id
@@ -429,7 +429,7 @@ namespace NetCommon
         public int c4;
         public S2C_Hero_ReincarnationCompleteByRuby() : base(PacketType.Hero_ReincarnationCompleteByRuby)
         {
-            ErrorCodeEnum = ErrorCode.Success;
+            ErrorCodeEnum = NetCommon.ErrorCode.Success;
         }
         /// <summary>
         /// 영웅 Id
@@ -469,7 +469,7 @@ namespace NetCommon
         public int c2;
         public S2C_Hero_ReincarnationCompleteByTime() : base(PacketType.Hero_ReincarnationCompleteByTime)
         {
-            ErrorCodeEnum = ErrorCode.Success;
+            ErrorCodeEnum = NetCommon.ErrorCode.Success;
         }
         /// <summary>
         /// 영웅 Id
@@ -561,7 +561,7 @@ namespace NetCommon
         public int m10;
         public S2C_InitializeLoading() : base(PacketType.InitializeLoading)
         {
-            ErrorCodeEnum = ErrorCode.Success;
+            ErrorCodeEnum = NetCommon.ErrorCode.Success;
         }
         /// <summary>
         /// 경험치
@@ -704,7 +704,7 @@ namespace NetCommon
         public ItemInfo g = new ItemInfo();
         public S2C_Item_Sell() : base(PacketType.Item_Sell)
         {
-            ErrorCodeEnum = ErrorCode.Success;
+            ErrorCodeEnum = NetCommon.ErrorCode.Success;
         }
         /// <summary>
         /// 판매한 아이템 정보
@@ -739,7 +739,7 @@ namespace NetCommon
         public List<ItemInfo> i = new List<ItemInfo>();
         public S2C_Mail_AcceptGift() : base(PacketType.Mail_AcceptGift)
         {
-            ErrorCodeEnum = ErrorCode.Success;
+            ErrorCodeEnum = NetCommon.ErrorCode.Success;
         }
         /// <summary>
         /// 획득한 우편 시리얼 번호
@@ -852,7 +852,7 @@ namespace NetCommon
         public List<MailInfo> i = new List<MailInfo>();
         public S2C_Mail_List() : base(PacketType.Mail_List)
         {
-            ErrorCodeEnum = ErrorCode.Success;
+            ErrorCodeEnum = NetCommon.ErrorCode.Success;
         }
         [Newtonsoft.Json.JsonIgnore]
         public List<MailInfo> InfoList { get { return i; } set { i = value; } }
@@ -878,7 +878,7 @@ namespace NetCommon
         public string v = string.Empty;
         public S2C_Mail_Read() : base(PacketType.Mail_Read)
         {
-            ErrorCodeEnum = ErrorCode.Success;
+            ErrorCodeEnum = NetCommon.ErrorCode.Success;
         }
         /// <summary>
         /// 읽은 우편 시리얼 번호
@@ -911,7 +911,7 @@ namespace NetCommon
         public List<QuestInfo> ii = new List<QuestInfo>();
         public S2C_Quest_Complete() : base(PacketType.Quest_Complete)
         {
-            ErrorCodeEnum = ErrorCode.Success;
+            ErrorCodeEnum = NetCommon.ErrorCode.Success;
         }
         /// <summary>
         /// 완료한 퀘스트 ID
@@ -967,7 +967,7 @@ namespace NetCommon
         public List<ItemInfo> i = new List<ItemInfo>();
         public S2C_Quest_Complete_Daily() : base(PacketType.Quest_Complete_Daily)
         {
-            ErrorCodeEnum = ErrorCode.Success;
+            ErrorCodeEnum = NetCommon.ErrorCode.Success;
         }
         /// <summary>
         /// 완료한 퀘스트 ID
@@ -1023,7 +1023,7 @@ namespace NetCommon
         public int m4;
         public S2C_Recharge_CoinByRuby() : base(PacketType.Recharge_CoinByRuby)
         {
-            ErrorCodeEnum = ErrorCode.Success;
+            ErrorCodeEnum = NetCommon.ErrorCode.Success;
         }
         /// <summary>
         /// 코인 구매 후 소유하게 된 코인
@@ -1052,7 +1052,7 @@ namespace NetCommon
         public int g;
         public S2C_Recharge_HpByRuby() : base(PacketType.Recharge_HpByRuby)
         {
-            ErrorCodeEnum = ErrorCode.Success;
+            ErrorCodeEnum = NetCommon.ErrorCode.Success;
         }
         /// <summary>
         /// 체력 구매 후 남은 루비
@@ -1076,7 +1076,7 @@ namespace NetCommon
         public int g;
         public S2C_Recharge_HpByTime() : base(PacketType.Recharge_HpByTime)
         {
-            ErrorCodeEnum = ErrorCode.Success;
+            ErrorCodeEnum = NetCommon.ErrorCode.Success;
         }
         /// <summary>
         /// 다음 체력 회복전까지 남은 초단위 시간
@@ -1098,7 +1098,7 @@ namespace NetCommon
         public int g2;
         public S2C_Recharge_RubyByCash() : base(PacketType.Recharge_RubyByCash)
         {
-            ErrorCodeEnum = ErrorCode.Success;
+            ErrorCodeEnum = NetCommon.ErrorCode.Success;
         }
         [Newtonsoft.Json.JsonIgnore]
         public int Ruby { get { return g2; } set { g2 = value; } }
@@ -1113,7 +1113,7 @@ namespace NetCommon
         public string b = string.Empty;
         public S2C_Recharge_RubyByCash_DevelopPayload() : base(PacketType.Recharge_RubyByCash_DevelopPayload)
         {
-            ErrorCodeEnum = ErrorCode.Success;
+            ErrorCodeEnum = NetCommon.ErrorCode.Success;
         }
         [Newtonsoft.Json.JsonIgnore]
         public string DevelopPayload { get { return b; } set { b = value; } }
@@ -1138,7 +1138,7 @@ namespace NetCommon
         public long ss;
         public S2C_Rune_TablePop() : base(PacketType.Rune_TablePop)
         {
-            ErrorCodeEnum = ErrorCode.Success;
+            ErrorCodeEnum = NetCommon.ErrorCode.Success;
         }
         /// <summary>
         /// 보유하고 있는 코인

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using ExcelData;
 using UnityEngine;
+using ResultCode = NetCommon.ErrorCode;
 
 namespace NetCommon
 {

@@ -1,5 +1,4 @@
 using System;
-using SchoolMentPacket;
 using Newtonsoft.Json;
 
 namespace NetCommon

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using SchoolMentPacket;
 using Newtonsoft.Json;
 
 namespace NetCommon

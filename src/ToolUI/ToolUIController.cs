@@ -27,11 +27,11 @@ namespace ToolUI
 
         public void OnGameEvent(GameEvent eventType, InGame.RPG_Player rpg, object arg1, object arg2)
         {
-            if (eventType == GameEvent.PlayStart)
+            if (eventType == GameEvent.StartStage)
             {
                 _isPlay = true;
                 // Replaces the screen only when the type differs, so a running in-game screen
-                // keeps its state across repeated PlayStart events.
+                // keeps its state across repeated StartStage events.
                 if (currentUI.GetType() != typeof(ToolUI_InGame))
                 {
                     currentUI = new ToolUI_InGame();

@@ -102,8 +102,7 @@ namespace ToolUI
 
 			Tactic_InfoList tacticData = NetDataContainer.Tactic_InfoList;
 			tacticData.InfoList.Clear();
-			// slotList collects the first four tactic IDs in table order, but it is never written
-			// back to tacticData.SlotList.
+			// slotList collects the first four tactic IDs in table order for tacticData.SlotList.
 			List<int> slotList = new List<int>();
 			var tacticEnum = ExcelData.DataManager.Data_SkillTactic.GetEnumerator();
 			while(tacticEnum.MoveNext())
@@ -119,6 +118,7 @@ namespace ToolUI
 				if (slotList.Count < 4)
 					slotList.Add(excelData.Id);
 			}
+			tacticData.SlotList = slotList.ToArray();
 
 			Deck_InfoList heroDeck = NetDataContainer.Deck_InfoList;
 			heroDeck.DeckInfoList.Clear();
@@ -660,13 +660,13 @@ namespace ToolUI
 
 					// Any listed skill of another type fails the check, even when a NOMAL skill is
 					// also present.
-					if (skillExcelData.SkillType != ExcelData.SkillType.UNIT)
+					if (skillExcelData.SkillType != ExcelData.SkillType.Unit)
 					{
 						Debug.LogError(string.Format("Skill Data id:{0}, is not normal skill Type", skillID));
 						return false;
 					}
 
-					if (skillExcelData.UnitSkillType == UnitSkillType.NOMAL)
+					if (skillExcelData.UnitSkillType == ExcelData.UnitSkillType.UnitDefault)
 					{
 						isCheckedDefaultSkill = true;
 					}

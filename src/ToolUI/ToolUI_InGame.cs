@@ -168,7 +168,7 @@ namespace ToolUI
             if (GUILayout.Button("s10"))
             {
                 DeckInfo deckInfo = NetDataContainer.GetDeckInfo(rpgPlayer.DeckID);
-                deckInfo.SetRecentStageID(deckInfo.IndunID, rpgPlayer.BattleInfo.stageData.BGM_SoundID += 9);
+                deckInfo.SetRecentStageID(deckInfo.IndunID, rpgPlayer.BattleInfo.stageData.StageId + 9);
 
                 rpgPlayer.BattleInfo.waveCount = rpgPlayer.BattleInfo.WaveCountTotal;
                 List<AUnitBattle> targetList = rpgPlayer.UnitManager.GetAliveList(TeamType.Right);

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using ExcelData;
-using Item;
 using NetCommon;
-using UserInventory;
 
 namespace UI
 {

@@ -23,7 +23,7 @@ namespace UI
                     new ExcelData.TwoKey(info.ID, rein)
                 );
 
-            if (type == ExcelData.ReincarnationPassiveType.Active)
+            if (type == ExcelData.ReincarnationPassiveType.Offensive)
             {
                 passive= ExcelData.DataManager.Data_ReincarnationHeroPassiveSkill
                     .Find(

@@ -14,7 +14,7 @@ namespace UI
         {
             return Calculate(info, count, info.LV, info.LV, GetTooltip(info.ID));
         }
-        public static System.Collections.Generic.List<TooltipData> LevelUp(NetCommon.TacticInfo info, int count)
+        public static System.Collections.Generic.List<TooltipData> LevelUp(NetCommon.TacticInfo info, int count = -1)
         {
             // value2 holds the next level's figures so the tooltip can show the change. This
             // relies on GetAbility giving data for LV+1.

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using ExcelData;
-using Item;
 using NetCommon;
-using UserInventory;
 
 namespace UI
 {

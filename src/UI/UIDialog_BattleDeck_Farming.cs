@@ -6,6 +6,7 @@ namespace UI
 	using System;
 	using UnityEngine;
 	using Utility;
+	using Vector3 = UnityEngine.Vector3;
 
 	[UIDialogPath(DialogResType.Resources, "Dialog/Dlg_Lobby_BattleDeck/UIDialog_BattleDeck_Farming")]
 	public class UIDialog_BattleDeck_Farming : UIDialogBase

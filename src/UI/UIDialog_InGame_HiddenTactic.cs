@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using ExcelData;
 using InGame;
 using NetCommon;
-using SimpleEngine;
 using UnityEngine;
 using Utility;
 

@@ -4,7 +4,7 @@ using UnityEngine;
 using NetCommon;
 using Utility;
 using ExcelData;
-using TalkContentLoader;
+using Vector3 = UnityEngine.Vector3;
 
 namespace UI
 {

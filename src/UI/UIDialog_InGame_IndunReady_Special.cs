@@ -4,6 +4,7 @@ using UnityEngine;
 using NetCommon;
 using Utility;
 using ExcelData;
+using Vector3 = UnityEngine.Vector3;
 
 namespace UI
 {

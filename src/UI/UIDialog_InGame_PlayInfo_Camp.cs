@@ -1,5 +1,6 @@
 using ExcelData;
 using System;
+using NetCommon;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -210,7 +211,7 @@ namespace UI
             }
 
             ExcelData.Data_StageInstanceDungeon data = ExcelData.DataManager.Data_StageInstanceDungeon.Find(_deckInfo.IndunID);
-            if (data.DungeonType == DungeonType.NormalMap)
+            if (data.DungeonType == DungeonType.Normal)
             {
                 if (NetCommon.StateChecker.IsStageLock(_deckInfo.IndunID, _deckInfo.RecentStageID))
                 {

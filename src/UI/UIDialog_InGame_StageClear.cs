@@ -55,7 +55,7 @@ namespace UI
             _Button_WorldMap.gameObject.SetActive(false);
             _Button_Retry.gameObject.SetActive(false);
 
-            if (_DataIndun.DungeonType == ExcelData.DungeonType.NormalMap || _DataIndun.DungeonType == ExcelData.DungeonType.Tutorial)
+            if (_DataIndun.DungeonType == ExcelData.DungeonType.Normal || _DataIndun.DungeonType == ExcelData.DungeonType.Tutorial)
             {
                 if(_IsHellMode)
                 {
@@ -88,7 +88,7 @@ namespace UI
         public void OnButton_Camp()
         {
             ExcelData.Data_StageInstanceDungeon data = ExcelData.DataManager.Data_StageInstanceDungeon.Find(_DeckInfo.IndunID);
-            if (data.DungeonType == ExcelData.DungeonType.NormalMap || data.DungeonType == ExcelData.DungeonType.Tutorial)
+            if (data.DungeonType == ExcelData.DungeonType.Normal || data.DungeonType == ExcelData.DungeonType.Tutorial)
             {
                 // Moves to the next stage, capped at the stage count. For example, with 10 stages,
                 // stage 10 stays at 10.
@@ -101,7 +101,7 @@ namespace UI
         public void OnButton_NextStage()
         {
             ExcelData.Data_StageInstanceDungeon data = ExcelData.DataManager.Data_StageInstanceDungeon.Find(_DeckInfo.IndunID);
-            if (data.DungeonType == ExcelData.DungeonType.NormalMap || data.DungeonType == ExcelData.DungeonType.Tutorial)
+            if (data.DungeonType == ExcelData.DungeonType.Normal || data.DungeonType == ExcelData.DungeonType.Tutorial)
             {
                 // Uses the same cap as the camp button, so on the last stage next stage replays
                 // stage StageCount.

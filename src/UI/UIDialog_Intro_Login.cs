@@ -1,7 +1,6 @@
 using NetCommon;
 using NetCommon.Client;
 using UnityEngine;
-using UserInventory;
 using UI;
 
 namespace UI

@@ -4,7 +4,6 @@ using NetCommon;
 using System;
 using UI;
 using UnityLibrary.AssetBundle;
-using UserInventory;
 
 namespace UI
 {
@@ -63,7 +62,7 @@ namespace UI
             {
                 mode = AssetBundleManager.AssetURLInfo.Mode.QA;
             }
-            else if (info2.serviceType == ServiceType.Development       )
+            else if (info2.serviceType == ServiceType.Develope       )
             {
                  mode = AssetBundleManager.AssetURLInfo.Mode.Development; 
             }               
@@ -75,7 +74,7 @@ namespace UI
             Debug.Log("어셋번들 매니저 생성 ver= "+strVersion);
             GameApplication.Instance.CreateAssetBundle(strVersion, mode, platform, ()=>
             {
-                int Version = UserInventory.LocalSave.UserInfoData.BuildVersion;
+                int Version = LocalSave.UserInfoData.BuildVersion;
                 if(sessionInfo.BuildVersion != Version)
                 {
                     ShowWifiCheckPopup();

@@ -1,4 +1,5 @@
 using UnityEngine;
+using NetCommon;
 using InGame;
 
 namespace UI

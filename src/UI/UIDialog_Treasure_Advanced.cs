@@ -226,7 +226,7 @@ namespace UI
 
             // The guide step presses the hammer draw for the player, so the same balance check
             // applies.
-            if (guideUIEvent == UI.Contents_Guide.GuideUIEvent.UIEvent_4001_OnButton_UseAdvanced)
+            if (guideUIEvent == Contents_Guide.GuideUIEvent.UIEvent_4001_OnButton_UseAdvanced)
             {
 				OnButton_Buy10Advanced();
             }

@@ -78,8 +78,8 @@ namespace UI
                     continue;
                 }
                 var tableItem = DataManager.GetItem<Data_Item>(new TwoKey(listItem[i].ID, listItem[i].Grade));
-                // Items of type None are listed together with tactic fragments.
-                if (tableItem.Type == ItemType.None || tableItem.Type == ItemType.TacticFragment)
+                // Hero fragments are listed together with tactic fragments.
+                if (tableItem.Type == ItemType.HeroFragment || tableItem.Type == ItemType.TacticFragment)
                 {
                     _ItemInfoList.Add(listItem[i]);
                 }

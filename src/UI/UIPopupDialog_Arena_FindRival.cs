@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using ExcelData;
 using NetCommon;
 using Utility;
+using Vector3 = UnityEngine.Vector3;
 
 namespace UI
 {

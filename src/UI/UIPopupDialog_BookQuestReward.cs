@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using NetCommon;
-using NetCommand;
-using DataEnum;
 using UnityEngine;
 
 namespace UI

@@ -1,6 +1,5 @@
 using UnityEngine;
 using ExcelData;
-using Contents_Game;
 
 namespace UI
 {

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
 using ExcelData;
-using Contents_Tutorial;
-using Contents_Game;
 
 namespace UI
 {

@@ -1,7 +1,5 @@
 using UnityEngine;
 using ExcelData;
-using Contents_Tutorial;
-using Contents_Game;
 
 namespace UI
 {

@@ -491,7 +491,7 @@ namespace UI
         private void UpdateHeroReincarnationInfo()
         {
             var data = DataManager.Data_ReincarnationHeroPassiveSkill.Find(_HeroInfo.ReincarnationSelectedPassive);
-            if (data.PassiveType == ReincarnationPassiveType.Normal)
+            if (data.PassiveType == ReincarnationPassiveType.Offensive)
             {
                 _Label_Reincarnation_PassiveType.text = DataManager.GetString("IDS_Reincarnation_title_5");
             }

@@ -2,7 +2,6 @@ using System.Text;
 using ExcelData;
 using NetCommon;
 using UnityEngine;
-using Contents_Alarm = UI.Contents_Alarm;
 
 namespace UI
 {

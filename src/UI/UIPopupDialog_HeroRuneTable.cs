@@ -4,6 +4,7 @@ using System.Text;
 using NetCommon;
 using ExcelData;
 using Utility;
+using Vector3 = UnityEngine.Vector3;
 
 namespace UI
 {

@@ -4,7 +4,6 @@ using System.Text;
 using ExcelData;
 using NetCommon;
 using UnityEngine;
-using DataEnum;
 
 
 namespace UI

@@ -1,4 +1,3 @@
-using Common;
 using ExcelData;
 using NetCommon;
 using System.Collections.Generic;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using NetCommon;
 using System;
 using System.Collections.Generic;
 
@@ -195,7 +196,7 @@ namespace UI
 		private List<ExcelData.Data_SkillTactic> MakeWareHouseItemList()
 		{
 			var items = TacticListGenerator.All(false);
-			List<ExcelData.Data_SkillTactic> ownItems = TacticListGenerator.OwnedTactic(items, include:true);
+			List<ExcelData.Data_SkillTactic> ownItems = TacticListGenerator.OwnedTactic(items, removeList:true);
 			
 			ownItems.Sort(new Sort_Tactic_Lv());
 			

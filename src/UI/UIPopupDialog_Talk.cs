@@ -1,5 +1,3 @@
-using SingleTable;
-using Common;
 using ExcelData;
 using UnityEngine;
 
@@ -25,7 +23,7 @@ namespace UI
         /// <summary>
         /// One line is picked at random from the talk entry's strings; the list must not be empty.
         /// </summary>
-        public void ShowTalk(UITalkInfoList.TalkInfo info, bool isPoolObject)
+        public void ShowTalk(UITalkInfoList.TalkInfo info, bool isPoolObject = false)
         {
             int talkIndex = Random.Range(0, info.stringTableID.Count);
             ShowTalk(DataManager.GetString(info.stringTableID[talkIndex]), info.duration, info.delay, info.resetScale, isPoolObject);

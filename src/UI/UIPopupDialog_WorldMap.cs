@@ -5,6 +5,7 @@ using NetCommon;
 using UnityEngine;
 using Utility;
 using InGame;
+using Vector3 = UnityEngine.Vector3;
 
 
 namespace UI

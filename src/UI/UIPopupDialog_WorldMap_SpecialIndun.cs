@@ -2,7 +2,6 @@ using System;
 using ExcelData;
 using NetCommon;
 using UnityEngine;
-using DataEnum;
 
 namespace UI
 {

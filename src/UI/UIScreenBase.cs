@@ -1,4 +1,3 @@
-using UI.Common;
 using System;
 using UnityEngine;
 

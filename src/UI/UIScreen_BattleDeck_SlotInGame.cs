@@ -206,7 +206,7 @@ namespace UI
             {
                 // Only clear-type and ruby endings show the clear popup. Any other farming end
                 // type leaves the current panels as they are.
-                if (res.FarmingEndType == FarmingEndType.ByClear || res.FarmingEndType == FarmingEndType.Ruby)
+                if (res.FarmingEndType == FarmingEndType.TimeOver || res.FarmingEndType == FarmingEndType.Ruby)
                 {
                     Data_StageInstanceDungeon dungeonData = DataManager.Data_StageInstanceDungeon.Find(_DeckInfo.IndunID);
 
@@ -225,7 +225,7 @@ namespace UI
             // no talk.
             if (dungeonData.DungeonType == DungeonType.Normal)
             {
-                if (res.RescueRewardType == S2C_Deck_Indun_Stage_Complete.RescueType.SimpleMan)
+                if (res.RescueRewardType == S2C_Deck_Indun_Stage_Complete.RescueType.NormalMan)
                 {
                     PlayTalk(Utility.Singleton<GameConstData>.Instance.UITalkInfoList.Hero_Rescue_Man);
                 }

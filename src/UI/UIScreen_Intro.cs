@@ -73,7 +73,7 @@ namespace UI
 
 		protected override void OnStartUI()
 		{
-			UI.ContentsController.InitNetworkPopoup();
+			ContentsController.InitNetworkPopoup();
 
 			if (Data_StringTable == null || Data_StringTable.Count() <= 0)
 				Load_SingleKey<Data_StringTable>(ref Data_StringTable, _Text_IntroStringTable);
@@ -226,9 +226,9 @@ namespace UI
 			testGUI = "4 : patch start";
 			this.ciAnimationFinished = true;
 
-			// Patching starts only after a session reply with ErrorCode.OK has been received.
+			// Patching starts only after a session reply with ErrorCode.Success has been received.
 			if (this.ciAnimationFinished && this.res_sessionConnect != null &&
-				this.res_sessionConnect.ErrorCodeEnum == ErrorCode.OK)
+				this.res_sessionConnect.ErrorCodeEnum == ErrorCode.Success)
 			{
 				ShowDlg<UIDialog_Intro_Patch>("UIDialog_Intro_Patch", true);
 			}
@@ -315,7 +315,7 @@ namespace UI
 			{
 				assetBundleMode = AssetBundleManager.AssetURLInfo.Mode.QA;
 			}
-			else if (serverInfo.serviceType == ServiceType.Development)
+			else if (serverInfo.serviceType == ServiceType.Develope)
 			{
 				assetBundleMode = AssetBundleManager.AssetURLInfo.Mode.Development;
 			}

@@ -4,10 +4,7 @@ using UI;
 using NetCommon;
 using InGame;
 using System.Collections.Generic;
-using Guide;
 using System;
-using Payment;
-using NetIF;
 
 namespace UI {
     /// <summary>

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using ExcelData;
-using Oneway;
 
 namespace UI
 {

@@ -85,8 +85,7 @@ namespace UI
 			
 			UpdateButtonPressState(3);
 
-			// This dialog is loaded by a name that differs from its type name.
-			this.ShowDlg<UIDialog_Warehouse_FragmentItemList>("UIDialog_Bag_FragmentItemList", false, (dlg) => {
+			this.ShowDlg<UIDialog_Warehouse_FragmentItemList>("UIDialog_Warehouse_FragmentItemList", false, (dlg) => {
 				_UIDialog_Warehouse_FragmentItemList = dlg;
 				_UIDialog_Warehouse_FragmentItemList.InitInfo();
 			});

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using ClientCommon;
 using NetCommon;
 
 namespace UI

@@ -1,13 +1,8 @@
 using System;
 using System.Collections.Generic;
 using ExcelData;
-using SimpleEngine;
-using SimpleEngine.Digit;
-using SimpleEngine.IO;
 using NetCommon;
-using AccountBookData;
 using Utility;
-using Packet;
 using UI;
 using InGame;
 using UnityEngine;

@@ -1,11 +1,6 @@
 using ExcelData;
-using SimpleEngine;
-using SimpleEngine.Digit;
-using SimpleEngine.IO;
 using NetCommon;
-using AccountBookData;
 using Utility;
-using Packet;
 using UI;
 using UnityEngine;
 

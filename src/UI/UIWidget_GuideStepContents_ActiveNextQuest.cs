@@ -3,7 +3,6 @@ using UnityEngine;
 using NetCommon;
 using NetCommon.Client;
 using ExcelData;
-using Contents_Tutorial;
 
 namespace UI
 {

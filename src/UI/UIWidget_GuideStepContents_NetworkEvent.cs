@@ -4,7 +4,6 @@ using NetCommon;
 using NetCommon.Client;
 using ExcelData;
 using System.Collections.Generic;
-using Contents_Tutorial;
 
 namespace UI
 {

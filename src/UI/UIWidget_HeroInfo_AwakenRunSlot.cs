@@ -195,7 +195,7 @@ namespace UI
             return isBingoState;
         }
 
-        public void SetState(SlotAnimState state, System.Action<AnimationClip> onComplete)
+        public void SetState(SlotAnimState state, System.Action<AnimationClip> onComplete = null)
         {
             // Only one animation wait runs at a time; a new state cancels the pending callback of
             // the last one.

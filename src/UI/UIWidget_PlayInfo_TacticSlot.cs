@@ -1,11 +1,9 @@
 using System.Collections.Generic;
 using UnityEngine;
 using ExcelData;
-using NetLoginData;
 using Utility;
-using DataSerialize;
 using InGame;
-using TNetSdk;
+using Vector3 = UnityEngine.Vector3;
 
 namespace UI
 {

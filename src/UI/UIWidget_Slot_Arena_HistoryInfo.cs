@@ -1,4 +1,5 @@
 using System;
+using NetCommon;
 using UnityEngine;
 
 namespace UI

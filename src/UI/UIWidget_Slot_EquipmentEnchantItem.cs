@@ -89,7 +89,7 @@ namespace UI
         /// </summary>
         public void OnButton_ItemInfo()
         {
-            UIScreen_Popup.Show<UIPopupDialog_ItemInfo>("UIPopupDialog_ItemInfo ", false, (dlg) =>
+            UIScreen_Popup.Show<UIPopupDialog_ItemInfo>("UIPopupDialog_ItemInfo", false, (dlg) =>
             {
                 dlg.InitItemInfo(_ItemID, _ItemGrade);
             });

@@ -134,11 +134,11 @@ namespace UI
             }
             if (null != _FragmentIcon)
             {
-                // The fragment marker is shown only for Piece and TacticFragment items, each with
+                // The fragment marker is shown only for HeroFragment and TacticFragment items, each with
                 // its own sprite.
-                _FragmentIcon.gameObject.SetActive(_DataItem.Type == ExcelData.ItemType.Piece ||
+                _FragmentIcon.gameObject.SetActive(_DataItem.Type == ExcelData.ItemType.HeroFragment ||
                     _DataItem.Type == ExcelData.ItemType.TacticFragment);
-                if (_DataItem.Type == ExcelData.ItemType.Piece)
+                if (_DataItem.Type == ExcelData.ItemType.HeroFragment)
                 {
                     _FragmentIcon.spriteName = "icon_piece";
                     _FragmentIcon.SetDirty();

@@ -71,9 +71,9 @@ namespace UI
 			// With no first item, the fragment marker stays as it last was.
 			if (null != _FragmentIcon && _DataItemFirst != null)
 			{
-				_FragmentIcon.gameObject.SetActive(_DataItemFirst.Type == ExcelData.ItemType.Piece ||
+				_FragmentIcon.gameObject.SetActive(_DataItemFirst.Type == ExcelData.ItemType.HeroFragment ||
 				                                   _DataItemFirst.Type == ExcelData.ItemType.TacticFragment);
-				if (_DataItemFirst.Type == ExcelData.ItemType.Piece)
+				if (_DataItemFirst.Type == ExcelData.ItemType.HeroFragment)
 				{
 					_FragmentIcon.spriteName = "icon_piece";
 					_FragmentIcon.SetDirty();

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using NetCommon;
 using ExcelData;
-using NetCommand;
 using InGame;
 using Utility;
 using UnityEngine;

@@ -160,7 +160,7 @@ namespace UI
             }
         }
 
-        public static void SetSprite(UISprite sp, string spriteName, bool resetSize)
+        public static void SetSprite(UISprite sp, string spriteName, bool resetSize = false)
         {
             if (null == sp)
                 return;
@@ -172,7 +172,7 @@ namespace UI
 			
 			sp.SetDirty();
         }
-        public static void SetBigSprite(UITexture sp, string resPath, bool resetSize)
+        public static void SetBigSprite(UITexture sp, string resPath, bool resetSize = false)
         {
             if (null == sp)
                 return;

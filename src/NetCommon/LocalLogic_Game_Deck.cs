@@ -1,0 +1,482 @@
+using System;
+using System.Collections.Generic;
+using ExcelData;
+using LocalDB;
+
+namespace NetCommon
+{
+	//덱, 던전 스테이지, 파밍, 입장권, 체력 충전
+	public static partial class LocalLogic_Game
+	{
+		static DB_DECK.DATASET FindDeck(int deckID)
+		{
+			return LocalDBManager.DB_DECK.dataList.ContainsKey(deckID) ? LocalDBManager.DB_DECK.dataList[deckID] : null;
+		}
+		
+		/// <summary>
+		/// The stored stage record (normal or hell list); created on request, with the table's ticket
+		/// count, as AddStagePlayCount does.
+		/// </summary>
+		static StageInfo GetStage(int indunID, int stageID, bool isHell, bool create)
+		{
+			DB_INDUN.DATASET indun = LocalDBManager.DB_INDUN.Find(indunID);
+			if(indun == null)
+			{
+				if(create == false)
+				{
+					return null;
+				}
+				LocalDBManager.DB_INDUN.Add(indunID);
+				indun = LocalDBManager.DB_INDUN.Find(indunID);
+			}
+			
+			Dictionary<int, StageInfo> list = isHell ? indun.stageHellInfoList : indun.stageInfoList;
+			if(list.ContainsKey(stageID))
+			{
+				return list[stageID];
+			}
+			if(create == false)
+			{
+				return null;
+			}
+			
+			StageInfo stage = new StageInfo();
+			stage.ID = stageID;
+			stage.IsHell = isHell;
+			Data_StageInfoBase data = GetStageData(indunID, stageID, isHell);
+			stage.RemainTicketCount = data == null ? 0 : data.LimitPlayCount;
+			list.Add(stageID, stage);
+			return stage;
+		}
+		
+		static Data_StageInfoBase GetStageData(int indunID, int stageID, bool isHell)
+		{
+			if(isHell)
+			{
+				return DataManager.Data_StageInfo_NormalHell.Find(new TwoKey(indunID, stageID), false);
+			}
+			return DataManager.DB_Stage.Find(new TwoKey(indunID, stageID), false);
+		}
+		
+		/// <summary>
+		/// Hell stages and every dungeon that is not Normal count tickets.
+		/// </summary>
+		static bool UsesTicket(int indunID, bool isHell)
+		{
+			if(isHell)
+			{
+				return true;
+			}
+			Data_StageInstanceDungeon dungeon = DataManager.Data_StageInstanceDungeon.Find(indunID, false);
+			return dungeon != null && dungeon.DungeonType != DungeonType.Normal;
+		}
+		
+		static S2C_Deck_Unlock Deck_Unlock(C2S_Deck_Unlock req)
+		{
+			S2C_Deck_Unlock res = new S2C_Deck_Unlock();
+			Data_DeckUnlock data = DataManager.Data_DeckUnlock.Find(req.DeckID, false);
+			if(data == null || FindDeck(req.DeckID) != null)
+			{
+				return Fail(res, ErrorCode.Deck_Invalid);
+			}
+			if(data.DirectUnlockPriceType == PriceType.Coin && User.coin < data.DirectUnlockPrice)
+			{
+				return Fail(res, ErrorCode.NotEnough_Coin);
+			}
+			if(data.DirectUnlockPriceType == PriceType.Ruby && User.ruby < data.DirectUnlockPrice)
+			{
+				return Fail(res, ErrorCode.NotEnough_Ruby);
+			}
+			
+			// UnlockHeroDeck takes the price itself.
+			DB_DECK.DATASET deck = CustomFunctions.UnlockHeroDeck(req.DeckID, true);
+			res.DeckInfo = ToDeckInfo(deck);
+			res.AddHeroInfo = AddDeckHero(data);
+			res.Ruby = User.ruby;
+			return res;
+		}
+		
+		static S2C_Deck_UnlockFree Deck_UnlockFree(C2S_Deck_UnlockFree req)
+		{
+			S2C_Deck_UnlockFree res = new S2C_Deck_UnlockFree();
+			Data_DeckUnlock data = DataManager.Data_DeckUnlock.Find(req.DeckID, false);
+			if(data == null || FindDeck(req.DeckID) != null)
+			{
+				return Fail(res, ErrorCode.Deck_Invalid);
+			}
+			if(data.LimitSummonerLv > SummonerLv())
+			{
+				return Fail(res, ErrorCode.Not_Enough_SummonerLv);
+			}
+			
+			DB_DECK.DATASET deck = CustomFunctions.UnlockHeroDeck(req.DeckID, false);
+			res.DeckInfo = ToDeckInfo(deck);
+			res.AddHeroInfo = AddDeckHero(data);
+			return res;
+		}
+		
+		/// <summary>
+		/// The hero that comes with a deck, or null when there is none or it is already owned.
+		/// </summary>
+		static HeroInfo AddDeckHero(Data_DeckUnlock data)
+		{
+			if(data.CreateHeroID <= 0 || CustomFunctions.AddHero(data.CreateHeroID) == null)
+			{
+				return null;
+			}
+			return CustomFunctions.GetHero(data.CreateHeroID);
+		}
+		
+		static S2C_Deck_Indun_Change Deck_Indun_Change(C2S_Deck_Indun_Change req)
+		{
+			S2C_Deck_Indun_Change res = new S2C_Deck_Indun_Change();
+			DB_DECK.DATASET deck = FindDeck(req.DeckID);
+			if(deck == null)
+			{
+				return Fail(res, ErrorCode.Deck_Invalid);
+			}
+			if(DataManager.Data_StageInstanceDungeon.Find(req.IndunID, false) == null)
+			{
+				return Fail(res, ErrorCode.Dungeon_Invalid);
+			}
+			
+			deck.indunID = req.IndunID;
+			deck.stageID = req.StageID;
+			deck.SetPlayInfo(req.IndunID, req.StageID);
+			
+			res.DeckID = req.DeckID;
+			res.IndunID = req.IndunID;
+			res.StageID = req.StageID;
+			return res;
+		}
+		
+		static S2C_Deck_Indun_Stage_Start Stage_Start(C2S_Deck_Indun_Stage_Start req)
+		{
+			S2C_Deck_Indun_Stage_Start res = new S2C_Deck_Indun_Stage_Start();
+			DB_DECK.DATASET deck = FindDeck(req.DeckID);
+			if(deck == null)
+			{
+				return Fail(res, ErrorCode.Deck_Invalid);
+			}
+			if(GetStageData(req.IndunID, req.StageID, req.IsHellMode) == null)
+			{
+				return Fail(res, ErrorCode.Dungeon_Stage_Invalid);
+			}
+			
+			StageInfo stage = GetStage(req.IndunID, req.StageID, req.IsHellMode, true);
+			bool ticket = UsesTicket(req.IndunID, req.IsHellMode);
+			if(ticket && stage.RemainTicketCount <= 0)
+			{
+				return Fail(res, ErrorCode.Dungeon_Stage_Over_PlayCount);
+			}
+			
+			deck.indunID = req.IndunID;
+			deck.stageID = req.StageID;
+			deck.wave = 0;
+			deck.SetPlayInfo(req.IndunID, req.StageID);
+			if(ticket)
+			{
+				stage.RemainTicketCount--;
+			}
+			stage.DailyStagePlayCount++;
+			stage.TotalStagePlayCount++;
+			
+			res.DeckID = req.DeckID;
+			res.IndunID = req.IndunID;
+			res.StageID = req.StageID;
+			res.IsHellMode = req.IsHellMode;
+			res.TotalStagePlayCount = stage.TotalStagePlayCount;
+			res.DailyStagePlayCount = stage.DailyStagePlayCount;
+			res.RemainTicketCount = stage.RemainTicketCount;
+			res.Friend_HeroInfoList = null;	// 오프라인에는 친구가 없다
+			res.SupportDeckID = -1;
+			return res;
+		}
+		
+		static S2C_Deck_Indun_Wave_Start Wave_Start(C2S_Deck_Indun_Wave_Start req)
+		{
+			S2C_Deck_Indun_Wave_Start res = new S2C_Deck_Indun_Wave_Start();
+			DB_DECK.DATASET deck = FindDeck(req.DeckID);
+			if(deck == null || deck.indunID != req.IndunID || deck.stageID != req.StageID)
+			{
+				return Fail(res, ErrorCode.Deck_Dungeon_History_Invalid);
+			}
+			
+			deck.wave = req.Wave;
+			res.DeckID = req.DeckID;
+			res.IndunID = req.IndunID;
+			res.StageID = req.StageID;
+			res.Wave = req.Wave;
+			return res;
+		}
+		
+		/// <summary>
+		/// Keeps the heroes' HP and pays the wave's coin and items (CustomFunctions rolls them).
+		/// </summary>
+		static S2C_Deck_Indun_Wave_Complete Wave_Complete(C2S_Deck_Indun_Wave_Complete req)
+		{
+			S2C_Deck_Indun_Wave_Complete res = new S2C_Deck_Indun_Wave_Complete();
+			DB_DECK.DATASET deck = FindDeck(req.DeckID);
+			if(deck == null || deck.indunID != req.IndunID || deck.stageID != req.StageID)
+			{
+				return Fail(res, ErrorCode.Deck_Dungeon_History_Invalid);
+			}
+			
+			if(req.HeroHp != null && req.HeroHp.Length >= 4)
+			{
+				CustomFunctions.UpdateHeroHp(req.DeckID, req.HeroHp);
+			}
+			deck.wave = req.Wave;
+			CustomFunctions.GetWaveCompleteCoin(req.DeckID, req.Wave);
+			res.RewardItemList = CustomFunctions.GetWaveCompleteItems(req.DeckID);
+			
+			res.DeckID = req.DeckID;
+			res.Wave = req.Wave;
+			res.Coin = User.coin;
+			res.Ruby = User.ruby;
+			return res;
+		}
+		
+		/// <summary>
+		/// A success pays the summoner exp, the stage items and the rescue hammer, and counts the clear;
+		/// any other result only keeps the heroes' HP.
+		/// </summary>
+		static S2C_Deck_Indun_Stage_Complete Stage_Complete(C2S_Deck_Indun_Stage_Complete req)
+		{
+			S2C_Deck_Indun_Stage_Complete res = new S2C_Deck_Indun_Stage_Complete();
+			DB_DECK.DATASET deck = FindDeck(req.DeckID);
+			if(deck == null || deck.indunID != req.IndunID || deck.stageID != req.StageID)
+			{
+				return Fail(res, ErrorCode.Deck_Dungeon_History_Invalid);
+			}
+			
+			if(req.HeroHp != null && req.HeroHp.Length >= 4)
+			{
+				CustomFunctions.UpdateHeroHp(req.DeckID, req.HeroHp);
+			}
+			
+			if(req.IndunResultType == StageResultType.Success)
+			{
+				res.RewardItemList = CustomFunctions.GetStageCompleteItems(req.DeckID);
+				res.RescueRewardType = CustomFunctions.GetStageCompleteRescue(req.DeckID);
+				StageInfo cleared = GetStage(req.IndunID, req.StageID, req.IsHellMode, true);
+				cleared.DailyStageClearCount++;
+				cleared.TotalStageClearCount++;
+				CustomFunctions.SaveMaxStage(req.IndunID, req.StageID);
+				if(req.IsHellMode == false)
+				{
+					// 일반 스테이지를 깨면 지옥 스테이지가 열린다 (클라이언트와 같이)
+					GetStage(req.IndunID, req.StageID, true, DataManager.Data_StageInfo_NormalHell.Find(new TwoKey(req.IndunID, req.StageID), false) != null);
+				}
+			}
+			else
+			{
+				res.RewardItemList = new List<ItemInfo>();
+			}
+			
+			StageInfo stage = GetStage(req.IndunID, req.StageID, req.IsHellMode, true);
+			res.DeckID = req.DeckID;
+			res.ResultType = req.IndunResultType;
+			res.IsHellMode = req.IsHellMode;
+			res.SummonerExp = User.exp;
+			res.Coin = User.coin;
+			res.NormalHammer = User.normalHammer;
+			res.AdvancedHammer = User.advancedHammer;
+			res.TotalStageClearCount = stage.TotalStageClearCount;
+			res.DailyStageClearCount = stage.DailyStageClearCount;
+			return res;
+		}
+		
+		static S2C_Deck_Indun_Stage_ClearBonus Stage_ClearBonus(C2S_Deck_Indun_Stage_ClearBonus req)
+		{
+			S2C_Deck_Indun_Stage_ClearBonus res = new S2C_Deck_Indun_Stage_ClearBonus();
+			Data_StageInfoBase data = GetStageData(req.IndunID, req.StageID, req.IsHell);
+			StageInfo stage = GetStage(req.IndunID, req.StageID, req.IsHell, false);
+			if(data == null || stage == null || stage.TotalStageClearCount <= 0)
+			{
+				return Fail(res, ErrorCode.Dungeon_Stage_Invalid_Complete);
+			}
+			
+			List<ItemInfo> items = CustomFunctions.GetRewardItems(data.Bonus, 100f);
+			if(items.Count == 0)
+			{
+				return Fail(res, ErrorCode.Item_Invalid);
+			}
+			res.DeckID = req.DeckID;
+			res.BonusItemInfo = items[0];
+			return res;
+		}
+		
+		static S2C_Deck_Indun_Farming_Start Farming_Start(C2S_Deck_Indun_Farming_Start req)
+		{
+			S2C_Deck_Indun_Farming_Start res = new S2C_Deck_Indun_Farming_Start();
+			DB_DECK.DATASET deck = FindDeck(req.DeckID);
+			Data_StageInfo_Farming data = DataManager.Data_StageInfo_Farming.Find(new TwoKey(req.IndunID, req.StageID), false);
+			if(deck == null || LocalDBManager.DB_INDUN.FarmingInfo.DeckID >= 0)
+			{
+				return Fail(res, ErrorCode.Deck_Invalid);
+			}
+			if(data == null)
+			{
+				return Fail(res, ErrorCode.Dungeon_Stage_Invalid);
+			}
+			StageInfo stage = GetStage(req.IndunID, req.StageID, false, true);
+			if(data.LimitPlayCount > 0 && stage.RemainTicketCount <= 0)
+			{
+				return Fail(res, ErrorCode.Dungeon_Stage_Over_PlayCount);
+			}
+			
+			deck.indunID = req.IndunID;
+			deck.stageID = req.StageID;
+			deck.SetPlayInfo(req.IndunID, req.StageID);
+			if(data.LimitPlayCount > 0)
+			{
+				stage.RemainTicketCount--;
+			}
+			stage.DailyStagePlayCount++;
+			stage.TotalStagePlayCount++;
+			FarmingInfo farming = LocalDBManager.DB_INDUN.FarmingInfo;
+			farming.DeckID = req.DeckID;
+			farming.ExpireTimeSec = Now() + data.Duration_Min * 60;
+			farming.HeroInfoList = new Hero_InfoList();
+			
+			res.DeckID = req.DeckID;
+			res.IndunID = req.IndunID;
+			res.StageID = req.StageID;
+			res.TotalStagePlayCount = stage.TotalStagePlayCount;
+			res.DailyStagePlayCount = stage.DailyStagePlayCount;
+			res.RemainTicketCount = stage.RemainTicketCount;
+			res.FarmingExpireTimeSec = farming.ExpireTimeSec;
+			res.Friend_HeroInfoList = farming.HeroInfoList;
+			res.SupportDeckID = -1;
+			return res;
+		}
+		
+		/// <summary>
+		/// Time over (once expired) or ruby (priced by the time left) pays coin, ruby, exp and items;
+		/// a cancel pays nothing. The farming slot is freed in every case.
+		/// </summary>
+		static S2C_Deck_Indun_Farming_Complete Farming_Complete(C2S_Deck_Indun_Farming_Complete req)
+		{
+			S2C_Deck_Indun_Farming_Complete res = new S2C_Deck_Indun_Farming_Complete();
+			FarmingInfo farming = LocalDBManager.DB_INDUN.FarmingInfo;
+			Data_StageInfo_Farming data = DataManager.Data_StageInfo_Farming.Find(new TwoKey(req.IndunID, req.StageID), false);
+			if(farming.DeckID != req.DeckID || data == null)
+			{
+				return Fail(res, ErrorCode.Deck_Invalid);
+			}
+			if(req.FarmingEndType == FarmingEndType.TimeOver && Now() < farming.ExpireTimeSec)
+			{
+				return Fail(res, ErrorCode.Dungeon_Stage_Invalid_Complete);
+			}
+			if(req.FarmingEndType == FarmingEndType.Ruby)
+			{
+				ErrorCode paid = Pay(PriceType.Ruby, TimePrice(farming.ExpireTimeSec, data.Duration_Min * 60, data.DirectComplete_Ruby));
+				if(paid != ErrorCode.Success)
+				{
+					return Fail(res, paid);
+				}
+			}
+			
+			res.RewardItemList = new List<ItemInfo>();
+			if(req.FarmingEndType != FarmingEndType.Cancel)
+			{
+				System.Random rand = new System.Random();
+				User.coin += rand.Next(data.Coin_Min, Math.Max(data.Coin_Min, data.Coin_Max) + 1);
+				res.RewardRuby = rand.Next(data.Ruby_Min, Math.Max(data.Ruby_Min, data.Ruby_Max) + 1);
+				User.ruby += res.RewardRuby;
+				User.exp += data.Summoner_ExpReward;
+				res.RewardItemList = CustomFunctions.GetRewardItems(data.Complete_ItemReward, CustomFunctions.GetTeamIDR(req.DeckID));
+				StageInfo cleared = GetStage(req.IndunID, req.StageID, false, true);
+				cleared.DailyStageClearCount++;
+				cleared.TotalStageClearCount++;
+			}
+			farming.DeckID = -1;
+			farming.ExpireTimeSec = 0;
+			farming.HeroInfoList = new Hero_InfoList();
+			
+			StageInfo stage = GetStage(req.IndunID, req.StageID, false, true);
+			res.DeckID = req.DeckID;
+			res.IndunID = req.IndunID;
+			res.StageID = req.StageID;
+			res.FarmingEndType = req.FarmingEndType;
+			res.Coin = User.coin;
+			res.Ruby = User.ruby;
+			res.SummonerExp = User.exp;
+			res.DailyStageClearCount = stage.DailyStageClearCount;
+			res.TotalStageClearCount = stage.TotalStageClearCount;
+			return res;
+		}
+		
+		/// <summary>
+		/// Refills a stage's tickets for ruby, a limited number of times a day.
+		/// </summary>
+		static S2C_Deck_Indun_TicketBuy TicketBuy(C2S_Deck_Indun_TicketBuy req)
+		{
+			S2C_Deck_Indun_TicketBuy res = new S2C_Deck_Indun_TicketBuy();
+			Data_StageInfoBase data = GetStageData(req.IndunID, req.StageID, req.IsHell);
+			if(data == null)
+			{
+				return Fail(res, ErrorCode.Dungeon_Stage_Invalid);
+			}
+			StageInfo stage = GetStage(req.IndunID, req.StageID, req.IsHell, true);
+			if(stage.DailyBuyTicketCount >= GameSettingInt(GameSetting.Max_HellModeDailyBuyCount, 0))
+			{
+				return Fail(res, ErrorCode.Dungeon_Stage_Over_PlayCount);
+			}
+			Data_Config_Price price = DataManager.Data_Config_Price.Find(PriceConfig.HellModeDailyBuy_Price);
+			ErrorCode paid = Pay(price.PriceType, PriceAt(price.Price, stage.DailyBuyTicketCount));
+			if(paid != ErrorCode.Success)
+			{
+				return Fail(res, paid);
+			}
+			
+			stage.DailyBuyTicketCount++;
+			stage.RemainTicketCount = data.LimitPlayCount;
+			res.DeckID = req.DeckID;
+			res.IndunID = req.IndunID;
+			res.StageID = req.StageID;
+			res.IsHell = req.IsHell;
+			res.TicketCount = stage.RemainTicketCount;
+			res.DailyBuyTicketCount = stage.DailyBuyTicketCount;
+			res.Ruby = User.ruby;
+			return res;
+		}
+		
+		static S2C_Recharge_HpByTime Recharge_HpByTime()
+		{
+			UpdateHpRecharge();
+			S2C_Recharge_HpByTime res = new S2C_Recharge_HpByTime();
+			res.HpCount = User.hp;
+			res.NextRechargeTimeSec = User.nextHpRechargeTimeSec;
+			return res;
+		}
+		
+		/// <summary>
+		/// Buys the HP package 10000 (the price the recharge dialog shows).
+		/// </summary>
+		static S2C_Recharge_HpByRuby Recharge_HpByRuby()
+		{
+			S2C_Recharge_HpByRuby res = new S2C_Recharge_HpByRuby();
+			Data_ShopPackageItem package = DataManager.Data_ShopPackageItem.Find(10000, false);
+			if(package == null)
+			{
+				return Fail(res, ErrorCode.Store_Invalid);
+			}
+			ErrorCode paid = Pay(package.PriceType, package.Price);
+			if(paid != ErrorCode.Success)
+			{
+				return Fail(res, paid);
+			}
+			
+			User.hp += package.Hp_Recharge;
+			if(User.hp >= HpMaxCount())
+			{
+				User.nextHpRechargeTimeSec = 0;
+			}
+			res.Ruby = User.ruby;
+			res.HpCount = User.hp;
+			return res;
+		}
+	}
+}

@@ -1,0 +1,5 @@
+// Stand-in for SmoothMoves.UserTriggerDelegate (SmoothMoves plug-in), not the real SmoothMoves.
+namespace SmoothMoves
+{
+	public delegate void UserTriggerDelegate(UserTriggerEvent triggerEvent);
+}

@@ -1,0 +1,53 @@
+// Stand-in only (no such class in the real engine): the host's and the tests' handle on the engine
+// stand-in, playing the part of Unity's player (frame loop, scenes, resources, bundles, log).
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace UnityEngine
+{
+	public static class EngineHost
+	{
+		static string _persistentDataPath = Path.Combine(Path.GetTempPath(), "GamePersistentData");
+		internal static readonly Dictionary<string, Object> _resources = new Dictionary<string, Object>();
+
+		public static float FrameTime = 1f / 30f;
+		public static Func<string, Object> ResourceFallback;
+		public static Func<string, AssetBundle> BundleSource;
+		public static Action<string> LogSink = Console.WriteLine;
+
+		public static string PersistentDataPath
+		{
+			get { return _persistentDataPath; }
+			set { _persistentDataPath = value; PlayerPrefs.Load(); }
+		}
+
+		public static void Reset()
+		{
+			Engine.Clear();
+			_resources.Clear();
+			ResourceFallback = null;
+			BundleSource = null;
+			Time.ResetClock();
+			Application._loadedLevelName = "";
+			PlayerPrefs.Load();
+		}
+
+		public static void Step(int frames = 1)
+		{
+			for (int i = 0; i < frames; i++) Engine.Frame();
+		}
+
+		public static bool RunUntil(Func<bool> done, int maxFrames)
+		{
+			for (int i = 0; i < maxFrames && !done(); i++) Engine.Frame();
+			return done();
+		}
+
+		public static void RegisterScene(string name, Action build) { Engine._scenes[name] = build; }
+
+		public static void RegisterResource(string path, Object asset) { _resources[path] = asset; }
+
+		public static GameObject BuildPrefab(string name, params Type[] components) { return Engine.BuildPrefab(name, components); }
+	}
+}

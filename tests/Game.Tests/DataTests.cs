@@ -1,0 +1,199 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using ExcelData;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// The tables of assets/ packed as the bundle build packs them: one TextAsset a CSV, named after
+	/// the file, holding its bytes compressed by SharpZip. DataManager takes each one in its field
+	/// "Text_" + name (the intro's string table is IntroStringTable, for UIScreen_Intro).
+	/// </summary>
+	public static class TableAssets
+	{
+		public static string Folder()
+		{
+			DirectoryInfo dir = new DirectoryInfo(AppContext.BaseDirectory);
+			while (dir != null && File.Exists(Path.Combine(dir.FullName, "Game.sln")) == false)
+				dir = dir.Parent;
+			return Path.Combine(dir.FullName, "assets");
+		}
+
+		public static TextAsset Pack(string name, string csv)
+		{
+			using (MemoryStream output = new MemoryStream())
+			{
+				SharpZip.Compression(Encoding.UTF8.GetBytes(csv), output);
+				return new TextAsset(name, output.ToArray());
+			}
+		}
+
+		public static List<TextAsset> Load()
+		{
+			List<TextAsset> list = new List<TextAsset>();
+			foreach (string file in Directory.GetFiles(Folder(), "*.csv"))
+				list.Add(Pack(Path.GetFileNameWithoutExtension(file), File.ReadAllText(file)));
+			return list;
+		}
+
+		/// <summary>
+		/// The DataManager prefab with every table set, as DataTable/DataManager.prefab holds it.
+		/// </summary>
+		public static GameObject DataManagerPrefab()
+		{
+			GameObject prefab = EngineHost.BuildPrefab("DataManager", typeof(DataManager));
+			DataManager manager = prefab.GetComponent<DataManager>();
+			foreach (TextAsset asset in Load())
+			{
+				var field = typeof(DataManager).GetField("Text_" + asset.name);
+				if (field != null)
+					field.SetValue(manager, asset);
+			}
+			return prefab;
+		}
+
+		/// <summary>
+		/// Instantiating the prefab starts LoadTables (BuildDatabase and CalcGMT at its end); the
+		/// tables are static, so a process loads them once.
+		/// </summary>
+		public static void LoadDataManager()
+		{
+			bool done = false;
+			if (DataManager.IsExist() == false)
+				UnityEngine.Object.Instantiate(DataManagerPrefab());
+			DataManager.Create(() => done = true);
+			Assert.True(EngineHost.RunUntil(() => done, 300), "DataManager did not finish loading");
+		}
+	}
+
+	[Collection("Engine")]
+	public class DataTests : IDisposable
+	{
+		readonly List<string> _Log = new List<string>();
+		readonly Action<string> _OldSink = EngineHost.LogSink;
+
+		public DataTests()
+		{
+			EngineHost.Reset();
+			EngineHost.LogSink = line => { lock (_Log) _Log.Add(line); };
+		}
+
+		public void Dispose()
+		{
+			DataManager.contryCode = DataManager.LanguageCode.kr;
+			EngineHost.LogSink = _OldSink;
+			EngineHost.Reset();
+		}
+
+		static byte[] Csv(string text)
+		{
+			return Encoding.UTF8.GetBytes(text);
+		}
+
+		[Fact]
+		public void EveryTable_LoadsThroughDataManager_AndAnswersTheLookups()
+		{
+			TableAssets.LoadDataManager();
+
+			foreach (var field in typeof(DataManager).GetFields())
+			{
+				if (field.IsStatic && field.Name.StartsWith("Data_"))
+					Assert.True(field.GetValue(null) != null, field.Name + " not loaded");
+			}
+			Assert.Equal(9 * 3600, DataManager.GMT);
+			Assert.Equal(UnitSkillType.UnitActive, DataManager.GetSkill<Data_SkillUnit>(102).UnitSkillType);
+			Assert.Equal(SkillType.Tactic, DataManager.GetSkill<Data_SkillBase>(2001).SkillType);
+
+			Data_StageInfo_Normal stage = DataManager.GetStageInfo<Data_StageInfo_Normal>(new TwoKey(1, 3));
+			Assert.Equal(StageType.Boss, stage.StageType);
+			Assert.Equal(new[] { "1,2", "3" }, stage.Wave_Index);
+			Assert.NotNull(DataManager.GetStageInfo<Data_StageInfo_Farming>(new TwoKey(30000, 1)));
+
+			Assert.Equal(1001, DataManager.GetItem<Data_ItemFragment>(new TwoKey(1001, 0)).TargetId);
+			Assert.Equal(ItemType.AwakenRune, DataManager.GetItem<Data_Item>(new TwoKey(7001, 2)).Type);
+			Assert.Equal(QuestObjectiveType.Daily_DungeonNormalStageClearCount, DataManager.GetQuest<Data_QuestDaily>(1001).ObjectiveType);
+			Assert.Equal(new[] { BookType.TacticBook, BookType.HeroBook }, DataManager.GetQuest<Data_QuestBook>(3002).BookType);
+
+			Assert.Equal(2, DataManager.GetSummonerLv(180));
+			Assert.Equal(99, DataManager.GetSummonerLv(100000));
+
+			// misc skills (dot, end buff, extra damage) have their level table loaded
+			Assert.NotNull(LvStatCalculator.GetMiscSkillStat(401, 5));
+			Assert.Equal(360, LvStatCalculator.Data_LvStatUnit(1001, 5).HP, 1);
+		}
+
+		[Fact]
+		public void Strings_FollowTheLanguage_AndNicknamesRejectListedWords()
+		{
+			TableAssets.LoadDataManager();
+
+			DataManager.contryCode = DataManager.LanguageCode.kr;
+			Assert.Equal("전사", DataManager.GetString("IDS_UNIT_NAME_1001"));
+			DataManager.contryCode = DataManager.LanguageCode.us;
+			Assert.Equal("Warrior", DataManager.GetString("IDS_UNIT_NAME_1001"));
+			Assert.Equal("Get your reward, now!", DataManager.GetString("IDS_EVENT_title_04"));
+			Assert.Equal(string.Empty, DataManager.GetString("IDS_NOT_THERE"));
+
+			Assert.False(DataManager.IsValidNickname("superadmin7"));
+			Assert.True(DataManager.IsValidNickname("Hero7"));
+		}
+
+		[Fact]
+		public void Parser_ReadsQuotedCellsArraysAndEnums()
+		{
+			var buffs = new CsvOneKeyDataContainer<Data_Buff, PrimaryKey>(Csv(
+				"\uFEFFId,Beneficial,ChangeColor,ChangeAnim,SkillEffect,Unknown\r\n" +
+				"1,TRUE,\"1,0.5,0,1\",\"say \"\"hi\"\"\",\"3, 4\",x\r\n" +
+				"\r\n" +
+				"2,0,,,,\r\n"), false);
+			Assert.Equal(2, buffs.Count());
+			Data_Buff buff = buffs.Find(1);
+			Assert.True(buff.Beneficial);
+			Assert.Equal("1,0.5,0,1", buff.ChangeColor);
+			Assert.Equal("say \"hi\"", buff.ChangeAnim);
+			Assert.Equal(new[] { 3, 4 }, buff.SkillEffect);
+			Assert.False(buffs.Find(2).Beneficial);
+			Assert.Empty(buffs.Find(2).SkillEffect);
+			Assert.Equal(string.Empty, buffs.Find(2).ChangeColor);
+
+			var states = new CsvOneKeyDataContainer<Data_BuffState, PrimaryKey>(Csv("Id,StateType\n1,\"stun,4\"\n"), false);
+			Assert.Equal(new[] { BuffStateType.Stun, BuffStateType.Silence }, states.Find(1).StateType);
+
+			var settings = new CsvOneKeyDataContainer<Data_Config_GameSetting, PrimaryKey>(Csv("Key,Value\nTime_GMT,09:00:00\n"), false);
+			Assert.Equal("09:00:00", settings.Find(GameSetting.Time_GMT).Value);
+
+			var units = new CsvOneKeyDataContainer<Data_UnitHero, PrimaryKey>(Csv("Id,Job,Range\n1,,1.5\n"), false);
+			Assert.Equal(1.5f, units.Find(1).Range);
+		}
+
+		[Fact]
+		public void DuplicateKeys_Throw_InOneAndTwoKeyTables()
+		{
+			Assert.ThrowsAny<Exception>(() => new CsvOneKeyDataContainer<Data_Buff, PrimaryKey>(Csv("Id\n1\n1\n"), false));
+			Assert.ThrowsAny<Exception>(() => new CsvTwoKeyDataContainer<Data_Item, PrimaryKey>(Csv("Id,Grade\n1,1\n1,1\n"), false));
+
+			var items = new CsvTwoKeyDataContainer<Data_Item, PrimaryKey>(Csv("Id,Grade,Name\n1,1,a\n1,2,b\n"), false);
+			Assert.Equal("b", items.Find(new TwoKey(1, 2)).Name);
+		}
+
+		[Fact]
+		public void MissingKeys_ReturnNull_AndOneKeyTablesLogIt()
+		{
+			var buffs = new CsvOneKeyDataContainer<Data_Buff, PrimaryKey>(Csv("Id\n1\n"), false);
+			Assert.Null(buffs.Find(99));
+			Assert.Contains(_Log, line => line.Contains("Data_Buff") && line.Contains("99"));
+
+			// level tables are probed for levels between their rows, so a plain miss stays quiet
+			var levels = new CsvTwoKeyDataContainer<Data_LvStatUnit, PrimaryKey>(Csv("Id,Lv\n1,10\n"), false);
+			_Log.Clear();
+			Assert.Null(levels.Find(new TwoKey(1, 5)));
+			Assert.Empty(_Log);
+			Assert.Null(levels.Find(new TwoKey(1, 5), true));
+			Assert.Single(_Log);
+		}
+	}
+}
