@@ -15,7 +15,7 @@ namespace ExcelData
         /// <summary>
         /// TreasureType
         /// </summary>
-        public TreasureType TreasureType;
+        public NetCommon.DataDefine.TreasureType TreasureType;
 
         /// <summary>
         /// RewardItemCount

@@ -199,6 +199,14 @@ namespace ExcelData
     {
         Normal,
         Premium,
+        Free_Normal = Const.ID_TREASURE_NORMAL_FREE,
+        Coin_Normal1 = Const.ID_TREASURE_NORMAL_1,
+        Coin_Normal10 = Const.ID_TREASURE_NORMAL_2,
+        Hammer_Normal = Const.ID_TREASURE_NORMAL_3,
+        Free_Advanced = Const.ID_TREASURE_ADVANCED_FREE,
+        Ruby_Advanced1 = Const.ID_TREASURE_ADVANCED_1,
+        Ruby_Advanced10 = Const.ID_TREASURE_ADVANCED_2,
+        Hammer_Advanced = Const.ID_TREASURE_ADVANCED_3,
     }
 
     public enum UnitSkillType

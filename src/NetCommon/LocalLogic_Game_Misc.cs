@@ -185,7 +185,7 @@ namespace NetCommon
 			
 			if(setting.PriceType == PriceType.Free)
 			{
-				bool normal = setting.TreasureType == TreasureType.Normal;
+				bool normal = setting.TreasureType == DataDefine.TreasureType.Normal;
 				int count = normal ? info.FreeNormalTreasureCount : info.FreeAdvancedTreasureCount;
 				long expire = normal ? info.FreeNormalTreasureExpireTimeSec : info.FreeAdvancedTreasureExpireTimeSec;
 				if(count <= 0)

@@ -179,9 +179,9 @@ namespace UI
 		{
 			int indunID = widget._Indun_ID;
 			var dungeonData = ExcelData.DataManager.Data_StageInstanceDungeon.Find( indunID );
-			// Tutorial and Raid dungeons open stage selection. Any other type picks stage 1
+			// Tutorial and Normal dungeons open stage selection. Any other type picks stage 1
 			// directly and closes the map.
-			if( ( DungeonType.Tutorial == dungeonData.DungeonType || DungeonType.Raid == dungeonData.DungeonType ) )
+			if( ( DungeonType.Tutorial == dungeonData.DungeonType || DungeonType.Normal == dungeonData.DungeonType ) )
 			{
 				UIScreen_Popup.Show<UIPopupDialog_StageSelect>( "UIPopupDialog_StageSelect", false, ( UIPopupDialog_StageSelect dlg ) =>
 				{

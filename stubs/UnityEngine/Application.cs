@@ -129,9 +129,12 @@ namespace UnityEngine
 
 		internal static void Load()
 		{
-			_prefs = File.Exists(FilePath)
-				? JsonConvert.DeserializeObject<Dictionary<string, object>>(File.ReadAllText(FilePath)) ?? new Dictionary<string, object>()
-				: new Dictionary<string, object>();
+			_prefs = new Dictionary<string, object>();
+			try
+			{
+				if (File.Exists(FilePath)) _prefs = JsonConvert.DeserializeObject<Dictionary<string, object>>(File.ReadAllText(FilePath)) ?? _prefs;
+			}
+			catch (Exception e) { Debug.LogWarning("PlayerPrefs: " + FilePath + " is unreadable, starting empty: " + e.Message); }
 		}
 		public static void Save()
 		{

@@ -30,6 +30,7 @@ namespace UnityEngine
 			BundleSource = null;
 			Time.ResetClock();
 			Application._loadedLevelName = "";
+			Application._logCallback = null;
 			PlayerPrefs.Load();
 		}
 

@@ -1,9 +1,16 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Text.RegularExpressions;
 using ExcelData;
 using InGame;
+using NetCommon;
 using UnityEngine;
+using UnityLibrary.AssetBundle;
+using Utility;
 using Xunit;
+using EffectDataManager = CharacterTool.EffectDataManager;
+using Vector3 = UnityEngine.Vector3;
 
 namespace Game.Tests
 {
@@ -17,7 +24,112 @@ namespace Game.Tests
 
 		public void Dispose()
 		{
+			UnitManager._unitPlayerLeft = null;
 			EngineHost.Reset();
+		}
+
+		const string BundleURL = "bundles/Development/Android/1.0.0/";
+
+		/// <summary>
+		/// Serves every asset path the tables and the manager prefabs name (a cell like
+		/// "Character/Hero_Warrior") from blank prefabs, through the bundle list and the bundle
+		/// loader as the patched app has them.
+		/// </summary>
+		static void ServeBundles()
+		{
+			var paths = new HashSet<string>() { "Manager/GameConstData.prefab", EffectDataManager.AssetBundlePath, "Character/Shadow" };
+			foreach (string file in Directory.GetFiles(TableAssets.Folder(), "*.csv"))
+				foreach (Match m in Regex.Matches(File.ReadAllText(file), @"(?<=^|[,""|])[A-Za-z]\w*(/\w+)+(\.prefab)?(?=$|[,""|\r\n])", RegexOptions.Multiline))
+					paths.Add(m.Value);
+
+			var list = new BundleInfoList();
+			var bundles = new Dictionary<string, Dictionary<string, UnityEngine.Object>>();
+			foreach (string path in paths)
+			{
+				string bundle = Path.GetDirectoryName(path).Replace('\\', '/') + ".Android";
+				string asset = Path.GetFileName(path);
+				string key = Path.GetFileNameWithoutExtension(path);
+				BundleInfo info;
+				if (!list.TryGetValue(bundle, out info))
+				{
+					info = new BundleInfo() { FilePath = bundle, ExportFileName = bundle, Version = 1 };
+					list.Add(bundle, info);
+					bundles[bundle] = new Dictionary<string, UnityEngine.Object>();
+				}
+				info.AssetList[asset] = new AssetInfo() { Name = asset };
+				if (path.StartsWith("BG/"))
+					bundles[bundle][key] = EngineHost.BuildPrefab(key, typeof(PatternPositionerData));
+				else if (key == "GameConstData")
+					bundles[bundle][key] = ConstPrefab();
+				else if (key == "Shadow")
+					bundles[bundle][key] = EngineHost.BuildPrefab(key, typeof(SpriteRenderer));
+				else if (key == "EffectTool")
+					bundles[bundle][key] = EngineHost.BuildPrefab(key, typeof(EffectDataManager));
+				else
+					bundles[bundle][key] = Model(key);
+			}
+			BundleInfoListLoader.SaveFile(list, true);
+			EngineHost.BundleSource = url => new AssetBundle(url, bundles[url.Substring(BundleURL.Length)]);
+
+			SingletonNew<AssetBundleManager>.CreateInstance();
+			SingletonNew<AssetBundleManager>.Instance.Initialize(new AssetBundleManager.AssetURLInfo() { baseURL = "bundles", patchVer = "1.0.0" });
+		}
+
+		/// <summary>
+		/// Manager/GameConstData with the settings a battle reads: move speeds and the shadow and
+		/// HP bar prefabs (HP bars and talk bubbles come from Resources).
+		/// </summary>
+		static GameObject ConstPrefab()
+		{
+			GameObject prefab = EngineHost.BuildPrefab("GameConstData", typeof(GameConstData));
+			InGameCommonSetting setting = prefab.GetComponent<GameConstData>().InGameCommonSetting;
+			setting.Move_KnockbackSpeed = 300;
+			setting.Move_NextWaveSpeed = 300;
+			setting.Res_ShadowCommon = "Character/Shadow";
+			setting.Res_HpBar_Hero = setting.Res_HpBar_Monster = setting.Res_HpBar_Monster_Boss = "UI/HpBar";
+			prefab.GetComponent<GameConstData>().UITalkInfoList.Hero_InGame = new UI.UITalkInfoList.TalkInfo() { prefabPath = "UI/Talk" };
+			EngineHost.RegisterResource("UI/HpBar", EngineHost.BuildPrefab("HpBar", typeof(UI.UIWidget_HpBar)));
+			EngineHost.RegisterResource("UI/Talk", EngineHost.BuildPrefab("Talk", typeof(UI.UIPopupDialog_Talk)));
+			return prefab;
+		}
+
+		/// <summary>
+		/// A SmoothMoves model with half-second clips for the unit animations and the skill
+		/// animations the tables name.
+		/// </summary>
+		static GameObject Model(string name)
+		{
+			GameObject prefab = EngineHost.BuildPrefab(name, typeof(MeshRenderer), typeof(SmoothMoves.BoneAnimation));
+			prefab.GetComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null);
+			var bone = prefab.GetComponent<SmoothMoves.BoneAnimation>();
+			foreach (string clip in new[] { "Regen", "Idle", "Walk", "Damaged", "Death", "Win", "Stop", "Buff", "attack", "skill" })
+			{
+				bool loop = clip == "Idle" || clip == "Walk" || clip == "Stop";
+				bone.mAnimation.AddClip(new AnimationClip() { length = 0.5f, wrapMode = loop ? WrapMode.Loop : WrapMode.Once }, clip);
+				bone.mAnimationClips.Add(new SmoothMoves.AnimationClipSM_Lite() { animationName = clip });
+			}
+			return prefab;
+		}
+
+		/// <summary>
+		/// The managers a battle reads, loaded as the battle tool loads them, and a player with
+		/// deck 0 holding heroes 1001 and 1002 at full HP.
+		/// </summary>
+		static void LoadGame()
+		{
+			TableAssets.LoadDataManager();
+			ServeBundles();
+			bool constLoaded = false, effectLoaded = false;
+			GameConstData.Create(() => constLoaded = true);
+			EffectDataManager.Create(() => effectLoaded = true);
+			Assert.True(EngineHost.RunUntil(() => constLoaded && effectLoaded, 100));
+
+			var login = new S2C_InitializeLoading();
+			login.Deck_InfoList.DeckInfoList.Add(new DeckInfo() { ID = 0, IndunID = 1, HeroIdList = new[] { 1001, 1002, 0, 0 } });
+			login.Hero_InfoList.HeroList.Add(new HeroInfo() { ID = 1001, LV = 10, HP = 100000 });
+			login.Hero_InfoList.HeroList.Add(new HeroInfo() { ID = 1002, LV = 10, HP = 100000 });
+			NetDataContainer.SetData(login);
+			UnitManager._unitPlayerLeft = null;
 		}
 
 		static SkillHitInfo Hit(AUnit caster, DamageType type, int damage)
@@ -27,6 +139,41 @@ namespace Game.Tests
 			skill._SkillData = new Data_SkillUnit() { DamageType = type };
 			skill._SkillStat = new Data_LvStatActiveSkill() { Damage = damage };
 			return skill;
+		}
+
+		[Fact]
+		public void Campaign_PlaysFromLoadingThroughItsWaves_ToStageClear()
+		{
+			LoadGame();
+			Singleton<GameManagerInterface>.CreateInstance();
+			var events = new List<GameEvent>();
+			int clearedWaves = 0;
+			Singleton<GameManagerInterface>.Instance.AddGameEventReceiver((e, rpg, arg1, arg2) =>
+			{
+				events.Add(e);
+				if (e == GameEvent.WaveClear) ++clearedWaves;
+			});
+
+			var info = new BattleInfo.CreateInfo() { deckID = 0, indunID = 1, stageID = 1, randomSeed = 1 };
+			RPG_Player player = Singleton<GameManagerInterface>.Instance.AddRpgPlayer(info);
+			Singleton<GameManagerInterface>.Instance.PlayStage(0, 1, 1);
+			var states = new List<BattleState>();
+			bool ended = EngineHost.RunUntil(() =>
+			{
+				if (states.Count == 0 || states[states.Count - 1] != player.BattleState)
+					states.Add(player.BattleState);
+				return events.Contains(GameEvent.StageClear) || events.Contains(GameEvent.StageFailed);
+			}, 30 * 600);
+
+			Assert.True(ended, "states: " + string.Join(",", states));
+			Assert.Equal(new[] { BattleState.Loading, BattleState.WaveStart, BattleState.Playing, BattleState.WaveEnd }, states.GetRange(0, 4).ToArray());
+			Assert.Contains(GameEvent.StageClear, events);
+			Assert.Equal(BattleState.StageEnd, player.BattleState);
+			Assert.Equal(3, player.BattleInfo.WaveCountTotal);
+			Assert.Equal(2, player.BattleInfo.waveCount);
+			Assert.Equal(2, clearedWaves);
+			int[] hp = player.GetHeroSlotHpList();
+			Assert.True(hp[0] > 0 && hp[0] <= player.UnitManager.GetUnitBySlot(0, TeamType.Left).HPMax);
 		}
 
 		[Fact]

@@ -13,11 +13,11 @@ namespace NetCommon.Client
 	/// Session entry of the server list.
 	/// 
 	/// One request at a time: a send is queued and starts when the one before it has been answered.
-	/// Replies are delivered from Update, on a later frame, never inside the send call. The FAKE
-	/// (local server) reply too: it is computed when the request starts but handed out on the next
-	/// frame, as an HTTP reply would be, so a caller that registers its callback after sending
-	/// still gets it, and a handler that sends the next request from inside a reply is not
-	/// re-entered while the other handlers of that reply are still running.
+	/// Replies are delivered from NetManager's next Update, never inside the send call. The FAKE
+	/// (local server) reply too: it is computed when the request starts but handed out by Update,
+	/// as an HTTP reply would be, so a caller that registers its callback after sending still gets
+	/// it, and a handler that sends the next request from inside a reply is not re-entered while
+	/// the other handlers of that reply are still running.
 	/// 
 	/// Reply order: NetDataContainer.SetData, then _Delegate_OnReceive, then NetReceiveCallback.
 	/// </summary>

@@ -1,6 +1,7 @@
 // Stand-in for NGUI's UIButtonColor, UIButton, UIToggle and EventDelegate, not the real NGUI.
 // A tap reaches a button as NGUI's UICamera sends it: SendMessage("OnClick"), which runs the
-// button's onClick list. Colours are set at once instead of tweened.
+// button's onClick list (a toggle flips and runs onChange). Colours are set at once instead of
+// tweened.
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
@@ -55,12 +56,25 @@ public class UIButton : UIButtonColor
 
 public class UIToggle : MonoBehaviour
 {
-	[SerializeField] bool mIsActive = true;
+	public List<EventDelegate> onChange = new List<EventDelegate>();
 
+	[SerializeField] bool mIsActive;
+
+	// A change, by a tap or by code, runs onChange.
 	public bool value
 	{
 		get { return mIsActive; }
-		set { mIsActive = value; }
+		set
+		{
+			if (mIsActive == value) return;
+			mIsActive = value;
+			EventDelegate.Execute(onChange);
+		}
+	}
+
+	void OnClick()
+	{
+		if (enabled) value = !value;
 	}
 }
 

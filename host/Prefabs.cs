@@ -1,0 +1,260 @@
+// The prefabs and asset bundles the code loads, rebuilt in code (Unity's prefab files are not in
+// the project): the managers under Resources/Manager, every dialog by its UIDialogPath, and the
+// bundles (data tables, effect tool, const data; art as blank placeholders).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Text.RegularExpressions;
+using CharacterTool;
+using ExcelData;
+using InGame;
+using NetCommon;
+using NetCommon.Client;
+using UI;
+using UnityEngine;
+using UnityLibrary.AssetBundle;
+using Object = UnityEngine.Object;
+
+public static class Prefabs
+{
+	static HostOptions _options;
+	static readonly Dictionary<string, Type> _dialogs = new Dictionary<string, Type>();
+	static readonly Dictionary<string, AssetBundle> _bundles = new Dictionary<string, AssetBundle>();
+	static BundleInfoList _bundleList;
+
+	// Arrays of widgets get this many entries, unless named here (deck tabs: one per deck).
+	const int ArrayLength = 6;
+	static readonly Dictionary<string, int> _arrayLengths = new Dictionary<string, int> { { "_ButtonDeck", 4 } };
+
+	public static void Register(HostOptions options)
+	{
+		_options = options;
+		_bundles.Clear();
+		_dialogs.Clear();
+		foreach (Type type in typeof(UIDialogBase).Assembly.GetTypes())
+		{
+			UIDialogPathAttribute path = type.GetCustomAttribute<UIDialogPathAttribute>(false);
+			if (path != null && path.ResType == DialogResType.Resources)
+				_dialogs[path.Path] = type;
+		}
+
+		EngineHost.RegisterResource("Manager/GameApplication", GameApplicationPrefab());
+		EngineHost.RegisterResource("Manager/NetManager", NetManagerPrefab());
+		EngineHost.RegisterResource("Manager/GameManager", Node("GameManager", typeof(InGame.GameManager)));
+		EngineHost.ResourceFallback = Resource;
+		EngineHost.BundleSource = Bundle;
+
+		// The bundles count as downloaded: the local version list names each one the host serves.
+		_bundleList = BundleList();
+		BundleInfoListLoader.SaveFile(_bundleList, true);
+	}
+
+	/// <summary>
+	/// A prefab (asset) holding the components, whose serialized widget fields and widget arrays
+	/// are filled with child objects, a few levels deep, as the scene's prefabs had them wired.
+	/// </summary>
+	public static GameObject Node(string name, params Type[] types)
+	{
+		return Node(name, 3, types);
+	}
+
+	static GameObject Node(string name, int depth, Type[] types)
+	{
+		GameObject go = EngineHost.BuildPrefab(name);
+		foreach (Type type in types)
+			Wire(go, go.AddComponent(type), depth);
+		return go;
+	}
+
+	public static GameObject Child(GameObject parent, GameObject child)
+	{
+		child.transform.parent = parent.transform;
+		return child;
+	}
+
+	static void Wire(GameObject go, Component c, int depth)
+	{
+		for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Component); t = t.BaseType)
+		{
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+			{
+				bool serialized = (f.IsPublic && !f.IsDefined(typeof(NonSerializedAttribute), false)) || f.IsDefined(typeof(SerializeField), true);
+				if (!serialized)
+					continue;
+				Type ft = f.FieldType;
+				if (IsWidget(ft))
+				{
+					if (f.GetValue(c) is Object cur && cur)
+						continue;
+					f.SetValue(c, Widget(go, f.Name, ft, depth));
+				}
+				else if (ft.IsArray && IsWidget(ft.GetElementType()))
+				{
+					if (f.GetValue(c) is Array cur && cur.Length > 0)
+						continue;
+					int n;
+					if (!_arrayLengths.TryGetValue(f.Name, out n))
+						n = ArrayLength;
+					Array array = Array.CreateInstance(ft.GetElementType(), n);
+					for (int i = 0; i < n; i++)
+						array.SetValue(Widget(go, f.Name + i, ft.GetElementType(), depth), i);
+					f.SetValue(c, array);
+				}
+			}
+		}
+	}
+
+	static bool IsWidget(Type t)
+	{
+		return !t.IsAbstract && (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t));
+	}
+
+	static object Widget(GameObject parent, string name, Type type, int depth)
+	{
+		bool plain = type == typeof(GameObject) || type == typeof(Transform);
+		GameObject child = Child(parent, depth > 0 && !plain ? Node(name, depth - 1, new[] { type }) : EngineHost.BuildPrefab(name, plain ? new Type[0] : new[] { type }));
+		if (type == typeof(GameObject))
+			return child;
+		return type == typeof(Transform) ? child.transform : (object)child.GetComponent(type);
+	}
+
+	static void Set(object target, string field, object value)
+	{
+		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
+	}
+
+	// ---- Resources ----
+
+	static GameObject GameApplicationPrefab()
+	{
+		GameObject go = Node("GameApplication", typeof(GameApplication));
+		GameApplication app = go.GetComponent<GameApplication>();
+		// The bundles and the notice come from assets/, not from the address the prefab names.
+		Set(app, "_assetBundleBaseURL", new Uri(_options.AssetsDir).AbsoluteUri.TrimEnd('/'));
+		app._LogNetwork = true;
+		return go;
+	}
+
+	static GameObject NetManagerPrefab()
+	{
+		GameObject go = Node("NetManager", typeof(NetManager));
+		go.GetComponent<NetManager>()._ServerInfoList = new List<HttpConnectServerInfo>
+		{
+			new HttpConnectServerInfo
+			{
+				serverType = ServerType.Session,
+				baseURL = _options.ServerURL ?? string.Empty,
+				osType = RuntimePlatform.Android,
+				serviceType = ServiceType.Develope,
+				senderType = _options.ServerURL == null ? SenderType.FAKE : SenderType.UnityHTTP,
+			},
+		};
+		return go;
+	}
+
+	// Dialogs by their UIDialogPath; any other path is art: a blank placeholder.
+	static Object Resource(string path)
+	{
+		Type dialog;
+		GameObject go = _dialogs.TryGetValue(path, out dialog) ? Node(dialog.Name, dialog) : EngineHost.BuildPrefab(Path.GetFileName(path));
+		EngineHost.RegisterResource(path, go);
+		return go;
+	}
+
+	// ---- asset bundles ----
+
+	// Each bundle is "<folder>.Android" holding the assets named under that folder; the bundle
+	// URL ends with its export name.
+	static AssetBundle Bundle(string url)
+	{
+		string name = url.Substring(url.LastIndexOf('/') + 1);
+		AssetBundle bundle;
+		if (_bundles.TryGetValue(name, out bundle))
+			return bundle;
+		BundleInfo info;
+		if (!_bundleList.TryGetValue(name, out info))
+			return null;
+		Dictionary<string, Object> assets = new Dictionary<string, Object>();
+		foreach (string asset in info.AssetList.Keys)
+		{
+			string key = Path.GetFileNameWithoutExtension(asset);
+			assets[key] = BundleAsset(info.FilePath, key);
+		}
+		return _bundles[name] = new AssetBundle(name, assets);
+	}
+
+	static Object BundleAsset(string bundle, string asset)
+	{
+		switch (bundle + "/" + asset)
+		{
+		case "DataTable.Android/DataManager":
+			return DataManagerPrefab();
+		case "EffectTool.Android/EffectTool":
+			return Node("EffectTool", typeof(EffectDataManager));
+		case "Manager.Android/GameConstData":
+			GameObject go = Node("GameConstData", typeof(GameConstData));
+			// The hero-enter effect: row 1 of assets/SkillEffect.csv (the intro preloads it
+			// before the lobby).
+			go.GetComponent<GameConstData>().InGameEffectList.Effec_HeroEnter = 1;
+			return go;
+		default:
+			return EngineHost.BuildPrefab(asset);
+		}
+	}
+
+	static GameObject DataManagerPrefab()
+	{
+		GameObject go = Node("DataManager", typeof(DataManager));
+		DataManager manager = go.GetComponent<DataManager>();
+		foreach (string file in Directory.GetFiles(_options.AssetsDir, "*.csv"))
+		{
+			string name = Path.GetFileNameWithoutExtension(file);
+			FieldInfo field = typeof(DataManager).GetField("Text_" + name);
+			if (field != null)
+				field.SetValue(manager, Pack(name, File.ReadAllText(file)));
+		}
+		return go;
+	}
+
+	/// <summary>
+	/// A table as the bundle build packed it: the CSV's UTF-8 bytes compressed by SharpZip.
+	/// </summary>
+	public static TextAsset Pack(string name, string csv)
+	{
+		using (MemoryStream output = new MemoryStream())
+		{
+			SharpZip.Compression(Encoding.UTF8.GetBytes(csv), output);
+			return new TextAsset(name, output.ToArray());
+		}
+	}
+
+	// The managers' bundles, and one bundle a folder for the art paths that the tables name
+	// (e.g. Character/Hero_Warrior, Effect/Hit_Normal).
+	static BundleInfoList BundleList()
+	{
+		List<string> paths = new List<string> { "DataTable/DataManager.prefab", "EffectTool/EffectTool.prefab", "Manager/GameConstData.prefab" };
+		Regex artPath = new Regex(@"^[A-Za-z_][\w ]*(/[\w .]+)+$");
+		foreach (string file in Directory.GetFiles(_options.AssetsDir, "*.csv"))
+			foreach (string line in File.ReadLines(file).Skip(1))
+				foreach (string cell in line.Split(','))
+					if (artPath.IsMatch(cell.Trim('"')))
+						paths.Add(cell.Trim('"'));
+
+		BundleInfoList list = new BundleInfoList();
+		foreach (string path in paths)
+		{
+			string bundle = Path.GetDirectoryName(path).Replace('\\', '/') + ".Android";
+			BundleInfo info;
+			if (!list.TryGetValue(bundle, out info))
+			{
+				info = new BundleInfo { FilePath = bundle, ExportFileName = bundle, Version = 1 };
+				list.Add(bundle, info);
+			}
+			info.AssetList[Path.GetFileName(path)] = new AssetInfo(Path.GetFileName(path), default(AssetType));
+		}
+		return list;
+	}
+}
