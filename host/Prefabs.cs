@@ -16,6 +16,7 @@ using NetCommon.Client;
 using UI;
 using UnityEngine;
 using UnityLibrary.AssetBundle;
+using Utility;
 using Object = UnityEngine.Object;
 
 public static class Prefabs
@@ -85,7 +86,12 @@ public static class Prefabs
 				if (!serialized)
 					continue;
 				Type ft = f.FieldType;
-				if (IsWidget(ft))
+				// Unity's serializer never leaves a string or a list null.
+				if (ft == typeof(string) && f.GetValue(c) == null)
+					f.SetValue(c, string.Empty);
+				else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && f.GetValue(c) == null)
+					f.SetValue(c, Activator.CreateInstance(ft));
+				else if (IsWidget(ft))
 				{
 					if (f.GetValue(c) is Object cur && cur)
 						continue;

@@ -5,7 +5,19 @@ public static class Program
 {
 	public static int Main(string[] args)
 	{
-		Console.WriteLine("host: not written yet");
-		return 0;
+		HostOptions options;
+		try
+		{
+			options = HostOptions.Parse(args);
+		}
+		catch (Exception e)
+		{
+			Console.Error.WriteLine(e.Message);
+			Console.Error.WriteLine(HostOptions.Usage);
+			return 2;
+		}
+
+		bool done = options.Tool ? ToolHost.Run(options) : GameHost.Run(options);
+		return done ? 0 : 1;
 	}
 }

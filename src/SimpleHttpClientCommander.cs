@@ -17,13 +17,17 @@ public class SimpleHttpClientCommander : Singleton<SimpleHttpClientCommander>
 	private Rect _WindowRect = new Rect(0, 0, Screen.width, Screen.height * 0.4f);
 	private Vector2 scroll = Vector2.zero;
 
+	// The auth server this debug window talks to; a scene or host points it at its own server.
+	[SerializeField]
+	private string _AuthURL = "https://203.0.113.20:10500";
+
 	void Start()
 	{
 		NetReceiveCallback.AddReceiveCallback(OnReceive);
 
 		// Registers the auth server endpoint before any send; SendToAuth relies on an Auth entry
 		// being present.
-		NetManager.Instance.AddServerInfo(new HttpConnectServerInfo{serverType = ServerType.Auth, baseURL = "https://203.0.113.20:10500", osType = RuntimePlatform.Android});
+		NetManager.Instance.AddServerInfo(new HttpConnectServerInfo{serverType = ServerType.Auth, baseURL = _AuthURL, osType = RuntimePlatform.Android});
 	}
 
 	void OnGUI()

@@ -15,6 +15,7 @@ namespace UnityEngine
 	{
 		public static Object Load(string path)
 		{
+			if (path == null) return null;
 			if (EngineHost._resources.TryGetValue(path, out Object o) && o) return o;
 			return EngineHost.ResourceFallback?.Invoke(path);
 		}

@@ -147,12 +147,7 @@ namespace Game.Tests
 			LoadGame();
 			Singleton<GameManagerInterface>.CreateInstance();
 			var events = new List<GameEvent>();
-			int clearedWaves = 0;
-			Singleton<GameManagerInterface>.Instance.AddGameEventReceiver((e, rpg, arg1, arg2) =>
-			{
-				events.Add(e);
-				if (e == GameEvent.WaveClear) ++clearedWaves;
-			});
+			Singleton<GameManagerInterface>.Instance.AddGameEventReceiver((e, rpg, arg1, arg2) => events.Add(e));
 
 			var info = new BattleInfo.CreateInfo() { deckID = 0, indunID = 1, stageID = 1, randomSeed = 1 };
 			RPG_Player player = Singleton<GameManagerInterface>.Instance.AddRpgPlayer(info);
@@ -165,15 +160,43 @@ namespace Game.Tests
 				return events.Contains(GameEvent.StageClear) || events.Contains(GameEvent.StageFailed);
 			}, 30 * 600);
 
+			// Loading runs inside PlayStage and WaveEnd passes within one tick.
 			Assert.True(ended, "states: " + string.Join(",", states));
-			Assert.Equal(new[] { BattleState.Loading, BattleState.WaveStart, BattleState.Playing, BattleState.WaveEnd }, states.GetRange(0, 4).ToArray());
-			Assert.Contains(GameEvent.StageClear, events);
-			Assert.Equal(BattleState.StageEnd, player.BattleState);
-			Assert.Equal(3, player.BattleInfo.WaveCountTotal);
-			Assert.Equal(2, player.BattleInfo.waveCount);
-			Assert.Equal(2, clearedWaves);
+			Assert.Equal(new[] { BattleState.WaveStart, BattleState.Playing, BattleState.WaveStart, BattleState.Playing,
+				BattleState.WaveStart, BattleState.Playing, BattleState.StageEnd }, states.ToArray());
+			Assert.Equal(GameEvent.StartStage, events[0]);
+			Assert.Equal(3, events.FindAll(e => e == GameEvent.StartWave).Count);
+			Assert.Equal(3, events.FindAll(e => e == GameEvent.WaveClear).Count);
+			Assert.Contains(GameEvent.BossMonsterEnter, events);
+			Assert.DoesNotContain(GameEvent.StageFailed, events);
+			Assert.Equal(player.BattleInfo.WaveCountTotal - 1, player.BattleInfo.waveCount);
+
+			// The heroes' HP after the fight is what the deck's hero records now hold.
 			int[] hp = player.GetHeroSlotHpList();
-			Assert.True(hp[0] > 0 && hp[0] <= player.UnitManager.GetUnitBySlot(0, TeamType.Left).HPMax);
+			Assert.InRange(hp[0], 1, 100000 - 1);
+			Assert.Equal(hp[0], NetDataContainer.GetHeroInfo(1001).HP);
+		}
+
+		[Fact]
+		public void Buff_AddsItsStatsOnTheNextTick_AndDropsThemWhenItsDurationEnds()
+		{
+			LoadGame();
+			Singleton<GameManagerInterface>.CreateInstance();
+			Singleton<GameManagerInterface>.Instance.AddGameEventReceiver((e, rpg, arg1, arg2) => { });
+			RPG_Player player = Singleton<GameManagerInterface>.Instance.AddRpgPlayer(new BattleInfo.CreateInfo() { deckID = 0, indunID = 1, stageID = 1 });
+			Singleton<GameManagerInterface>.Instance.PlayStage(0, 1, 1);
+			Assert.True(EngineHost.RunUntil(() => player.BattleState == BattleState.Playing, 300));
+			AUnitBattle hero = player.UnitManager.GetUnitBySlot(1, TeamType.Left);
+
+			// Buff 1 at level 30: POWER +20 for 5 seconds.
+			hero.Buff.Add(1, 30, hero);
+			EngineHost.Step();
+			Assert.Equal(20f, hero.Buff.GetBuffStat()[StatType.POWER]);
+
+			EngineHost.Step(30 * 4);
+			Assert.Equal(20f, hero.Buff.GetBuffStat()[StatType.POWER]);
+			EngineHost.Step(30 * 2);
+			Assert.Equal(0f, hero.Buff.GetBuffStat()[StatType.POWER]);
 		}
 
 		[Fact]

@@ -192,12 +192,13 @@ namespace Game.Tests
 		public void ItemSell_PaysTheResellPrice_AndLowersTheStack()
 		{
 			ItemInfo stack = Game<S2C_InitializeLoading>(new C2S_InitializeLoading()).Item_InfoList.InfoList.Find(i => i.ID == 6001);
+			int count = stack.Count;	// the client's copy, which NetDataContainer updates from the reply
 
 			S2C_Item_Sell sold = Game<S2C_Item_Sell>(new C2S_Item_Sell { SN = stack.SN, ItemID = 6001, ItemCount = 1 });
 			Assert.Equal(ErrorCode.Success, sold.ErrorCodeEnum);
 			Assert.Equal(5000 + 20, sold.Coin);
-			Assert.Equal(stack.Count - 1, sold.Info.Count);
-			Assert.Equal(ErrorCode.Item_Invalid, Game<S2C_Item_Sell>(new C2S_Item_Sell { SN = stack.SN, ItemID = 6001, ItemCount = stack.Count }).ErrorCodeEnum);
+			Assert.Equal(count - 1, sold.Info.Count);
+			Assert.Equal(ErrorCode.Item_Invalid, Game<S2C_Item_Sell>(new C2S_Item_Sell { SN = stack.SN, ItemID = 6001, ItemCount = count }).ErrorCodeEnum);
 		}
 
 		[Fact]

@@ -1,0 +1,203 @@
+// The start: plays the engine's part. Sets the persistent folder, registers the scenes, prefabs
+// and bundles, loads Scene_Intro and pumps frames, printing the log and each step of the intro
+// it passes; once the lobby is up it presses the buttons asked for.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using ExcelData;
+using NetCommon;
+using UI;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+public static class GameHost
+{
+	// The steps passed, in order, as printed.
+	public static readonly List<string> Steps = new List<string>();
+	public static Action<string> Output = Console.WriteLine;
+
+	static int _frame;
+	static int _introStep;
+	static bool _accountCreated;
+	static readonly HashSet<string> _seen = new HashSet<string>();
+
+	public static bool LobbyReached
+	{
+		get { return Application.loadedLevelName == "Scene_Lobby" && UIScreen_Lobby.instance != null && UIScreen_Lobby.instance.gameObject.activeInHierarchy; }
+	}
+
+	public static bool TablesLoaded
+	{
+		get { return (bool)typeof(DataManager).GetField("isLoadingComplete", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null); }
+	}
+
+	/// <summary>
+	/// Sets up the engine's part and loads the first scene (no frame run yet).
+	/// </summary>
+	public static void Start(HostOptions options)
+	{
+		if (options.AssetsDir == null)
+			options.AssetsDir = FindAssets();
+		Directory.CreateDirectory(options.DataDir);
+		EngineHost.Reset();
+		EngineHost.PersistentDataPath = options.DataDir;
+		Steps.Clear();
+		_seen.Clear();
+		_frame = 0;
+		_introStep = 0;
+		_accountCreated = false;
+		NetReceiveCallback.RemoveReceiveCallback(OnPacket);
+		NetReceiveCallback.AddReceiveCallback(OnPacket);
+
+		Prefabs.Register(options);
+		Scenes.Register(options);
+		Step("start: data " + options.DataDir + ", server " + (options.ServerURL ?? "FAKE (local)"));
+		Application.LoadLevel("Scene_Intro");
+	}
+
+	/// <summary>
+	/// Runs the intro to the lobby, then presses each handler; with options.Frames set, runs
+	/// exactly that many frames. True when the lobby was reached.
+	/// </summary>
+	public static bool Run(HostOptions options)
+	{
+		Start(options);
+		Queue<string> presses = new Queue<string>(options.Press);
+		int limit = options.Frames > 0 ? options.Frames : options.MaxFrames;
+		int settle = 0;
+		while (_frame < limit)
+		{
+			Frame();
+			if (!LobbyReached)
+				continue;
+			// Each press waits for the lobby's replies to the one before (about a second).
+			if (++settle < 30)
+				continue;
+			if (presses.Count > 0)
+			{
+				string handler = presses.Dequeue();
+				Step("press " + handler + (Press(handler) ? string.Empty : ": no active handler"));
+				settle = 0;
+			}
+			else if (options.Frames == 0)
+				break;
+		}
+		Step(LobbyReached ? "lobby up at frame " + _frame : "lobby not reached after " + _frame + " frames");
+		NetReceiveCallback.RemoveReceiveCallback(OnPacket);
+		return LobbyReached;
+	}
+
+	static void Frame()
+	{
+		EngineHost.Step();
+		_frame++;
+		WatchIntro();
+	}
+
+	/// <summary>
+	/// Presses a UI button by its handler: the first active component that has a method of that
+	/// name gets it, as NGUI's button would send it.
+	/// </summary>
+	public static bool Press(string handler)
+	{
+		foreach (MonoBehaviour mb in Object.FindObjectsOfType<MonoBehaviour>())
+		{
+			if (!mb.isActiveAndEnabled)
+				continue;
+			for (Type t = mb.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+			{
+				MethodInfo m = t.GetMethod(handler, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+				if (m == null)
+					continue;
+				m.Invoke(mb, null);
+				return true;
+			}
+		}
+		return false;
+	}
+
+	public static void Step(string text)
+	{
+		Steps.Add(text);
+		Output(string.Format("[host] {0,5} {1}", _frame, text));
+	}
+
+	static void Once(string key, bool passed, string text)
+	{
+		if (passed && _seen.Add(key))
+			Step(text);
+	}
+
+	// The intro's own progress mark (UIScreen_Intro.testGUI "N : ...") and what the player
+	// would see; the host taps OK on a notice and Start on the start dialog, as a player would.
+	static void WatchIntro()
+	{
+		UIScreen_Intro intro = Object.FindObjectOfType<UIScreen_Intro>();
+		if (intro != null)
+		{
+			string mark = (string)typeof(UIScreen_Intro).GetField("testGUI", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(intro);
+			int n;
+			if (!string.IsNullOrEmpty(mark) && int.TryParse(mark.Split(' ')[0], out n) && n > _introStep)
+				_introStep = n;
+		}
+		Once("ci", Active<UIDialog_Intro_CI>(), "CI logo");
+		Once("notice", _introStep >= 3, "notice read");
+		Once("patch", Active<UIDialog_Intro_Patch>(), "patch: version check");
+		Once("signin", Active<UIDialog_Intro_Login>() && GPGManager.Instance.Authenticated, "sign-in (Google Play Games)");
+		Once("server", Active<UIDialog_Intro_ServerSelect>(), "server select");
+		Once("loading", Active<UIDialog_Intro_Loading>(), "table loading");
+		Once("tables", TablesLoaded, "tables loaded");
+		Once("start", Active<UIDialog_Intro_Start>(), "start dialog");
+		Once("lobby", LobbyReached, "lobby (" + Application.loadedLevelName + ")");
+
+		if (Active<UIDialog_Intro_Start>() && _seen.Add("press start"))
+			Step("press OnButton_Start: " + Press("OnButton_Start"));
+		UIPopupDialog_System popup = Object.FindObjectOfType<UIPopupDialog_System>();
+		if (popup != null && !LobbyReached && _seen.Add("popup " + _frame / 30))
+		{
+			UILabel title = (UILabel)typeof(UIPopupDialog_System).GetField("_Label_Title", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(popup);
+			UILabel message = (UILabel)typeof(UIPopupDialog_System).GetField("_Label_Message", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(popup);
+			Step(string.Format("popup \"{0}: {1}\" answered OK: {2}", title.text, message.text, Press("OnButton_OK")));
+		}
+	}
+
+	static bool Active<T>() where T : Component
+	{
+		return Object.FindObjectOfType<T>() != null;
+	}
+
+	static void OnPacket(PacketBase packet)
+	{
+		switch (packet.packetType)
+		{
+		case PacketType.ConnectSession:
+			Step("session connected");
+			break;
+		case PacketType.Account_Create:
+			_accountCreated = true;
+			Step("account created");
+			break;
+		case PacketType.Account_Login:
+			Step(_accountCreated ? "signed in to the new account" : "saved account found, signed in");
+			break;
+		case PacketType.ConnectGame:
+			Step("game server connected");
+			break;
+		case PacketType.InitializeLoading:
+			Step("user data loaded");
+			break;
+		}
+	}
+
+	// assets/ beside Game.sln, from the program's folder or the working folder up.
+	static string FindAssets()
+	{
+		foreach (string start in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory() })
+			for (DirectoryInfo dir = new DirectoryInfo(start); dir != null; dir = dir.Parent)
+				if (File.Exists(Path.Combine(dir.FullName, "Game.sln")))
+					return Path.Combine(dir.FullName, "assets");
+		throw new DirectoryNotFoundException("assets/ not found; pass --assets DIR");
+	}
+}
