@@ -111,7 +111,7 @@ namespace ExcelData
 
         public override System.Collections.IDictionaryEnumerator GetEnumerator()
         {
-            return _datas.GetEnumerator();
+            return ((System.Collections.IDictionary)_datas).GetEnumerator();
         }
 
         public override int Count()

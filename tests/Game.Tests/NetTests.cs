@@ -45,7 +45,7 @@ namespace Game.Tests
 		}
 
 		// As GameApplication does it: the prefab Manager/NetManager, its Session entry set.
-		static NetManager LoadNetManager(string sessionURL, SenderType senderType)
+		internal static NetManager LoadNetManager(string sessionURL, SenderType senderType)
 		{
 			GameObject prefab = EngineHost.BuildPrefab("NetManager", typeof(NetManager));
 			prefab.GetComponent<NetManager>()._ServerInfoList.Add(new HttpConnectServerInfo { serverType = ServerType.Session, baseURL = sessionURL, senderType = senderType });
@@ -125,7 +125,7 @@ namespace Game.Tests
 		}
 
 		// HTTP replies arrive on another thread: frames need real time between them.
-		static bool RunUntilReal(Func<bool> done)
+		internal static bool RunUntilReal(Func<bool> done)
 		{
 			for (int i = 0; i < 500 && !done(); i++)
 			{
