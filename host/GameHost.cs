@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using ExcelData;
 using NetCommon;
 using UI;
@@ -145,10 +146,11 @@ public static class GameHost
 		Once("ci", Active<UIDialog_Intro_CI>(), "CI logo");
 		Once("notice", _introStep >= 3, "notice read");
 		Once("patch", Active<UIDialog_Intro_Patch>(), "patch: version check");
+		Once("patched", _introStep >= 5, "patch: bundles up to date");
 		Once("signin", Active<UIDialog_Intro_Login>() && GPGManager.Instance.Authenticated, "sign-in (Google Play Games)");
 		Once("server", Active<UIDialog_Intro_ServerSelect>(), "server select");
-		Once("loading", Active<UIDialog_Intro_Loading>(), "table loading");
-		Once("tables", TablesLoaded, "tables loaded");
+		Once("loading", Active<UIDialog_Intro_Loading>(), "loading: tables, audio, effects, const data");
+		Once("tables", TablesLoaded, "data tables loaded");
 		Once("start", Active<UIDialog_Intro_Start>(), "start dialog");
 		Once("lobby", LobbyReached, "lobby (" + Application.loadedLevelName + ")");
 
@@ -191,10 +193,11 @@ public static class GameHost
 		}
 	}
 
-	// assets/ beside Game.sln, from the program's folder or the working folder up.
-	static string FindAssets()
+	// assets/ beside Game.sln, from the program's folder, the working folder or this source
+	// file's folder up.
+	static string FindAssets([CallerFilePath] string source = "")
 	{
-		foreach (string start in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory() })
+		foreach (string start in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory(), Path.GetDirectoryName(source) })
 			for (DirectoryInfo dir = new DirectoryInfo(start); dir != null; dir = dir.Parent)
 				if (File.Exists(Path.Combine(dir.FullName, "Game.sln")))
 					return Path.Combine(dir.FullName, "assets");

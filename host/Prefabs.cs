@@ -29,6 +29,25 @@ public static class Prefabs
 	// Arrays of widgets get this many entries, unless named here (deck tabs: one per deck).
 	const int ArrayLength = 6;
 	static readonly Dictionary<string, int> _arrayLengths = new Dictionary<string, int> { { "_ButtonDeck", 4 } };
+	// Templates: GameObject fields that the code clones and then asks for this component
+	// ("A>B": a root holding A whose first child, the one cloned, holds B).
+	static readonly Dictionary<string, string> _templates = new Dictionary<string, string>
+	{
+		{ "UIDialog_BattleDeck_HeroList._ScrollObject", "UIWidget_BattleDeck_HeroListInfo" },
+		{ "UIPopupDialog_HeroEquipmentEnchant._Widget_Slot_EquipmentEnchantItem", "UIWidget_Slot_EquipmentEnchantItem" },
+		{ "UIPopupDialog_HeroInfo._Widget_Skill", "UIWidget_HeroSkillInfo_Slot" },
+		{ "UIPopupDialog_HeroRuneTable._AwakenRuneSlot", "UIWidget_HeroInfo_AwakenRunSlot" },
+		{ "UIPopupDialog_HeroRuneTable._AwakenRuneSlot_Big", "UIWidget_HeroInfo_AwakenRunSlot" },
+		{ "UIPopupDialog_HeroRuneTable._Widget_RuneTypeSlot", "UIWidget_HeroInfo_RuneTypeSlot" },
+		{ "UIPopupDialog_HeroSkillInfo._Slot_Info", "UIWidget_HeroSkillInfo_Slot" },
+		{ "UIPopupDialog_MailItemContent._Prefab_ItemSlot", "UIWidget_Slot_Item" },
+		{ "UIWidget_Summoner_TacticSlotList._Slot", "UIWidget_PlayInfo_TacticSlot" },
+		{ "UIPopupDialog_BattleDeck_SelectSupportTeam._Prefab_TeamTitle_FriendTeam", "UILabel" },
+		{ "UIPopupDialog_BattleDeck_SelectSupportTeam._Prefab_TeamTitle_MyTeam", "UILabel" },
+		{ "UIWidget_Slot_Hero._EnchantStarRoot", "UIGrid>UISprite" },
+		{ "UIWidget_StageSelect_TeamInfo._Prefab_CurrentDeckTeamNumber", "UILabel" },
+		{ "UIWidget_StageSelect_TeamInfo._Prefab_OtherDeckTeamNumber", "UILabel" },
+	};
 
 	public static void Register(HostOptions options)
 	{
@@ -66,7 +85,12 @@ public static class Prefabs
 	{
 		GameObject go = EngineHost.BuildPrefab(name);
 		foreach (Type type in types)
+		{
 			Wire(go, go.AddComponent(type), depth);
+			// A button takes taps through its collider.
+			if ((typeof(UIButtonColor).IsAssignableFrom(type) || type.Name.Contains("Button")) && go.GetComponent<Collider>() == null)
+				go.AddComponent<BoxCollider>();
+		}
 		return go;
 	}
 
@@ -95,7 +119,17 @@ public static class Prefabs
 				{
 					if (f.GetValue(c) is Object cur && cur)
 						continue;
-					f.SetValue(c, Widget(go, f.Name, ft, depth));
+					string template;
+					if (ft == typeof(GameObject) && _templates.TryGetValue(t.Name + "." + f.Name, out template))
+					{
+						string[] parts = template.Split('>');
+						GameObject root = Child(go, Node(f.Name, depth - 1, new[] { FindType(parts[0]) }));
+						if (parts.Length > 1)
+							Child(root, Node(parts[1], depth - 1, new[] { FindType(parts[1]) }));
+						f.SetValue(c, root);
+					}
+					else
+						f.SetValue(c, Widget(go, f.Name, ft, depth));
 				}
 				else if (ft.IsArray && IsWidget(ft.GetElementType()))
 				{
@@ -111,6 +145,11 @@ public static class Prefabs
 				}
 			}
 		}
+	}
+
+	static Type FindType(string name)
+	{
+		return typeof(UIDialogBase).Assembly.GetTypes().Concat(typeof(UILabel).Assembly.GetTypes()).First(t => t.Name == name);
 	}
 
 	static bool IsWidget(Type t)
@@ -207,7 +246,8 @@ public static class Prefabs
 			go.GetComponent<GameConstData>().InGameEffectList.Effec_HeroEnter = 1;
 			return go;
 		default:
-			return EngineHost.BuildPrefab(asset);
+			// Background pattern data (an empty pattern) or blank art.
+			return bundle == "BG.Android" ? Node(asset, typeof(PatternPositionerData)) : EngineHost.BuildPrefab(asset);
 		}
 	}
 
