@@ -39,23 +39,30 @@ public static class GameHost
 	/// </summary>
 	public static void Start(HostOptions options)
 	{
+		Prepare(options);
+		NetReceiveCallback.RemoveReceiveCallback(OnPacket);
+		NetReceiveCallback.AddReceiveCallback(OnPacket);
+		Scenes.Register(options);
+		Step("start: data " + options.DataDir + ", server " + (options.ServerURL ?? "FAKE (local)"));
+		Application.LoadLevel("Scene_Intro");
+	}
+
+	// A fresh engine on the persistent folder, with the prefabs and bundles registered.
+	public static void Prepare(HostOptions options)
+	{
 		if (options.AssetsDir == null)
 			options.AssetsDir = FindAssets();
 		Directory.CreateDirectory(options.DataDir);
 		EngineHost.Reset();
 		EngineHost.PersistentDataPath = options.DataDir;
+		// Random draws as in a fresh process, so a run repeats (the tool's default decks).
+		UnityEngine.Random.seed = 0;
 		Steps.Clear();
 		_seen.Clear();
 		_frame = 0;
 		_introStep = 0;
 		_accountCreated = false;
-		NetReceiveCallback.RemoveReceiveCallback(OnPacket);
-		NetReceiveCallback.AddReceiveCallback(OnPacket);
-
 		Prefabs.Register(options);
-		Scenes.Register(options);
-		Step("start: data " + options.DataDir + ", server " + (options.ServerURL ?? "FAKE (local)"));
-		Application.LoadLevel("Scene_Intro");
 	}
 
 	/// <summary>
@@ -68,6 +75,7 @@ public static class GameHost
 		Queue<string> presses = new Queue<string>(options.Press);
 		int limit = options.Frames > 0 ? options.Frames : options.MaxFrames;
 		int settle = 0;
+		List<string> shown = null;
 		while (_frame < limit)
 		{
 			Frame();
@@ -76,9 +84,13 @@ public static class GameHost
 			// Each press waits for the lobby's replies to the one before (about a second).
 			if (++settle < 30)
 				continue;
+			if (shown != null)
+				Step("  now showing: " + string.Join(", ", Showing().Except(shown)));
+			shown = null;
 			if (presses.Count > 0)
 			{
 				string handler = presses.Dequeue();
+				shown = Showing();
 				Step("press " + handler + (Press(handler) ? string.Empty : ": no active handler"));
 				settle = 0;
 			}
@@ -90,16 +102,23 @@ public static class GameHost
 		return LobbyReached;
 	}
 
-	static void Frame()
+	public static void Frame()
 	{
 		EngineHost.Step();
 		_frame++;
 		WatchIntro();
 	}
 
+	// The screens and dialogs on show.
+	static List<string> Showing()
+	{
+		return Object.FindObjectsOfType<UIBase>().Where(ui => ui is UIScreenBase || ui is UIDialogBase).Select(ui => ui.ID).Distinct().ToList();
+	}
+
 	/// <summary>
 	/// Presses a UI button by its handler: the first active component that has a method of that
-	/// name gets it, as NGUI's button would send it.
+	/// name gets it, as NGUI's button would send it (an exception in it is logged, as the engine
+	/// logs it).
 	/// </summary>
 	public static bool Press(string handler)
 	{
@@ -112,7 +131,14 @@ public static class GameHost
 				MethodInfo m = t.GetMethod(handler, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
 				if (m == null)
 					continue;
-				m.Invoke(mb, null);
+				try
+				{
+					m.Invoke(mb, null);
+				}
+				catch (TargetInvocationException e)
+				{
+					Debug.LogException(e.InnerException);
+				}
 				return true;
 			}
 		}

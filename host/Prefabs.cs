@@ -25,6 +25,7 @@ public static class Prefabs
 	static readonly Dictionary<string, Type> _dialogs = new Dictionary<string, Type>();
 	static readonly Dictionary<string, AssetBundle> _bundles = new Dictionary<string, AssetBundle>();
 	static BundleInfoList _bundleList;
+	public static BundleInfoList Bundles { get { return _bundleList; } }
 
 	// Arrays of widgets get this many entries, unless named here (deck tabs: one per deck).
 	const int ArrayLength = 6;
@@ -35,6 +36,7 @@ public static class Prefabs
 	{
 		{ "UIDialog_BattleDeck_HeroList._ScrollObject", "UIWidget_BattleDeck_HeroListInfo" },
 		{ "UIPopupDialog_HeroEquipmentEnchant._Widget_Slot_EquipmentEnchantItem", "UIWidget_Slot_EquipmentEnchantItem" },
+		{ "UIPopupDialog_HeroInfo._Prefab_Widget_SlotEquipment", "UIWidget_Slot_Equipment" },
 		{ "UIPopupDialog_HeroInfo._Widget_Skill", "UIWidget_HeroSkillInfo_Slot" },
 		{ "UIPopupDialog_HeroRuneTable._AwakenRuneSlot", "UIWidget_HeroInfo_AwakenRunSlot" },
 		{ "UIPopupDialog_HeroRuneTable._AwakenRuneSlot_Big", "UIWidget_HeroInfo_AwakenRunSlot" },
@@ -166,7 +168,7 @@ public static class Prefabs
 		return type == typeof(Transform) ? child.transform : (object)child.GetComponent(type);
 	}
 
-	static void Set(object target, string field, object value)
+	public static void Set(object target, string field, object value)
 	{
 		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
 	}
@@ -240,15 +242,64 @@ public static class Prefabs
 		case "EffectTool.Android/EffectTool":
 			return Node("EffectTool", typeof(EffectDataManager));
 		case "Manager.Android/GameConstData":
-			GameObject go = Node("GameConstData", typeof(GameConstData));
-			// The hero-enter effect: row 1 of assets/SkillEffect.csv (the intro preloads it
-			// before the lobby).
-			go.GetComponent<GameConstData>().InGameEffectList.Effec_HeroEnter = 1;
-			return go;
+			return GameConstDataPrefab();
+		case "Character.Android/Shadow":
+			return EngineHost.BuildPrefab(asset, typeof(SpriteRenderer));
 		default:
-			// Background pattern data (an empty pattern) or blank art.
-			return bundle == "BG.Android" ? Node(asset, typeof(PatternPositionerData)) : EngineHost.BuildPrefab(asset);
+			// Background pattern data (an empty pattern), or art: a blank SmoothMoves model.
+			return bundle == "BG.Android" ? Node(asset, typeof(PatternPositionerData)) : Model(asset);
 		}
+	}
+
+	// The settings a battle reads: the hero-enter effect (row 1 of assets/SkillEffect.csv, which
+	// the intro preloads before the lobby), move speeds, the shadow, HP bar and talk prefabs, the
+	// drops, campfire and ship.
+	static GameObject GameConstDataPrefab()
+	{
+		GameObject go = Node("GameConstData", typeof(GameConstData));
+		GameConstData data = go.GetComponent<GameConstData>();
+		data.InGameEffectList.Effec_HeroEnter = 1;
+		data.InGameCommonSetting.Move_KnockbackSpeed = 300;
+		data.InGameCommonSetting.Move_NextWaveSpeed = 300;
+		data.InGameCommonSetting.Res_ShadowCommon = "Character/Shadow";
+		data.InGameCommonSetting.Res_HpBar_Hero = data.InGameCommonSetting.Res_HpBar_Monster = data.InGameCommonSetting.Res_HpBar_Monster_Boss = "UI/HpBar";
+		data.UITalkInfoList.Hero_InGame = new UITalkInfoList.TalkInfo() { prefabPath = "UI/Talk" };
+		data.CampfireSetting.Res = "InGame/Campfire";
+		data.ShipSetting.Res = "InGame/Ship";
+		// Coins, item boxes and hammers: blank art that flies out along plain curves.
+		foreach (CoinDropAnimationData drop in new[] { data.CoinDropAnimationData_Default, data.CoinDropAnimationData_Boss, data.ItemDropAnimationData, data.HammerDropAnimationData, data.HammerAdvancedDropAnimationData })
+		{
+			drop.Res_Coin = drop == data.ItemDropAnimationData ? "InGame/ItemBox" : drop == data.HammerDropAnimationData || drop == data.HammerAdvancedDropAnimationData ? "InGame/Hammer" : "InGame/Coin";
+			drop.StartCurveX = AnimationCurve.Linear(0, 0, 1, 1);
+			drop.StartCurveY = AnimationCurve.EaseInOut(0, 0, 1, 1);
+		}
+		// The damage, heal and miss numbers (assets/TextEffect.csv) rise and fade out.
+		foreach (string text in new[] { "Damage", "Heal", "Avoid" })
+		{
+			EngineHost.RegisterResource("Text/" + text, Node(text, typeof(tk2dTextMesh)));
+			data.DamageFontAnimationData.Add(new DamagedFontAnimationData() { Id = text, AlphaFrom = 1, AlphaTo = 0, MoveAnimation = AnimationCurve.Linear(0, 0, 1, 1), ScaleAnimation = AnimationCurve.Linear(0, 1, 1, 1), ColorAnimation = AnimationCurve.Linear(0, 0, 1, 1) });
+		}
+		EngineHost.RegisterResource("UI/HpBar", Node("HpBar", typeof(UIWidget_HpBar)));
+		EngineHost.RegisterResource("UI/Talk", Node("Talk", typeof(UIPopupDialog_Talk)));
+		return go;
+	}
+
+	// A model with half-second clips for the unit and skill animations, and the bones effects
+	// attach to.
+	static GameObject Model(string name)
+	{
+		GameObject go = EngineHost.BuildPrefab(name, typeof(MeshRenderer), typeof(SmoothMoves.BoneAnimation));
+		Child(go, EngineHost.BuildPrefab("body"));
+		Child(go, EngineHost.BuildPrefab("head"));
+		go.GetComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null);
+		SmoothMoves.BoneAnimation bone = go.GetComponent<SmoothMoves.BoneAnimation>();
+		foreach (string clip in new[] { "Regen", "Idle", "Walk", "Damaged", "Death", "Win", "Stop", "Buff", "attack", "skill" })
+		{
+			bool loop = clip == "Idle" || clip == "Walk" || clip == "Stop";
+			bone.mAnimation.AddClip(new AnimationClip() { length = 0.5f, wrapMode = loop ? WrapMode.Loop : WrapMode.Once }, clip);
+			bone.mAnimationClips.Add(new SmoothMoves.AnimationClipSM_Lite() { animationName = clip });
+		}
+		return go;
 	}
 
 	static GameObject DataManagerPrefab()
@@ -281,7 +332,7 @@ public static class Prefabs
 	// (e.g. Character/Hero_Warrior, Effect/Hit_Normal).
 	static BundleInfoList BundleList()
 	{
-		List<string> paths = new List<string> { "DataTable/DataManager.prefab", "EffectTool/EffectTool.prefab", "Manager/GameConstData.prefab" };
+		List<string> paths = new List<string> { "DataTable/DataManager.prefab", "EffectTool/EffectTool.prefab", "Manager/GameConstData.prefab", "Character/Shadow", "InGame/Coin", "InGame/ItemBox", "InGame/Hammer", "InGame/Campfire", "InGame/Ship" };
 		Regex artPath = new Regex(@"^[A-Za-z_][\w ]*(/[\w .]+)+$");
 		foreach (string file in Directory.GetFiles(_options.AssetsDir, "*.csv"))
 			foreach (string line in File.ReadLines(file).Skip(1))

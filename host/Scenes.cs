@@ -43,6 +43,10 @@ public static class Scenes
 	static void BuildLobby()
 	{
 		GameObject root = UIRoot();
+		// The popup screens first: the lobby sends its first requests (with their network block
+		// popup) as it shows.
+		Prefabs.Child(root, Prefabs.Node("UIScreen_Popup", typeof(UIScreen_Popup)));
+		Prefabs.Child(root, Prefabs.Node("UIScreen_SystemPopup", typeof(UIScreen_SystemPopup)));
 		GameObject lobby = Prefabs.Child(root, Prefabs.Node("UIScreen_Lobby", typeof(UIScreen_Lobby)));
 		GameObject deck = Prefabs.Child(lobby, Prefabs.Node("UIScreen_BattleDeck", typeof(UIScreen_BattleDeck)));
 		for (int i = 0; i < 4; i++)
@@ -53,8 +57,6 @@ public static class Scenes
 		}
 		foreach (Type screen in new[] { typeof(UIScreen_Warehouse), typeof(UIScreen_Treasure), typeof(UIScreen_Shop), typeof(UIScreen_Quest) })
 			Prefabs.Child(lobby, Prefabs.Node(screen.Name, screen));
-		Prefabs.Child(root, Prefabs.Node("UIScreen_Popup", typeof(UIScreen_Popup)));
-		Prefabs.Child(root, Prefabs.Node("UIScreen_SystemPopup", typeof(UIScreen_SystemPopup)));
 		UnityEngine.Object.Instantiate(root).name = "UI Root";
 	}
 }

@@ -42,6 +42,8 @@ namespace LocalDB
 			public int hpFullTimeSec;
 			public int Daily_EquipmentEnchantCount;
 			public int Daily_HeroLevelUp;
+			public int Daily_HpHealCount;
+			public int Total_HpHealCount;
 			
 			/// <summary>
 			/// Sums enchant over every equipped piece; an empty equipList gives 0.
@@ -98,6 +100,14 @@ namespace LocalDB
 	{	
 		public int ArenaCooltime;
 		public int ArenaExpireCooltimeSec;
+		public int ArenaRank;
+		public int ArenaDefenceDeckID;
+		public int ArenaDailyPlayCount;
+		public int ArenaTotalPlayCount;
+		public int ArenaDailyRechargeCount;
+		public long ArenaPlaySN;
+		public List<long> ArenaRivalList = new List<long>();
+		public List<ArenaHistoryInfo> ArenaHistoryList = new List<ArenaHistoryInfo>();
 		public FarmingInfo FarmingInfo = new FarmingInfo();
 		public class DATASET
 		{
@@ -209,6 +219,8 @@ namespace LocalDB
 		public ShopItemInfo ShopItemInfoCamp = new ShopItemInfo();
 		
 		public int Daily_CoinBuyCount;
+		public int ShopBuyCount;
+		public List<MailInfo> MailList = new List<MailInfo>();
 		
 		public long EventShopExpireTimeSec;
 		
@@ -333,6 +345,7 @@ namespace LocalDB
 			public long lastLogoutTime;
 			
 			public int TutorialStep;
+			public _Event_Info EventInfo = new _Event_Info();
 		}
 		
 		public DATASET data = new DATASET();

@@ -91,9 +91,9 @@ namespace NetCommon
 			case PacketType.Treasure_FirstGamble:				return Treasure_FirstGamble(p as C2S_Treasure_FirstGamble);
 			case PacketType.Treasure_FirstConfirm:				return Treasure_FirstConfirm(p as C2S_Treasure_FirstConfirm);
 			case PacketType.Treasure_SecondGamble:				return Treasure_SecondGamble(p as C2S_Treasure_SecondGamble);
-			case PacketType.Mail_List:							return new S2C_Mail_List();
-			case PacketType.Mail_Read:							return Fail(p, ErrorCode.Mail_Invalid);
-			case PacketType.Mail_AcceptGift:					return Fail(p, ErrorCode.Mail_Invalid);
+			case PacketType.Mail_List:							return Mail_List();
+			case PacketType.Mail_Read:							return Mail_Read(p as C2S_Mail_Read);
+			case PacketType.Mail_AcceptGift:					return Mail_AcceptGift(p as C2S_Mail_AcceptGift);
 			case PacketType.Shop_RefreshGoodsList_By_Time:		return Shop_RefreshGoodsList_By_Time();
 			case PacketType.Shop_RefreshGoodsList:				return Shop_RefreshGoodsList();
 			case PacketType.Shop_BuyGoods:						return Shop_BuyGoods(p as C2S_Shop_BuyGoods);
@@ -104,21 +104,21 @@ namespace NetCommon
 			case PacketType.Shop_BuyMonthlyItem_DevelopPayload:	return Shop_BuyMonthlyItem_DevelopPayload(p as C2S_Shop_BuyMonthlyItem_DevelopPayload);
 			case PacketType.Shop_BuyMonthlyItem:				return Shop_BuyMonthlyItem(p as C2S_Shop_BuyMonthlyItem);
 			case PacketType.Arena_Info:							return Arena_Info();
-			case PacketType.Arena_RivalList:					return new S2C_Arena_RivalList();
-			case PacketType.Arena_RankingList:					return new S2C_Arena_RankingList();
-			case PacketType.Arena_History:						return new S2C_Arena_History();
+			case PacketType.Arena_RivalList:					return Arena_RivalList();
+			case PacketType.Arena_RankingList:					return Arena_RankingList();
+			case PacketType.Arena_History:						return Arena_History();
 			case PacketType.Arena_SetDefenceDeck:				return Arena_SetDefenceDeck(p as C2S_Arena_SetDefenceDeck);
-			case PacketType.Arena_Play:							return Fail(p, ErrorCode.Arena_Invalid);	// 오프라인에는 상대가 없다
-			case PacketType.Arena_Complete:						return Fail(p, ErrorCode.Arena_History_Invalid);
-			case PacketType.Arena_Revenge:						return Fail(p, ErrorCode.Arena_History_Invalid);
-			case PacketType.Arena_RemoveCool:					return Fail(p, ErrorCode.Arena_Invalid);
-			case PacketType.Arena_BuyPlayCount:					return Fail(p, ErrorCode.Arena_Invalid);
+			case PacketType.Arena_Play:							return Arena_Play(p as C2S_Arena_Play);
+			case PacketType.Arena_Complete:						return Arena_Complete(p as C2S_Arena_Complete);
+			case PacketType.Arena_Revenge:						return Arena_Revenge(p as C2S_Arena_Revenge);
+			case PacketType.Arena_RemoveCool:					return Arena_RemoveCool();
+			case PacketType.Arena_BuyPlayCount:					return Arena_BuyPlayCount();
 			case PacketType.Friend_List:						return new S2C_Friend_List();
 			case PacketType.Friend_AddRequest:					return Fail(p, ErrorCode.Friend_Invalid_Nickname);	// 오프라인에는 다른 유저가 없다
 			case PacketType.Friend_AddSummit:					return Fail(p, ErrorCode.Friend_Invalid);
 			case PacketType.Friend_Remove:						return Fail(p, ErrorCode.Friend_Invalid);
 			case PacketType.Friend_SendGift:					return Fail(p, ErrorCode.Friend_Invalid);
-			case PacketType.Event_Login:						return new S2C_Event_Login();
+			case PacketType.Event_Login:						return Event_Login();
 			case PacketType.Event_Review:						return Event_Review();
 			case PacketType.Cheat:								return Cheat(p as C2S_Cheat);
 			default:
@@ -412,6 +412,8 @@ namespace NetCommon
 			res.Daily_TacticLevelUpCount = CustomFunctions.GetTacticDailyLevelUpCount();
 			res.Daily_EquipmentEnchantCount = CustomFunctions.GetHeroDailyEnchantEquipCount();
 			res.Daily_CoinBuyCount = LocalDBManager.DB_ITEM.Daily_CoinBuyCount;
+			res.Achievement_ShopBuyCount = LocalDBManager.DB_ITEM.ShopBuyCount;
+			res.EventInfo = User.EventInfo;
 			return res;
 		}
 		
@@ -445,9 +447,12 @@ namespace NetCommon
 		static Hero_InfoList GetHeroInfoList()
 		{
 			Hero_InfoList list = new Hero_InfoList();
-			foreach(int heroID in LocalDBManager.DB_HERO.dataList.Keys)
+			foreach(DB_HERO.DATASET hero in LocalDBManager.DB_HERO.dataList.Values)
 			{
-				list.HeroList.Add(CustomFunctions.GetHero(heroID));
+				HeroInfo info = CustomFunctions.GetHero(hero.id);
+				info.Daily_HpHealCount = hero.Daily_HpHealCount;
+				info.Total_HpHealCount = hero.Total_HpHealCount;
+				list.HeroList.Add(info);
 			}
 			return list;
 		}
@@ -501,6 +506,7 @@ namespace NetCommon
 			{
 				hero.Daily_HeroLevelUp = 0;
 				hero.Daily_EquipmentEnchantCount = 0;
+				hero.Daily_HpHealCount = 0;
 			}
 			foreach(DB_TACTIC.DATASET tactic in LocalDBManager.DB_TACTIC.dataList.Values)
 			{
@@ -508,11 +514,9 @@ namespace NetCommon
 			}
 			foreach(DB_INDUN.DATASET indun in LocalDBManager.DB_INDUN.dataList.Values)
 			{
-				foreach(StageInfo stage in indun.stageInfoList.Values)
-				{
-					stage.DailyStagePlayCount = stage.DailyStageClearCount = stage.DailyBuyTicketCount = 0;
-				}
-				foreach(StageInfo stage in indun.stageHellInfoList.Values)
+				List<StageInfo> stages = new List<StageInfo>(indun.stageInfoList.Values);
+				stages.AddRange(indun.stageHellInfoList.Values);
+				foreach(StageInfo stage in stages)
 				{
 					stage.DailyStagePlayCount = stage.DailyStageClearCount = stage.DailyBuyTicketCount = 0;
 				}
@@ -525,6 +529,9 @@ namespace NetCommon
 			item.Treasure_Info.FreeNormalTreasureCount = GameSettingInt(GameSetting.DailyGive_FreeNormalTreasure, 0);
 			item.Treasure_Info.FreeAdvancedTreasureCount = GameSettingInt(GameSetting.DailyGive_FreeAdvancedTreasure, 0);
 			LocalDBManager.DB_QUEST.dailyCompleteList.Clear();
+			LocalDBManager.DB_INDUN.ArenaDailyPlayCount = 0;
+			LocalDBManager.DB_INDUN.ArenaDailyRechargeCount = 0;
+			User.EventInfo.DailyLoginRewardList.Clear();
 			
 			S2C_DailyReloading res = new S2C_DailyReloading();
 			res.Treasure_Info = item.Treasure_Info;
@@ -561,9 +568,7 @@ namespace NetCommon
 			DB_DECK.DATASET deck = LocalDBManager.DB_DECK.dataList.ContainsKey(0) ? LocalDBManager.DB_DECK.dataList[0] : null;
 			if(deck != null)
 			{
-				deck.indunID = 1;
-				deck.stageID = 1;
-				deck.SetPlayInfo(1, 1);
+				MoveDeck(deck, 1, 1);
 			}
 			
 			S2C_TutorialComplete res = new S2C_TutorialComplete();

@@ -14,6 +14,53 @@ namespace NetCommon
 		}
 		
 		/// <summary>
+		/// The deck when it is playing that stage, otherwise null.
+		/// </summary>
+		static DB_DECK.DATASET PlayingDeck(int deckID, int indunID, int stageID)
+		{
+			DB_DECK.DATASET deck = FindDeck(deckID);
+			return deck != null && deck.indunID == indunID && deck.stageID == stageID ? deck : null;
+		}
+		
+		static void MoveDeck(DB_DECK.DATASET deck, int indunID, int stageID)
+		{
+			deck.indunID = indunID;
+			deck.stageID = stageID;
+			deck.SetPlayInfo(indunID, stageID);
+		}
+		
+		/// <summary>
+		/// Keeps the HP the client sends for the deck's four slots.
+		/// </summary>
+		static void KeepHeroHp(int deckID, int[] heroHp)
+		{
+			if(heroHp != null && heroHp.Length >= 4)
+			{
+				CustomFunctions.UpdateHeroHp(deckID, heroHp);
+			}
+		}
+		
+		/// <summary>
+		/// Counts a play of the stage, spending a ticket where the stage uses them.
+		/// </summary>
+		static void CountPlay(StageInfo stage, bool ticket)
+		{
+			if(ticket)
+			{
+				stage.RemainTicketCount--;
+			}
+			stage.DailyStagePlayCount++;
+			stage.TotalStagePlayCount++;
+		}
+		
+		static void CountClear(int indunID, int stageID, bool isHell)
+		{
+			StageInfo cleared = GetStage(indunID, stageID, isHell, true);
+			cleared.DailyStageClearCount++;
+			cleared.TotalStageClearCount++;
+		}
+		
+		/// <summary>
 		/// The stored stage record (normal or hell list); created on request, with the table's ticket
 		/// count, as AddStagePlayCount does.
 		/// </summary>
@@ -140,10 +187,7 @@ namespace NetCommon
 				return Fail(res, ErrorCode.Dungeon_Invalid);
 			}
 			
-			deck.indunID = req.IndunID;
-			deck.stageID = req.StageID;
-			deck.SetPlayInfo(req.IndunID, req.StageID);
-			
+			MoveDeck(deck, req.IndunID, req.StageID);
 			res.DeckID = req.DeckID;
 			res.IndunID = req.IndunID;
 			res.StageID = req.StageID;
@@ -170,16 +214,9 @@ namespace NetCommon
 				return Fail(res, ErrorCode.Dungeon_Stage_Over_PlayCount);
 			}
 			
-			deck.indunID = req.IndunID;
-			deck.stageID = req.StageID;
+			MoveDeck(deck, req.IndunID, req.StageID);
 			deck.wave = 0;
-			deck.SetPlayInfo(req.IndunID, req.StageID);
-			if(ticket)
-			{
-				stage.RemainTicketCount--;
-			}
-			stage.DailyStagePlayCount++;
-			stage.TotalStagePlayCount++;
+			CountPlay(stage, ticket);
 			
 			res.DeckID = req.DeckID;
 			res.IndunID = req.IndunID;
@@ -196,8 +233,8 @@ namespace NetCommon
 		static S2C_Deck_Indun_Wave_Start Wave_Start(C2S_Deck_Indun_Wave_Start req)
 		{
 			S2C_Deck_Indun_Wave_Start res = new S2C_Deck_Indun_Wave_Start();
-			DB_DECK.DATASET deck = FindDeck(req.DeckID);
-			if(deck == null || deck.indunID != req.IndunID || deck.stageID != req.StageID)
+			DB_DECK.DATASET deck = PlayingDeck(req.DeckID, req.IndunID, req.StageID);
+			if(deck == null)
 			{
 				return Fail(res, ErrorCode.Deck_Dungeon_History_Invalid);
 			}
@@ -216,16 +253,13 @@ namespace NetCommon
 		static S2C_Deck_Indun_Wave_Complete Wave_Complete(C2S_Deck_Indun_Wave_Complete req)
 		{
 			S2C_Deck_Indun_Wave_Complete res = new S2C_Deck_Indun_Wave_Complete();
-			DB_DECK.DATASET deck = FindDeck(req.DeckID);
-			if(deck == null || deck.indunID != req.IndunID || deck.stageID != req.StageID)
+			DB_DECK.DATASET deck = PlayingDeck(req.DeckID, req.IndunID, req.StageID);
+			if(deck == null)
 			{
 				return Fail(res, ErrorCode.Deck_Dungeon_History_Invalid);
 			}
 			
-			if(req.HeroHp != null && req.HeroHp.Length >= 4)
-			{
-				CustomFunctions.UpdateHeroHp(req.DeckID, req.HeroHp);
-			}
+			KeepHeroHp(req.DeckID, req.HeroHp);
 			deck.wave = req.Wave;
 			CustomFunctions.GetWaveCompleteCoin(req.DeckID, req.Wave);
 			res.RewardItemList = CustomFunctions.GetWaveCompleteItems(req.DeckID);
@@ -244,24 +278,19 @@ namespace NetCommon
 		static S2C_Deck_Indun_Stage_Complete Stage_Complete(C2S_Deck_Indun_Stage_Complete req)
 		{
 			S2C_Deck_Indun_Stage_Complete res = new S2C_Deck_Indun_Stage_Complete();
-			DB_DECK.DATASET deck = FindDeck(req.DeckID);
-			if(deck == null || deck.indunID != req.IndunID || deck.stageID != req.StageID)
+			DB_DECK.DATASET deck = PlayingDeck(req.DeckID, req.IndunID, req.StageID);
+			if(deck == null)
 			{
 				return Fail(res, ErrorCode.Deck_Dungeon_History_Invalid);
 			}
 			
-			if(req.HeroHp != null && req.HeroHp.Length >= 4)
-			{
-				CustomFunctions.UpdateHeroHp(req.DeckID, req.HeroHp);
-			}
+			KeepHeroHp(req.DeckID, req.HeroHp);
 			
 			if(req.IndunResultType == StageResultType.Success)
 			{
 				res.RewardItemList = CustomFunctions.GetStageCompleteItems(req.DeckID);
 				res.RescueRewardType = CustomFunctions.GetStageCompleteRescue(req.DeckID);
-				StageInfo cleared = GetStage(req.IndunID, req.StageID, req.IsHellMode, true);
-				cleared.DailyStageClearCount++;
-				cleared.TotalStageClearCount++;
+				CountClear(req.IndunID, req.StageID, req.IsHellMode);
 				CustomFunctions.SaveMaxStage(req.IndunID, req.StageID);
 				if(req.IsHellMode == false)
 				{
@@ -326,15 +355,8 @@ namespace NetCommon
 				return Fail(res, ErrorCode.Dungeon_Stage_Over_PlayCount);
 			}
 			
-			deck.indunID = req.IndunID;
-			deck.stageID = req.StageID;
-			deck.SetPlayInfo(req.IndunID, req.StageID);
-			if(data.LimitPlayCount > 0)
-			{
-				stage.RemainTicketCount--;
-			}
-			stage.DailyStagePlayCount++;
-			stage.TotalStagePlayCount++;
+			MoveDeck(deck, req.IndunID, req.StageID);
+			CountPlay(stage, data.LimitPlayCount > 0);
 			FarmingInfo farming = LocalDBManager.DB_INDUN.FarmingInfo;
 			farming.DeckID = req.DeckID;
 			farming.ExpireTimeSec = Now() + data.Duration_Min * 60;
@@ -387,9 +409,7 @@ namespace NetCommon
 				User.ruby += res.RewardRuby;
 				User.exp += data.Summoner_ExpReward;
 				res.RewardItemList = CustomFunctions.GetRewardItems(data.Complete_ItemReward, CustomFunctions.GetTeamIDR(req.DeckID));
-				StageInfo cleared = GetStage(req.IndunID, req.StageID, false, true);
-				cleared.DailyStageClearCount++;
-				cleared.TotalStageClearCount++;
+				CountClear(req.IndunID, req.StageID, false);
 			}
 			farming.DeckID = -1;
 			farming.ExpireTimeSec = 0;

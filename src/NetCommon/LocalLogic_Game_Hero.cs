@@ -13,6 +13,15 @@ namespace NetCommon
 			return CustomFunctions.CalcHeroMaxHP(heroID);
 		}
 		
+		/// <summary>
+		/// Full HP at once, no rebirth time left.
+		/// </summary>
+		static void Rebirth(DB_HERO.DATASET hero)
+		{
+			hero.hp = HeroMaxHP(hero.id);
+			hero.hpFullTimeSec = 0;
+		}
+		
 		static S2C_Hero_Create Hero_Create(C2S_Hero_Create req)
 		{
 			S2C_Hero_Create res = new S2C_Hero_Create();
@@ -101,9 +110,13 @@ namespace NetCommon
 			Data_LvUpSummoner summoner = DataManager.Data_LvUpSummoner.Find(SummonerLv());
 			hero.hp = Math.Min(max, hero.hp + max * summoner.HpHealPercent / 100);
 			hero.hpFullTimeSec = 0;
+			hero.Daily_HpHealCount++;
+			hero.Total_HpHealCount++;
 			
 			res.HeroID = hero.id;
 			res.HP = hero.hp;
+			res.Daily_HpHealCount = hero.Daily_HpHealCount;
+			res.Total_HpHealCount = hero.Total_HpHealCount;
 			res.RemainHpCount = User.hp;
 			res.NextHpRechargeTimeSec = User.nextHpRechargeTimeSec;
 			return res;
@@ -134,8 +147,7 @@ namespace NetCommon
 				return Fail(res, ErrorCode.Hero_Invalid);
 			}
 			
-			hero.hp = HeroMaxHP(hero.id);
-			hero.hpFullTimeSec = 0;
+			Rebirth(hero);
 			res.HeroID = hero.id;
 			res.HP = hero.hp;
 			return res;
@@ -159,8 +171,7 @@ namespace NetCommon
 				return Fail(res, paid);
 			}
 			
-			hero.hp = HeroMaxHP(hero.id);
-			hero.hpFullTimeSec = 0;
+			Rebirth(hero);
 			res.HeroID = hero.id;
 			res.HP = hero.hp;
 			res.Ruby = User.ruby;
@@ -168,12 +179,12 @@ namespace NetCommon
 		}
 		
 		/// <summary>
-		/// As StateChecker.CanReincarnationHero: level 99 and fewer reincarnations than awakenings. Returns
-		/// the next reincarnation's data, or null.
+		/// As StateChecker.CanReincarnationHero: level 99, no reincarnation running and fewer
+		/// reincarnations than awakenings. Returns the next reincarnation's data, or null.
 		/// </summary>
 		static Data_ReincarnationHero NextReincarnation(DB_HERO.DATASET hero)
 		{
-			if(hero == null || hero.lv != 99)
+			if(hero == null || hero.lv != 99 || hero.reincarnationTimeSec > 0)
 			{
 				return null;
 			}
@@ -192,8 +203,17 @@ namespace NetCommon
 			hero.reincarnationPassive.Add(passive);
 			hero.reincarnationTimeSec = 0;
 			hero.reincarnationSelectedPassive = 0;
-			hero.hp = HeroMaxHP(hero.id);
-			hero.hpFullTimeSec = 0;
+			Rebirth(hero);
+		}
+		
+		/// <summary>
+		/// The hero whose reincarnation runs, with the data of the step it reaches; null when none runs.
+		/// </summary>
+		static DB_HERO.DATASET ReincarnatingHero(int heroID, out Data_ReincarnationHero next)
+		{
+			DB_HERO.DATASET hero = LocalDBManager.DB_HERO.Find(heroID);
+			next = hero == null ? null : DataManager.Data_ReincarnationHero.Find(new TwoKey(hero.id, hero.reincarnation + 1), false);
+			return next == null || hero.reincarnationTimeSec <= 0 ? null : hero;
 		}
 		
 		static S2C_Hero_ReincarnationByTime Hero_ReincarnationByTime(C2S_Hero_ReincarnationByTime req)
@@ -201,7 +221,7 @@ namespace NetCommon
 			S2C_Hero_ReincarnationByTime res = new S2C_Hero_ReincarnationByTime();
 			DB_HERO.DATASET hero = LocalDBManager.DB_HERO.Find(req.HeroID);
 			Data_ReincarnationHero next = NextReincarnation(hero);
-			if(next == null || hero.reincarnationTimeSec > 0)
+			if(next == null)
 			{
 				return Fail(res, ErrorCode.Hero_Reincarnation_Invalid);
 			}
@@ -210,8 +230,7 @@ namespace NetCommon
 			hero.reincarnationSelectedPassive = req.HeroPassiveID;
 			if(hero.hpFullTimeSec > 0)
 			{
-				hero.hp = HeroMaxHP(hero.id);
-				hero.hpFullTimeSec = 0;
+				Rebirth(hero);
 			}
 			res.HeroID = hero.id;
 			res.HeroHP = hero.hp;
@@ -225,7 +244,7 @@ namespace NetCommon
 			S2C_Hero_ReincarnationByRuby res = new S2C_Hero_ReincarnationByRuby();
 			DB_HERO.DATASET hero = LocalDBManager.DB_HERO.Find(req.HeroID);
 			Data_ReincarnationHero next = NextReincarnation(hero);
-			if(next == null || hero.reincarnationTimeSec > 0)
+			if(next == null)
 			{
 				return Fail(res, ErrorCode.Hero_Reincarnation_Invalid);
 			}
@@ -248,9 +267,9 @@ namespace NetCommon
 		static S2C_Hero_ReincarnationCompleteByTime Hero_ReincarnationCompleteByTime(C2S_Hero_ReincarnationCompleteByTime req)
 		{
 			S2C_Hero_ReincarnationCompleteByTime res = new S2C_Hero_ReincarnationCompleteByTime();
-			DB_HERO.DATASET hero = LocalDBManager.DB_HERO.Find(req.HeroID);
-			Data_ReincarnationHero next = hero == null ? null : DataManager.Data_ReincarnationHero.Find(new TwoKey(hero.id, hero.reincarnation + 1), false);
-			if(next == null || hero.reincarnationTimeSec <= 0 || hero.reincarnationTimeSec > Now())
+			Data_ReincarnationHero next;
+			DB_HERO.DATASET hero = ReincarnatingHero(req.HeroID, out next);
+			if(hero == null || hero.reincarnationTimeSec > Now())
 			{
 				return Fail(res, ErrorCode.Hero_Reincarnation_Invalid);
 			}
@@ -270,9 +289,9 @@ namespace NetCommon
 		static S2C_Hero_ReincarnationCompleteByRuby Hero_ReincarnationCompleteByRuby(C2S_Hero_ReincarnationCompleteByRuby req)
 		{
 			S2C_Hero_ReincarnationCompleteByRuby res = new S2C_Hero_ReincarnationCompleteByRuby();
-			DB_HERO.DATASET hero = LocalDBManager.DB_HERO.Find(req.HeroID);
-			Data_ReincarnationHero next = hero == null ? null : DataManager.Data_ReincarnationHero.Find(new TwoKey(hero.id, hero.reincarnation + 1), false);
-			if(next == null || hero.reincarnationTimeSec <= 0)
+			Data_ReincarnationHero next;
+			DB_HERO.DATASET hero = ReincarnatingHero(req.HeroID, out next);
+			if(hero == null)
 			{
 				return Fail(res, ErrorCode.Hero_Reincarnation_Invalid);
 			}

@@ -17,15 +17,29 @@ namespace NetCommon
 		static HashSet<string> _PaidPayloads = new HashSet<string>();
 		
 		/// <summary>
-		/// Pays a quest's Data_QuestReward (same id as the quest) into the reply's fields.
+		/// A quest not yet in its complete list, valid and within the summoner level, is recorded there
+		/// and its Data_QuestReward (same id as the quest) is paid into the reply's fields.
 		/// </summary>
-		static void PayQuestReward(int questID, List<ItemInfo> items, out int exp)
+		static ErrorCode CompleteQuest(int questID, List<int> completeList, bool valid, int limitSummonerLv, List<ItemInfo> items, out int exp)
 		{
 			exp = 0;
+			if(completeList.Contains(questID))
+			{
+				return ErrorCode.Quest_Already_Complete;
+			}
+			if(valid == false)
+			{
+				return ErrorCode.Quest_Invalid;
+			}
+			if(limitSummonerLv > SummonerLv())
+			{
+				return ErrorCode.Not_Enough_SummonerLv;
+			}
+			completeList.Add(questID);
 			Data_QuestReward reward = DataManager.Data_QuestReward.Find(questID, false);
 			if(reward == null)
 			{
-				return;
+				return ErrorCode.Success;
 			}
 			exp = reward.SummonerExp;
 			User.exp += reward.SummonerExp;
@@ -34,6 +48,7 @@ namespace NetCommon
 			User.normalHammer += reward.NormalHammer;
 			User.advancedHammer += reward.AdvancedHammer;
 			GrantAll(items, reward.ItemID, reward.Grade, reward.ItemCount, reward.Count);
+			return ErrorCode.Success;
 		}
 		
 		/// <summary>
@@ -44,24 +59,15 @@ namespace NetCommon
 		{
 			S2C_Quest_Complete res = new S2C_Quest_Complete();
 			DB_QUEST quests = LocalDBManager.DB_QUEST;
-			if(quests.completeList.Contains(req.Id))
-			{
-				return Fail(res, ErrorCode.Quest_Already_Complete);
-			}
 			Data_QuestBase data = DataManager.DB_Quest.Find(req.Id, false);
-			if(data == null || quests.dataList.ContainsKey(req.Id) == false)
+			int exp;
+			ErrorCode done = CompleteQuest(req.Id, quests.completeList, data != null && quests.dataList.ContainsKey(req.Id), data == null ? 0 : data.LimitSummonerLv, res.RewardItemList, out exp);
+			if(done != ErrorCode.Success)
 			{
-				return Fail(res, ErrorCode.Quest_Invalid);
-			}
-			if(data.LimitSummonerLv > SummonerLv())
-			{
-				return Fail(res, ErrorCode.Not_Enough_SummonerLv);
+				return Fail(res, done);
 			}
 			
 			quests.dataList.Remove(req.Id);
-			quests.completeList.Add(req.Id);
-			int exp;
-			PayQuestReward(req.Id, res.RewardItemList, out exp);
 			if(string.IsNullOrEmpty(data.OpenQuestIdList) == false)
 			{
 				foreach(string text in data.OpenQuestIdList.Split(','))
@@ -87,23 +93,14 @@ namespace NetCommon
 		static S2C_Quest_Complete_Daily Quest_Complete_Daily(C2S_Quest_Complete_Daily req)
 		{
 			S2C_Quest_Complete_Daily res = new S2C_Quest_Complete_Daily();
-			if(LocalDBManager.DB_QUEST.dailyCompleteList.Contains(req.Id))
-			{
-				return Fail(res, ErrorCode.Quest_Already_Complete);
-			}
 			Data_QuestDaily data = DataManager.Data_QuestDaily.Find(req.Id, false);
-			if(data == null)
+			int exp;
+			ErrorCode done = CompleteQuest(req.Id, LocalDBManager.DB_QUEST.dailyCompleteList, data != null, data == null ? 0 : data.LimitSummonerLv, res.RewardItemList, out exp);
+			if(done != ErrorCode.Success)
 			{
-				return Fail(res, ErrorCode.Quest_Invalid);
-			}
-			if(data.LimitSummonerLv > SummonerLv())
-			{
-				return Fail(res, ErrorCode.Not_Enough_SummonerLv);
+				return Fail(res, done);
 			}
 			
-			LocalDBManager.DB_QUEST.dailyCompleteList.Add(req.Id);
-			int exp;
-			PayQuestReward(req.Id, res.RewardItemList, out exp);
 			res.Id = req.Id;
 			res.SummonerExp = exp;
 			res.Coin = User.coin;
@@ -249,6 +246,17 @@ namespace NetCommon
 		}
 		
 		/// <summary>
+		/// Pays the held items times over and lets the treasure go.
+		/// </summary>
+		static List<ItemInfo> GrantHeldTreasure(Treasure_Info info, int times)
+		{
+			List<ItemInfo> items = GrantItems(info.TreasureBonusList_Item, times);
+			info.TreasureId = 0;
+			info.TreasureBonusList_Item = new List<ItemInfo>();
+			return items;
+		}
+		
+		/// <summary>
 		/// Takes the held items as they are.
 		/// </summary>
 		static S2C_Treasure_FirstConfirm Treasure_FirstConfirm(C2S_Treasure_FirstConfirm req)
@@ -260,10 +268,8 @@ namespace NetCommon
 				return Fail(res, ErrorCode.Treasure_Temp_Item_Invalid);
 			}
 			
-			res.RewardItemList = GrantItems(info.TreasureBonusList_Item, 1);
 			res.TreasureID = info.TreasureId;
-			info.TreasureId = 0;
-			info.TreasureBonusList_Item = new List<ItemInfo>();
+			res.RewardItemList = GrantHeldTreasure(info, 1);
 			return res;
 		}
 		
@@ -281,10 +287,8 @@ namespace NetCommon
 			}
 			
 			bool success = new System.Random().Next(0, 100) < setting.DoubleChanceSuccess;
-			res.RewardItemList = GrantItems(info.TreasureBonusList_Item, success ? 2 : 1);
 			res.TreasureID = info.TreasureId;
-			info.TreasureId = 0;
-			info.TreasureBonusList_Item = new List<ItemInfo>();
+			res.RewardItemList = GrantHeldTreasure(info, success ? 2 : 1);
 			return res;
 		}
 		
@@ -379,6 +383,8 @@ namespace NetCommon
 				res.RewardItemList.Add(ToItemInfo(item));
 			}
 			info.ShopSoldOutIndexList.Add(slot);
+			LocalDBManager.DB_ITEM.ShopBuyCount++;
+			res.Achievement_ShopBuyCount = LocalDBManager.DB_ITEM.ShopBuyCount;
 			res.ShopId = req.ShopId;
 			res.ShopSlotIndex = slot;
 			res.Coin = User.coin;
@@ -543,25 +549,114 @@ namespace NetCommon
 		}
 		
 		/// <summary>
-		/// Offline there are no rivals: no rank, the daily tries of the setting, the stored cool time.
+		/// A mail of the local mailbox, kept until Time_Mail_UnreadRemove; its title is a string id.
 		/// </summary>
-		static S2C_Arena_Info Arena_Info()
+		static MailInfo NewMail(string title)
 		{
-			S2C_Arena_Info res = new S2C_Arena_Info();
-			res.RemainTryCount = GameSettingInt(GameSetting.Time_ArenaPlayCount_Clear, 0);
-			res.ExpireCooltimeSec = LocalDBManager.DB_INDUN.ArenaExpireCooltimeSec;
+			MailInfo mail = new MailInfo();
+			mail.SN = LocalDBManager.DB_ITEM.SN++;
+			mail.ReceiveDateTimeSec = Now();
+			mail.RemoveDateTimeSec = Now() + GameSettingSec(GameSetting.Time_Mail_UnreadRemove);
+			mail.Title = title;
+			mail.IsStringTable = true;
+			LocalDBManager.DB_ITEM.MailList.Add(mail);
+			return mail;
+		}
+		
+		static MailInfo FindMail(long sn)
+		{
+			return LocalDBManager.DB_ITEM.MailList.Find(m => m.SN == sn && m.RemoveDateTimeSec > Now());
+		}
+		
+		static S2C_Mail_List Mail_List()
+		{
+			LocalDBManager.DB_ITEM.MailList.RemoveAll(m => m.RemoveDateTimeSec <= Now());
+			S2C_Mail_List res = new S2C_Mail_List();
+			res.InfoList.AddRange(LocalDBManager.DB_ITEM.MailList);
 			return res;
 		}
 		
-		static S2C_Arena_SetDefenceDeck Arena_SetDefenceDeck(C2S_Arena_SetDefenceDeck req)
+		/// <summary>
+		/// The text is the title's string id; a read mail is kept Time_Mail_ReadRemove at the most.
+		/// </summary>
+		static S2C_Mail_Read Mail_Read(C2S_Mail_Read req)
 		{
-			S2C_Arena_SetDefenceDeck res = new S2C_Arena_SetDefenceDeck();
-			return FindDeck(req.DeckID) == null ? Fail(res, ErrorCode.Deck_Invalid) : res;
+			S2C_Mail_Read res = new S2C_Mail_Read();
+			MailInfo mail = FindMail(req.SN);
+			if(mail == null)
+			{
+				return Fail(res, ErrorCode.Mail_Invalid);
+			}
+			mail.RemoveDateTimeSec = Math.Min(mail.RemoveDateTimeSec, Now() + GameSettingSec(GameSetting.Time_Mail_ReadRemove));
+			res.SN = mail.SN;
+			res.IsStringTable = mail.IsStringTable;
+			res.Text = mail.Title;
+			return res;
 		}
 		
 		/// <summary>
-		/// The review reward (PriceType and amount of ReviewEvent_Reward) from the summoner level the
-		/// setting names.
+		/// Pays what the mail holds and removes it; the reply holds the new balances and the items added.
+		/// </summary>
+		static S2C_Mail_AcceptGift Mail_AcceptGift(C2S_Mail_AcceptGift req)
+		{
+			S2C_Mail_AcceptGift res = new S2C_Mail_AcceptGift();
+			MailInfo mail = FindMail(req.SN);
+			if(mail == null)
+			{
+				return Fail(res, ErrorCode.Mail_Invalid);
+			}
+			
+			User.coin += mail.Coin;
+			User.ruby += mail.Ruby;
+			User.normalHammer += mail.NormalHammer;
+			User.advancedHammer += mail.AdvancedHammer;
+			User.hp += mail.HpCount;
+			res.Item = GrantItems(mail.RewardItemList, 1);
+			LocalDBManager.DB_ITEM.MailList.Remove(mail);
+			res.SN = mail.SN;
+			res.Coin = User.coin;
+			res.Ruby = User.ruby;
+			res.NormalHammer = User.normalHammer;
+			res.AdvancedHammer = User.advancedHammer;
+			res.HpCount = User.hp;
+			return res;
+		}
+		
+		/// <summary>
+		/// The reward of each login event running now (service time) and not yet taken today is sent by
+		/// mail: the reply carries only the list of events taken, as the client reads it.
+		/// </summary>
+		static S2C_Event_Login Event_Login()
+		{
+			List<int> taken = User.EventInfo.DailyLoginRewardList;
+			DateTime now = DateTime.UtcNow + TimeSpan.Parse(GameSettingValue(GameSetting.Time_GMT));
+			System.Collections.IDictionaryEnumerator enumer = DataManager.Data_EventLogin.GetEnumerator();
+			while(enumer.MoveNext())
+			{
+				Data_EventLogin data = enumer.Value as Data_EventLogin;
+				Data_ShopPackageItem package = data == null ? null : DataManager.Data_ShopPackageItem.Find(data.PackageItemID, false);
+				if(package == null || data.IsRange(now) == false || taken.Contains(data.Id))
+				{
+					continue;
+				}
+				taken.Add(data.Id);
+				MailInfo mail = NewMail(data.Title);
+				mail.Coin = package.Coin_Recharge;
+				mail.Ruby = package.Ruby_Recharge;
+				mail.HpCount = package.Hp_Recharge;
+				mail.NormalHammer = package.NormalHammer_Recharge;
+				mail.AdvancedHammer = package.AdvancedHammer_Recharge;
+				mail.RewardItemList = PackageItems(package);
+			}
+			
+			S2C_Event_Login res = new S2C_Event_Login();
+			res.DailyLoginRewardList = new List<int>(taken);
+			return res;
+		}
+		
+		/// <summary>
+		/// The review reward (PriceType and amount of ReviewEvent_Reward), once, from the summoner level
+		/// the setting names; it is sent by mail, since the reply carries no balance.
 		/// </summary>
 		static S2C_Event_Review Event_Review()
 		{
@@ -570,16 +665,16 @@ namespace NetCommon
 			{
 				return Fail(res, ErrorCode.Not_Enough_SummonerLv);
 			}
+			if(User.EventInfo.Review)
+			{
+				return Fail(res, ErrorCode.FAILED);
+			}
 			Data_Config_Price reward = DataManager.Data_Config_Price.Find(PriceConfig.ReviewEvent_Reward);
 			int amount = PriceAt(reward.Price, 0);
-			if(reward.PriceType == PriceType.Ruby)
-			{
-				User.ruby += amount;
-			}
-			else if(reward.PriceType == PriceType.Coin)
-			{
-				User.coin += amount;
-			}
+			MailInfo mail = NewMail("IDS_MAIL_REVIEW");
+			mail.Ruby = reward.PriceType == PriceType.Ruby ? amount : 0;
+			mail.Coin = reward.PriceType == PriceType.Coin ? amount : 0;
+			User.EventInfo.Review = true;
 			return res;
 		}
 		

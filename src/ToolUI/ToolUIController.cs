@@ -16,6 +16,7 @@ namespace ToolUI
     public class ToolUIController : Singleton<ToolUIController>
     {
         public GUISkin _CustomSkin;
+        [SerializeField] string _assetBundleBaseURL = "https://assets.example/bundles/";
 
         Rect windowRect;
         int windowHeight = 100;
@@ -227,7 +228,7 @@ namespace ToolUI
             SingletonNew<UnityLibrary.AssetBundle.AssetBundleManager>.Instance.transform.parent = transform;
 
             var assetUrlInfo = new UnityLibrary.AssetBundle.AssetBundleManager.AssetURLInfo();
-            assetUrlInfo.baseURL = "https://assets.example/bundles/";
+            assetUrlInfo.baseURL = _assetBundleBaseURL;
 
             assetUrlInfo.patchVer = "4.0.0";
             assetUrlInfo.mode = UnityLibrary.AssetBundle.AssetBundleManager.AssetURLInfo.Mode.Development;

@@ -1,5 +1,6 @@
 // Stand-in for the Unity player loop, not the real engine: the scene's objects, the lifecycle
-// messages, coroutines, Invoke timers, deferred Destroy, scene loads and Instantiate's deep copy.
+// messages (OnGUI once a frame), coroutines, Invoke timers, deferred Destroy, scene loads and
+// Instantiate's deep copy.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -252,6 +253,8 @@ namespace UnityEngine
 				if (!co._done && Ready(co)) Advance(co);
 			foreach (Component c in Live())
 				if (c._enabledCalled && c._started && !c._destroyed) Message(c, "LateUpdate");
+			foreach (Component c in Live())
+				if (c._enabledCalled && c._started && !c._destroyed) Message(c, "OnGUI");
 			foreach (Coroutine co in _coroutines.ToArray())
 				if (!co._done && co._wait is WaitForEndOfFrame) Advance(co);
 			foreach (KeyValuePair<Object, float> d in _destroys.ToArray())

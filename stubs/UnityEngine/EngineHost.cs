@@ -31,6 +31,7 @@ namespace UnityEngine
 			Time.ResetClock();
 			Application._loadedLevelName = "";
 			Application._logCallback = null;
+			GUI._pressed = null;
 			PlayerPrefs.Load();
 		}
 
@@ -48,6 +49,9 @@ namespace UnityEngine
 		public static void RegisterScene(string name, Action build) { Engine._scenes[name] = build; }
 
 		public static void RegisterResource(string path, Object asset) { _resources[path] = asset; }
+
+		// The next GUI.Button or GUILayout.Button drawn with this text returns true, once.
+		public static void PressGuiButton(string label) { GUI._pressed = label; }
 
 		public static GameObject BuildPrefab(string name, params Type[] components) { return Engine.BuildPrefab(name, components); }
 	}

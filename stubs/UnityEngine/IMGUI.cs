@@ -1,5 +1,6 @@
 // Stand-in for Unity's immediate-mode GUI (GUI, GUILayout, GUIStyle, GUISkin, GUIContent), not the
-// real engine: no-ops that return the value passed in, as if nothing were clicked or typed.
+// real engine: no-ops that return the value passed in, as if nothing were typed. Windows run their
+// function at once; a button returns true once when drawn with the text the host pressed.
 namespace UnityEngine
 {
 	public class GUIStyle
@@ -39,6 +40,13 @@ namespace UnityEngine
 	{
 		public delegate void WindowFunction(int id);
 		static GUISkin _skin;
+		internal static string _pressed;
+		internal static bool Pressed(string text)
+		{
+			if (_pressed == null || _pressed != text) return false;
+			_pressed = null;
+			return true;
+		}
 		public static GUISkin skin { get { return _skin ?? (_skin = new GUISkin()); } set { _skin = value; } }
 		public static Color color { get; set; } = Color.white;
 		public static Color backgroundColor { get; set; } = Color.white;
@@ -48,9 +56,9 @@ namespace UnityEngine
 		public static int depth { get; set; }
 		public static Matrix4x4 matrix { get; set; } = Matrix4x4.identity;
 
-		public static Rect Window(int id, Rect clientRect, WindowFunction func, string text) { return clientRect; }
-		public static Rect Window(int id, Rect clientRect, WindowFunction func, string text, GUIStyle style) { return clientRect; }
-		public static Rect Window(int id, Rect clientRect, WindowFunction func, GUIContent content) { return clientRect; }
+		public static Rect Window(int id, Rect clientRect, WindowFunction func, string text) { func(id); return clientRect; }
+		public static Rect Window(int id, Rect clientRect, WindowFunction func, string text, GUIStyle style) { func(id); return clientRect; }
+		public static Rect Window(int id, Rect clientRect, WindowFunction func, GUIContent content) { func(id); return clientRect; }
 		public static void DragWindow(Rect position) { }
 		public static void DragWindow() { }
 		public static void BringWindowToFront(int windowID) { }
@@ -59,8 +67,8 @@ namespace UnityEngine
 		public static void Label(Rect position, string text, GUIStyle style) { }
 		public static void Box(Rect position, string text) { }
 		public static void DrawTexture(Rect position, Texture image) { }
-		public static bool Button(Rect position, string text) { return false; }
-		public static bool Button(Rect position, string text, GUIStyle style) { return false; }
+		public static bool Button(Rect position, string text) { return Pressed(text); }
+		public static bool Button(Rect position, string text, GUIStyle style) { return Pressed(text); }
 		public static string TextField(Rect position, string text) { return text; }
 		public static bool Toggle(Rect position, bool value, string text) { return value; }
 		public static void BeginGroup(Rect position) { }
@@ -80,8 +88,8 @@ namespace UnityEngine
 		public static GUILayoutOption ExpandWidth(bool expand) { return new GUILayoutOption(); }
 		public static GUILayoutOption ExpandHeight(bool expand) { return new GUILayoutOption(); }
 
-		public static bool Button(string text, params GUILayoutOption[] options) { return false; }
-		public static bool Button(string text, GUIStyle style, params GUILayoutOption[] options) { return false; }
+		public static bool Button(string text, params GUILayoutOption[] options) { return GUI.Pressed(text); }
+		public static bool Button(string text, GUIStyle style, params GUILayoutOption[] options) { return GUI.Pressed(text); }
 		public static bool Button(Texture image, params GUILayoutOption[] options) { return false; }
 		public static bool RepeatButton(string text, params GUILayoutOption[] options) { return false; }
 		public static void Label(string text, params GUILayoutOption[] options) { }

@@ -15,12 +15,13 @@ namespace Game.Tests
 	/// </summary>
 	public static class TableAssets
 	{
-		public static string Folder()
+		// Beside Game.sln above the test binaries, or else above this source file.
+		public static string Folder([System.Runtime.CompilerServices.CallerFilePath] string source = "")
 		{
 			DirectoryInfo dir = new DirectoryInfo(AppContext.BaseDirectory);
 			while (dir != null && File.Exists(Path.Combine(dir.FullName, "Game.sln")) == false)
 				dir = dir.Parent;
-			return Path.Combine(dir.FullName, "assets");
+			return Path.Combine(dir?.FullName ?? Path.Combine(Path.GetDirectoryName(source), "..", ".."), "assets");
 		}
 
 		public static TextAsset Pack(string name, string csv)

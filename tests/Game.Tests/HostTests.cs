@@ -7,7 +7,8 @@ namespace Game.Tests
 {
 	/// <summary>
 	/// The start as the host runs it: Scene_Intro from its builder, through the offline server,
-	/// to the lobby; a second start on the same folder finds the saved account.
+	/// to the lobby; a second start on the same folder finds the saved account. The battle tool's
+	/// start, through its IMGUI buttons.
 	/// </summary>
 	[Collection("Engine")]
 	public class HostTests : IDisposable
@@ -45,6 +46,14 @@ namespace Game.Tests
 			Assert.True(GameHost.Run(options), string.Join("\n", GameHost.Steps));
 			Assert.Contains("saved account found, signed in", GameHost.Steps);
 			Assert.DoesNotContain("account created", GameHost.Steps);
+		}
+
+		[Fact]
+		public void Tool_PressesDefaultsAndPlay_AndPlaysABattleToItsResult()
+		{
+			Assert.True(ToolHost.Run(new HostOptions { DataDir = _Data }), string.Join("\n", GameHost.Steps));
+			Assert.Contains("tool: pressed default settings (4 decks), dungeon set, press Play", GameHost.Steps);
+			Assert.Contains("tool: StartStage (deck 0)", GameHost.Steps);
 		}
 	}
 }

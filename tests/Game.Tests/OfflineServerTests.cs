@@ -202,6 +202,59 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void Arena_FindRivalPlayAndComplete_PaysCoinAndRecordsHistory_AndPlaysOnlyWithTriesLeft()
+		{
+			// Lobby, then the arena dialog.
+			Game<S2C_InitializeLoading>(new C2S_InitializeLoading());
+			S2C_Arena_Info info = Game<S2C_Arena_Info>(new C2S_Arena_Info());
+			Assert.Equal(new[] { 101, 5 }, new[] { info.Rank, info.RemainTryCount });	// a new player is last, with the daily tries
+			S2C_Arena_RivalList rivals = Game<S2C_Arena_RivalList>(new C2S_Arena_RivalList());
+			Assert.Equal(3, rivals.InfoList.Count);	// drawn from the ten ranks above
+			ArenaRivalInfo rival = rivals.InfoList[0];
+
+			S2C_Arena_Play play = Game<S2C_Arena_Play>(new C2S_Arena_Play { DeckID = 0, SN = rival.SN });
+			Assert.Equal(ErrorCode.Success, play.ErrorCodeEnum);
+			Assert.Equal(rival.SN, play.OpponentSN);
+			Assert.Equal(new[] { 1001, 1002 }, play.InfoList.ConvertAll(h => h.ID).OrderBy(id => id));	// the heroes not hidden
+			Assert.All(play.InfoList, h => Assert.True(h.HP > 0));
+
+			S2C_Arena_Complete done = Game<S2C_Arena_Complete>(new C2S_Arena_Complete { DeckID = 0, SN = rival.SN, IsWin = true, AliveCountAlly = 2, HeroHp = new[] { 50, 50, 50, 0 } });
+			Assert.Equal(ErrorCode.Success, done.ErrorCodeEnum);
+			// StageInfo_Arena: RewardCoin_Base 100 + RewardCoin_Arg1 10 a rival level, RewardCoin_Devision[0] 100 percent for a win.
+			Assert.Equal(100 + 10 * play.InfoList[0].LV, done.CoinGetWinner);
+			Assert.Equal(5000 + done.CoinGetWinner, done.Coin);
+			ArenaHistoryInfo row = Assert.Single(Game<S2C_Arena_History>(new C2S_Arena_History()).InfoList);
+			Assert.True(row.IsWin);
+			Assert.Equal(rival.SN, row.SN);
+			Assert.Equal(rival.Rank - 101, row.RankDelta);
+			Assert.Equal(rival.Rank, Game<S2C_Arena_Info>(new C2S_Arena_Info()).Rank);
+
+			// The cool time, then the lack of tries, refuse a play; ruby ends the one and buys the other.
+			Assert.Equal(ErrorCode.Arean_Enter_Restrict, Game<S2C_Arena_Play>(new C2S_Arena_Play { DeckID = 0, SN = rival.SN }).ErrorCodeEnum);
+			Assert.Equal(100 - 10, Game<S2C_Arena_RemoveCool>(new C2S_Arena_RemoveCool()).Ruby);
+			LocalDBManager.DB_INDUN.ArenaDailyPlayCount = 5;
+			Assert.Equal(ErrorCode.Arean_Enter_Restrict, Game<S2C_Arena_Play>(new C2S_Arena_Play { DeckID = 0, SN = rival.SN }).ErrorCodeEnum);
+			S2C_Arena_BuyPlayCount bought = Game<S2C_Arena_BuyPlayCount>(new C2S_Arena_BuyPlayCount());
+			Assert.Equal(new[] { 1, 90 - 10 }, new[] { bought.ArenaPlayRemainCount, bought.Ruby });
+			Assert.Equal(ErrorCode.Success, Game<S2C_Arena_Play>(new C2S_Arena_Play { DeckID = 0, SN = rival.SN }).ErrorCodeEnum);
+		}
+
+		[Fact]
+		public void EventReview_RewardComesByMail_AndIsAcceptedOnce()
+		{
+			Game<S2C_InitializeLoading>(new C2S_InitializeLoading());	// the client's state that the replies update
+			LocalDBManager.DB_USER.data.exp = ExcelData.DataManager.Data_LvUpSummoner.Find(5).Exp;
+			Assert.Equal(ErrorCode.Success, Game<S2C_Event_Review>(new C2S_Event_Review()).ErrorCodeEnum);
+			MailInfo mail = Assert.Single(Game<S2C_Mail_List>(new C2S_Mail_List()).InfoList);
+			Assert.Equal(30, mail.Ruby);	// Config_Price ReviewEvent_Reward
+
+			S2C_Mail_AcceptGift gift = Game<S2C_Mail_AcceptGift>(new C2S_Mail_AcceptGift { SN = mail.SN });
+			Assert.Equal(100 + 30, gift.Ruby);
+			Assert.Empty(Game<S2C_Mail_List>(new C2S_Mail_List()).InfoList);
+			Assert.Equal(ErrorCode.Mail_Invalid, Game<S2C_Mail_AcceptGift>(new C2S_Mail_AcceptGift { SN = mail.SN }).ErrorCodeEnum);
+		}
+
+		[Fact]
 		public void State_SurvivesARestartOfTheProgram()
 		{
 			Game<S2C_Hero_LevelUp>(new C2S_Hero_LevelUp { HeroID = 1002 });
