@@ -29,6 +29,12 @@ public static class GameHost
 		get { return Application.loadedLevelName == "Scene_Lobby" && UIScreen_Lobby.instance != null && UIScreen_Lobby.instance.gameObject.activeInHierarchy; }
 	}
 
+	// The first run's tutorial (UIPopupDialog_Tutorial) on show at one of its steps.
+	public static bool TutorialShowing
+	{
+		get { return Object.FindObjectOfType<UIWidget_TutorialStep>() != null; }
+	}
+
 	public static bool TablesLoaded
 	{
 		get { return (bool)typeof(DataManager).GetField("isLoadingComplete", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null); }
@@ -79,7 +85,7 @@ public static class GameHost
 		while (_frame < limit)
 		{
 			Frame();
-			if (!LobbyReached)
+			if (!LobbyReached || TutorialShowing)
 				continue;
 			// Each press waits for the lobby's replies to the one before (about a second).
 			if (++settle < 30)
@@ -180,8 +186,12 @@ public static class GameHost
 		Once("start", Active<UIDialog_Intro_Start>(), "start dialog");
 		Once("lobby", LobbyReached, "lobby (" + Application.loadedLevelName + ")");
 
-		if (Active<UIDialog_Intro_Start>() && _seen.Add("press start"))
+		// A frame after the dialog shows (its Start has run), as a player's tap would come.
+		if (Active<UIDialog_Intro_Start>() && !_seen.Add("start up") && _seen.Add("press start"))
 			Step("press OnButton_Start: " + Press("OnButton_Start"));
+		if (TutorialShowing && _frame % 5 == 0)
+			PressTutorial();
+		Once("tutorial done", _seen.Contains("tutorial " + Contents_Tutorial.TutorialStep.Step_15_EnterBattle5 + " Contents") && !TutorialShowing, "tutorial finished");
 		UIPopupDialog_System popup = Object.FindObjectOfType<UIPopupDialog_System>();
 		if (popup != null && !LobbyReached && _seen.Add("popup " + _frame / 30))
 		{
@@ -189,6 +199,37 @@ public static class GameHost
 			UILabel message = (UILabel)typeof(UIPopupDialog_System).GetField("_Label_Message", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(popup);
 			Step(string.Format("popup \"{0}: {1}\" answered OK: {2}", title.text, message.text, Press("OnButton_OK")));
 		}
+	}
+
+	// The player's part in the tutorial, a press every few frames: the nickname typed and sent,
+	// the heal buttons of the heal step (refused: the tutorial heroes 10001/10002 are not in the
+	// tables, so the host moves on with the contents' own OnButton_Process), and every other step
+	// passed with OnButton_Process; a contents waiting on a reply is left to it.
+	static void PressTutorial()
+	{
+		UIWidget_TutorialStep step = Object.FindObjectsOfType<UIWidget_TutorialStep>().FirstOrDefault(s => s.isActiveAndEnabled);
+		UIWidget_TutorialStepContents contents = step == null ? null : step.GetComponentsInChildren<UIWidget_TutorialStepContents>().FirstOrDefault();
+		if (contents == null)
+			return;
+		if (_seen.Add("tutorial " + step._ThisStep + " " + contents.name))
+		{
+			Step("tutorial " + step._ThisStep + ": " + contents.name);
+			return;
+		}
+		UIPopupDialog_CreateNickname nickname = Object.FindObjectOfType<UIPopupDialog_CreateNickname>();
+		if (contents is UIWidget_TutorialStepContents_NetworkEvent)
+		{
+			if (nickname != null && _seen.Add("nickname"))
+			{
+				((UIInput)typeof(UIPopupDialog_CreateNickname).GetField("_Input_Nickname", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(nickname)).value = "Summoner";
+				Step("nickname \"Summoner\", press OnButton_OK: " + Press("OnButton_OK"));
+			}
+			return;
+		}
+		if (contents is UIWidget_TutorialStepContents_HeroHeal && _seen.Add("heal"))
+			Step("press OnButton_10001: " + Press("OnButton_10001") + ", OnButton_10002: " + Press("OnButton_10002"));
+		else
+			contents.OnButton_Process();
 	}
 
 	static bool Active<T>() where T : Component

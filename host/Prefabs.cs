@@ -27,17 +27,39 @@ public static class Prefabs
 	static BundleInfoList _bundleList;
 	public static BundleInfoList Bundles { get { return _bundleList; } }
 
-	// Arrays of widgets get this many entries, unless named here (deck tabs: one per deck).
+	// Arrays of widgets get this many entries, unless named here (deck tabs: one per deck; the nine
+	// rune cells and their eight lines; the three reincarnation passives).
 	const int ArrayLength = 6;
-	static readonly Dictionary<string, int> _arrayLengths = new Dictionary<string, int> { { "_ButtonDeck", 4 } };
+	static readonly Dictionary<string, int> _arrayLengths = new Dictionary<string, int> { { "_ButtonDeck", 4 }, { "_Grid_RunePage", 9 }, { "_LineAnimator", 8 }, { "_Sprite_Bonus_Checked", 3 }, { "_Sprite_Bonus_Unchecked", 3 }, { "_Label_Bonus_Ability", 3 } };
 	// Templates: GameObject fields that the code clones and then asks for this component
 	// ("A>B": a root holding A whose first child, the one cloned, holds B).
 	static readonly Dictionary<string, string> _templates = new Dictionary<string, string>
 	{
 		{ "UIDialog_BattleDeck_HeroList._ScrollObject", "UIWidget_BattleDeck_HeroListInfo" },
+		{ "UIDialog_Quest_Collecting._Prefab_Widget_QuestInfo", "UIWidget_Quest_Slot_CollectingGroup" },
+		{ "UIDialog_Quest_Daily._Prefab_Widget_QuestInfo", "UIWidget_Quest_Slot_Daily" },
+		{ "UIDialog_Quest_Mission._Prefab_Widget_QuestInfo", "UIWidget_Quest_Slot_Mission" },
+		{ "UIDialog_Shop_Item._Slot_Item", "UIWidget_Shop_Item_Slot" },
+		{ "UIPopupDialog_Event_Attendance._Slot_Item", "UIWidget_Attendance_ItemInfo" },
+		{ "UIPopupDialog_Event_ItemMonthlyShop._Slot_Item", "UIWidget_MonthlyShop_ItemInfo" },
+		{ "UIPopupDialog_MailList._Widget_ItemSlot", "UIWidget_MailList_Slot" },
+		{ "UIPopupDialog_Arena_History._Widget_Slot", "UIWidget_Slot_Arena_HistoryInfo" },
+		{ "UIPopupDialog_Arena_RankingList._Widget_Slot", "UIWidget_Slot_Arena_RankingInfo" },
 		{ "UIPopupDialog_HeroEquipmentEnchant._Widget_Slot_EquipmentEnchantItem", "UIWidget_Slot_EquipmentEnchantItem" },
 		{ "UIPopupDialog_HeroInfo._Prefab_Widget_SlotEquipment", "UIWidget_Slot_Equipment" },
 		{ "UIPopupDialog_HeroInfo._Widget_Skill", "UIWidget_HeroSkillInfo_Slot" },
+		{ "UIPopupDialog_HeroInfo._Prefab_HeroListPrefab", "UIWidget_HeroInfo_HeroListInfo" },
+		{ "UIPopupDialog_HeroSwitch._Prefab_Widget_SwitchListInfo", "UIWidget_HeroSwitch_ChangeSlotInfo" },
+		{ "UIPopupDialog_RuneSwitch._Widget_ItemSlot", "UIWidget_RuneSwitch_Slot" },
+		{ "UIPopupDialog_TacticInfo._Prefab_TacticListPrefab", "UIWidget_Tactic_TacticListInfo" },
+		{ "UIPopupDialog_TacticSwitch._Prefab_Widget_SwitchChangeInfo", "UIWidget_Tactic_SwitchChangeSlotInfo" },
+		{ "UIPopupDialog_ItemInfo._Prefab_GameObejct_IndunInfo", "UIWidget_ItemInfo_WayToGet" },
+		{ "UIPopupDialog_AwakenRuneItemInfo._Prefab_GameObejct_IndunInfo", "UIWidget_ItemInfo_WayToGet" },
+		{ "UIDialog_Warehouse_Hero._Prefab_Widget_BagItemList", "UIWidget_Warehouse_HeroItem" },
+		{ "UIDialog_Warehouse_Tactic._Prefab_Widget_BagItemList", "UIWidget_Warehouse_TacticItem" },
+		{ "UIDialog_Warehouse_Rune._Prefab_Widget_BagItemList", "UIWidget_Warehouse_RuneItem" },
+		{ "UIDialog_Warehouse_FragmentItemList._Prefab_Widget_BagItemList", "UIWidget_Warehouse_ListItem" },
+		{ "UIDialog_Warehouse_EquipmentEnchantItemList._Prefab_Widget_BagItemList", "UIWidget_Warehouse_ListItem" },
 		{ "UIPopupDialog_HeroRuneTable._AwakenRuneSlot", "UIWidget_HeroInfo_AwakenRunSlot" },
 		{ "UIPopupDialog_HeroRuneTable._AwakenRuneSlot_Big", "UIWidget_HeroInfo_AwakenRunSlot" },
 		{ "UIPopupDialog_HeroRuneTable._Widget_RuneTypeSlot", "UIWidget_HeroInfo_RuneTypeSlot" },
@@ -49,6 +71,17 @@ public static class Prefabs
 		{ "UIWidget_Slot_Hero._EnchantStarRoot", "UIGrid>UISprite" },
 		{ "UIWidget_StageSelect_TeamInfo._Prefab_CurrentDeckTeamNumber", "UILabel" },
 		{ "UIWidget_StageSelect_TeamInfo._Prefab_OtherDeckTeamNumber", "UILabel" },
+		{ "UIDialog_InGame_IndunReady_Normal._Prefab_RewardItem", "UIWidget_Slot_Item" },
+		{ "UIDialog_InGame_IndunReady_Normal._Prefab_Monster", "UIWidget_Slot_Monster" },
+		{ "UIDialog_InGame_IndunReady_Normal._Prefab_HeroSupport", "UIWidget_Slot_Hero" },
+		{ "UIDialog_InGame_IndunReady_Special._Prefab_RewardItem", "UIWidget_Slot_Item" },
+		{ "UIDialog_InGame_IndunReady_Special._Prefab_Monster", "UIWidget_Slot_Monster" },
+		{ "UIDialog_InGame_IndunReady_Farming._Prefab_HeroSupport", "UIWidget_Slot_Hero" },
+		{ "UIDialog_InGame_PlayInfo_Special._Prefab_ItemReward", "UIWidget_Slot_Item" },
+		{ "UIDialog_BattleDeck_StageClearBonus._Prefab_RewardItem_SlotItem", "UIWidget_Slot_Item" },
+		{ "UIPopupDialog_StageSelect._Prefab_StageInfo", "UIWidget_StageSelect_StageInfo" },
+		{ "UIPopupDialog_BattleDeck_SelectSupportTeam._Prefab_TeamInfo", "UIWidget_BattleDeck_SupportTeamInfo" },
+		{ "UIWidget_BattleDeck_SupportTeamInfo._Prefab_HeroListPrefab", "UIWidget_Slot_Hero" },
 	};
 
 	public static void Register(HostOptions options)
@@ -66,6 +99,7 @@ public static class Prefabs
 		EngineHost.RegisterResource("Manager/GameApplication", GameApplicationPrefab());
 		EngineHost.RegisterResource("Manager/NetManager", NetManagerPrefab());
 		EngineHost.RegisterResource("Manager/GameManager", Node("GameManager", typeof(InGame.GameManager)));
+		EngineHost.RegisterResource(TutorialPrefab.Path, TutorialPrefab.Build());
 		EngineHost.ResourceFallback = Resource;
 		EngineHost.BundleSource = Bundle;
 
@@ -92,6 +126,9 @@ public static class Prefabs
 			// A button takes taps through its collider.
 			if ((typeof(UIButtonColor).IsAssignableFrom(type) || type.Name.Contains("Button")) && go.GetComponent<Collider>() == null)
 				go.AddComponent<BoxCollider>();
+			// A list slot fades through the NGUI widget it sits on.
+			if (typeof(UIWidgetBase).IsAssignableFrom(type) && type.Name.Contains("_Slot") && go.GetComponent<UIWidget>() == null)
+				go.AddComponent<UIWidget>();
 		}
 		return go;
 	}
@@ -104,7 +141,15 @@ public static class Prefabs
 
 	static void Wire(GameObject go, Component c, int depth)
 	{
-		for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Component); t = t.BaseType)
+		Wire(go, c, c.GetType(), depth);
+	}
+
+	static void Wire(GameObject go, object c, Type type, int depth)
+	{
+		// A scroll list clones its rows from the template that its dialog shows around Init.
+		GameObject rowTemplate = null;
+		UIDraggablePanel2 list = null;
+		for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Component) && t != typeof(object); t = t.BaseType)
 		{
 			foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 			{
@@ -117,6 +162,34 @@ public static class Prefabs
 					f.SetValue(c, string.Empty);
 				else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && f.GetValue(c) == null)
 					f.SetValue(c, Activator.CreateInstance(ft));
+				// Nor a plain serializable class, whose fields it fills the same way; the clips it
+				// names are blank ones.
+				else if (IsPlain(ft))
+				{
+					object value = f.GetValue(c);
+					if (value == null)
+					{
+						value = Activator.CreateInstance(ft);
+						// A talk set in the inspector names at least one line.
+						if (value is UITalkInfoList.TalkInfo talk)
+							talk.stringTableID.Add("IDS_TALK_1");
+					}
+					if (depth > 0)
+						Wire(go, value, ft, depth - 1);
+					f.SetValue(c, value);
+				}
+				else if (ft == typeof(AnimationClip) && f.GetValue(c) == null)
+					f.SetValue(c, new AnimationClip() { name = f.Name });
+				else if (ft == typeof(AnimationClip[]) && f.GetValue(c) == null)
+					f.SetValue(c, Enumerable.Range(0, ArrayLength).Select(i => new AnimationClip() { name = f.Name + i }).ToArray());
+				// Arrays of numbers (delays) or of plain classes get as many entries as widget arrays.
+				else if (ft.IsArray && (ft.GetElementType().IsPrimitive || IsPlain(ft.GetElementType())) && f.GetValue(c) == null)
+				{
+					Array array = Array.CreateInstance(ft.GetElementType(), ArrayLength);
+					for (int i = 0; i < ArrayLength && !ft.GetElementType().IsPrimitive; i++)
+						array.SetValue(Activator.CreateInstance(ft.GetElementType()), i);
+					f.SetValue(c, array);
+				}
 				else if (IsWidget(ft))
 				{
 					if (f.GetValue(c) is Object cur && cur)
@@ -128,10 +201,11 @@ public static class Prefabs
 						GameObject root = Child(go, Node(f.Name, depth - 1, new[] { FindType(parts[0]) }));
 						if (parts.Length > 1)
 							Child(root, Node(parts[1], depth - 1, new[] { FindType(parts[1]) }));
-						f.SetValue(c, root);
+						f.SetValue(c, rowTemplate = root);
 					}
 					else
 						f.SetValue(c, Widget(go, f.Name, ft, depth));
+					list = f.GetValue(c) as UIDraggablePanel2 ?? list;
 				}
 				else if (ft.IsArray && IsWidget(ft.GetElementType()))
 				{
@@ -147,11 +221,18 @@ public static class Prefabs
 				}
 			}
 		}
+		if (list != null && rowTemplate != null)
+			Set(list, "_ItemTemplate", rowTemplate);
 	}
 
 	static Type FindType(string name)
 	{
 		return typeof(UIDialogBase).Assembly.GetTypes().Concat(typeof(UILabel).Assembly.GetTypes()).First(t => t.Name == name);
+	}
+
+	static bool IsPlain(Type t)
+	{
+		return t.IsClass && t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Object).IsAssignableFrom(t) && t.GetConstructor(Type.EmptyTypes) != null;
 	}
 
 	static bool IsWidget(Type t)
@@ -202,11 +283,33 @@ public static class Prefabs
 		return go;
 	}
 
-	// Dialogs by their UIDialogPath; any other path is art: a blank placeholder.
+	// Dialogs by their UIDialogPath, each on its NGUI panel; any other path is art: a blank placeholder.
 	static Object Resource(string path)
 	{
 		Type dialog;
-		GameObject go = _dialogs.TryGetValue(path, out dialog) ? Node(dialog.Name, dialog) : EngineHost.BuildPrefab(Path.GetFileName(path));
+		GameObject go = _dialogs.TryGetValue(path, out dialog) ? Node(dialog.Name, dialog, typeof(UIPanel)) : EngineHost.BuildPrefab(Path.GetFileName(path));
+		// The recharge tab lays out one slot a package, each given its id in the inspector.
+		if (dialog == typeof(UIDialog_Shop_Recharge))
+			foreach (string line in File.ReadLines(Path.Combine(_options.AssetsDir, "ShopPackageItem.csv")).Skip(1))
+				Set(Child(go, Node("Slot_" + line.Split(',')[0], typeof(UIWidget_Shop_Recharge_Slot))).GetComponent<UIWidget_Shop_Recharge_Slot>(), "_PackageID", int.Parse(line.Split(',')[0]));
+		// A world map holds a button a dungeon, each given its id in the inspector: the special map
+		// those of the special types, the other map the Normal ones.
+		if (dialog != null && typeof(UIPopupDialog_WorldMap).IsAssignableFrom(dialog))
+			foreach (string[] row in File.ReadLines(Path.Combine(_options.AssetsDir, "StageInstanceDungeon.csv")).Skip(1).Select(line => line.Split(',')))
+				if ((row[1] == "Normal") != (dialog == typeof(UIPopupDialog_WorldMap_SpecialIndun)) && row[1] != "Tutorial")
+					Set(Child(go, Node("Dungeon_" + row[0], typeof(UIWidget_WorldMap_DungeonInfo), typeof(Animator))).GetComponent<UIWidget_WorldMap_DungeonInfo>(), "_Indun_ID", int.Parse(row[0]));
+		// The stage select lays out a group a Normal dungeon (in id order), each with a pivot holding
+		// a place a stage.
+		if (dialog == typeof(UIPopupDialog_StageSelect))
+		{
+			GameObject root = go.transform.Find("_Group_IndunList_Root").gameObject;
+			foreach (string[] row in File.ReadLines(Path.Combine(_options.AssetsDir, "StageInstanceDungeon.csv")).Skip(1).Select(line => line.Split(',')).Where(row => row[1] == "Normal"))
+			{
+				GameObject pivot = Child(Child(root, EngineHost.BuildPrefab("Indun_" + row[0])), EngineHost.BuildPrefab("pivot"));
+				for (int stage = 1; stage <= int.Parse(row[4]); stage++)
+					Child(pivot, EngineHost.BuildPrefab("Stage_" + stage));
+			}
+		}
 		EngineHost.RegisterResource(path, go);
 		return go;
 	}
@@ -254,7 +357,7 @@ public static class Prefabs
 	// The settings a battle reads: the hero-enter effect (row 1 of assets/SkillEffect.csv, which
 	// the intro preloads before the lobby), move speeds, the shadow, HP bar and talk prefabs, the
 	// drops, campfire and ship.
-	static GameObject GameConstDataPrefab()
+	public static GameObject GameConstDataPrefab()
 	{
 		GameObject go = Node("GameConstData", typeof(GameConstData));
 		GameConstData data = go.GetComponent<GameConstData>();
@@ -279,8 +382,11 @@ public static class Prefabs
 			EngineHost.RegisterResource("Text/" + text, Node(text, typeof(tk2dTextMesh)));
 			data.DamageFontAnimationData.Add(new DamagedFontAnimationData() { Id = text, AlphaFrom = 1, AlphaTo = 0, MoveAnimation = AnimationCurve.Linear(0, 0, 1, 1), ScaleAnimation = AnimationCurve.Linear(0, 1, 1, 1), ColorAnimation = AnimationCurve.Linear(0, 0, 1, 1) });
 		}
+		// The top bar's coin and ruby gains float up as text.
+		data.CoinTextEffect_CurrentDeck.prefabPath = data.RubyTextEffect_CurrentDeck.prefabPath = "Text/Money";
+		EngineHost.RegisterResource("Text/Money", Node("Money", typeof(tk2dTextMesh)));
 		EngineHost.RegisterResource("UI/HpBar", Node("HpBar", typeof(UIWidget_HpBar)));
-		EngineHost.RegisterResource("UI/Talk", Node("Talk", typeof(UIPopupDialog_Talk)));
+		EngineHost.RegisterResource("UI/Talk", Node("Talk", typeof(UIPopupDialog_Talk), typeof(UIPanel)));
 		return go;
 	}
 
@@ -328,11 +434,12 @@ public static class Prefabs
 		}
 	}
 
-	// The managers' bundles, and one bundle a folder for the art paths that the tables name
+	// The managers' bundles, the art the code names (the farming ship's second part), and one
+	// bundle a folder for the art paths that the tables name
 	// (e.g. Character/Hero_Warrior, Effect/Hit_Normal).
 	static BundleInfoList BundleList()
 	{
-		List<string> paths = new List<string> { "DataTable/DataManager.prefab", "EffectTool/EffectTool.prefab", "Manager/GameConstData.prefab", "Character/Shadow", "InGame/Coin", "InGame/ItemBox", "InGame/Hammer", "InGame/Campfire", "InGame/Ship" };
+		List<string> paths = new List<string> { "DataTable/DataManager.prefab", "EffectTool/EffectTool.prefab", "Manager/GameConstData.prefab", "Character/Shadow", "InGame/Coin", "InGame/ItemBox", "InGame/Hammer", "InGame/Campfire", "InGame/Ship", "Character/Ship/Ship2.prefab" };
 		Regex artPath = new Regex(@"^[A-Za-z_][\w ]*(/[\w .]+)+$");
 		foreach (string file in Directory.GetFiles(_options.AssetsDir, "*.csv"))
 			foreach (string line in File.ReadLines(file).Skip(1))

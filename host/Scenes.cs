@@ -38,8 +38,9 @@ public static class Scenes
 		UnityEngine.Object.Instantiate(root).name = "UI Root";
 	}
 
-	// The lobby: its screen with the tab screens under it (the deck screen holding one slot a
-	// deck, each with its info and in-game views), the popup screens beside it.
+	// The lobby: its screen with the tab screens under it (the deck screen holding one slot for
+	// each of the three decks the game sets up, each with its info and in-game views), the popup
+	// screens beside it.
 	static void BuildLobby()
 	{
 		GameObject root = UIRoot();
@@ -49,7 +50,7 @@ public static class Scenes
 		Prefabs.Child(root, Prefabs.Node("UIScreen_SystemPopup", typeof(UIScreen_SystemPopup)));
 		GameObject lobby = Prefabs.Child(root, Prefabs.Node("UIScreen_Lobby", typeof(UIScreen_Lobby)));
 		GameObject deck = Prefabs.Child(lobby, Prefabs.Node("UIScreen_BattleDeck", typeof(UIScreen_BattleDeck)));
-		for (int i = 0; i < 4; i++)
+		for (int i = 0; i < 3; i++)
 		{
 			GameObject slot = Prefabs.Child(deck, Prefabs.Node("UIScreen_BattleDeck_Slot" + i, typeof(UIScreen_BattleDeck_Slot)));
 			Prefabs.Child(slot, Prefabs.Node("UIScreen_BattleDeck_SlotInfo", typeof(UIScreen_BattleDeck_SlotInfo)));

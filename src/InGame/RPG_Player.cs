@@ -104,6 +104,7 @@ namespace InGame
                 // Only deck 0 creates the user.
                 UnitManager.CreateUser(this);
             }
+            _UnitManager.CreateOpponentUser();
         }
 
         protected void OnDestroy()

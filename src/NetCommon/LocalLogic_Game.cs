@@ -405,6 +405,11 @@ namespace NetCommon
 			}
 			
 			res.ShopRefreshCount = LocalDBManager.DB_ITEM.ShopNormalRefreshCount;
+			// A new account's normal shop is stocked on its first load.
+			if(LocalDBManager.DB_ITEM.ShopItemInfoNormal.ShopID == 0)
+			{
+				LocalDBManager.DB_ITEM.ShopItemInfoNormal = NewShopItemInfo(ShopType.Normal) ?? LocalDBManager.DB_ITEM.ShopItemInfoNormal;
+			}
 			res.Shop_NormalShopItemList = LocalDBManager.DB_ITEM.ShopItemInfoNormal;
 			res.Shop_EventShopItemList = LocalDBManager.DB_ITEM.ShopItemInfoCamp;
 			res.Shop_EventShopExpireTimeSec = LocalDBManager.DB_ITEM.EventShopExpireTimeSec;

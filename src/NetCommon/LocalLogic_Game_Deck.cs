@@ -226,7 +226,7 @@ namespace NetCommon
 			res.DailyStagePlayCount = stage.DailyStagePlayCount;
 			res.RemainTicketCount = stage.RemainTicketCount;
 			res.Friend_HeroInfoList = null;	// 오프라인에는 친구가 없다
-			res.SupportDeckID = -1;
+			res.SupportDeckID = req.SupportDeckID;
 			return res;
 		}
 		
@@ -336,6 +336,26 @@ namespace NetCommon
 			return res;
 		}
 		
+		/// <summary>
+		/// The heroes of the player's own deck that goes along as support (kept with the farming run).
+		/// </summary>
+		static Hero_InfoList SupportHeroes(int deckID)
+		{
+			Hero_InfoList list = new Hero_InfoList();
+			DB_DECK.DATASET deck = FindDeck(deckID);
+			if(deck != null)
+			{
+				foreach(int heroID in deck.heros)
+				{
+					if(heroID > 0)
+					{
+						list.HeroList.Add(CustomFunctions.GetHero(heroID));
+					}
+				}
+			}
+			return list;
+		}
+		
 		static S2C_Deck_Indun_Farming_Start Farming_Start(C2S_Deck_Indun_Farming_Start req)
 		{
 			S2C_Deck_Indun_Farming_Start res = new S2C_Deck_Indun_Farming_Start();
@@ -360,7 +380,7 @@ namespace NetCommon
 			FarmingInfo farming = LocalDBManager.DB_INDUN.FarmingInfo;
 			farming.DeckID = req.DeckID;
 			farming.ExpireTimeSec = Now() + data.Duration_Min * 60;
-			farming.HeroInfoList = new Hero_InfoList();
+			farming.HeroInfoList = SupportHeroes(req.SupportDeckID);
 			
 			res.DeckID = req.DeckID;
 			res.IndunID = req.IndunID;

@@ -274,7 +274,8 @@ namespace NetCommon
 		}
 		
 		/// <summary>
-		/// Gambles the held items: DoubleChanceSuccess percent doubles them, otherwise they are paid once.
+		/// Gambles the held items: DoubleChanceSuccess percent doubles them, otherwise they are lost (the
+		/// client shows a failure for an empty list).
 		/// </summary>
 		static S2C_Treasure_SecondGamble Treasure_SecondGamble(C2S_Treasure_SecondGamble req)
 		{
@@ -288,7 +289,9 @@ namespace NetCommon
 			
 			bool success = new System.Random().Next(0, 100) < setting.DoubleChanceSuccess;
 			res.TreasureID = info.TreasureId;
-			res.RewardItemList = GrantHeldTreasure(info, success ? 2 : 1);
+			res.RewardItemList = success ? GrantHeldTreasure(info, 2) : new List<ItemInfo>();
+			info.TreasureId = 0;
+			info.TreasureBonusList_Item = new List<ItemInfo>();
 			return res;
 		}
 		
@@ -357,7 +360,9 @@ namespace NetCommon
 		{
 			S2C_Shop_BuyGoods res = new S2C_Shop_BuyGoods();
 			ShopItemInfo info = req.ShopId == LocalDBManager.DB_ITEM.ShopItemInfoNormal.ShopID ? LocalDBManager.DB_ITEM.ShopItemInfoNormal : LocalDBManager.DB_ITEM.ShopItemInfoCamp;
-			Data_ShopItemList list = DataManager.Data_ShopItemList.Find(info.ShopItemListID, false);
+			// Until the first buy the normal shop sells the tutorial's list 1000, as the client shows it.
+			bool first = info == LocalDBManager.DB_ITEM.ShopItemInfoNormal && LocalDBManager.DB_ITEM.ShopBuyCount == 0;
+			Data_ShopItemList list = DataManager.Data_ShopItemList.Find(first ? 1000 : info.ShopItemListID, false);
 			if(info.ShopID != req.ShopId || list == null || req.ShopSlotIndex < 0 || req.ShopSlotIndex >= list.ItemCount)
 			{
 				return Fail(res, ErrorCode.Store_Invalid);
@@ -382,7 +387,10 @@ namespace NetCommon
 			{
 				res.RewardItemList.Add(ToItemInfo(item));
 			}
-			info.ShopSoldOutIndexList.Add(slot);
+			if(first == false)
+			{
+				info.ShopSoldOutIndexList.Add(slot);
+			}
 			LocalDBManager.DB_ITEM.ShopBuyCount++;
 			res.Achievement_ShopBuyCount = LocalDBManager.DB_ITEM.ShopBuyCount;
 			res.ShopId = req.ShopId;

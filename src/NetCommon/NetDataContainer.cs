@@ -1509,6 +1509,7 @@ namespace NetCommon
 				var test = recvData as S2C_Quest_Complete;
 				if (test.ErrorCodeEnum == ResultCode.Success)
 				{
+					UserInfo.Exp += test.SummonerExp;
 					foreach (var item in test.RewardItemList)
 					{
 						AddItem(item);
@@ -1537,6 +1538,7 @@ namespace NetCommon
 				var test = recvData as S2C_Quest_Complete_Daily;
 				if (test.ErrorCodeEnum == ResultCode.Success)
 				{
+					UserInfo.Exp += test.SummonerExp;
 					foreach (var item in test.RewardItemList)
 					{
 						AddItem(item);

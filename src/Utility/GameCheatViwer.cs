@@ -389,10 +389,7 @@ namespace Utility
 			foreach (InGame.AUnitBattle unit in aliveList)
 			{
 				unit.OnDamaged(1000000);
-				unit.SendStateEvent(InGame.CharacterEventType.Event_Unit_Death, new object[]
-				{
-					unit
-				});
+				unit.SendStateEvent(InGame.CharacterEventType.Event_Unit_Death, unit);
 			}
 		}
 
@@ -402,10 +399,7 @@ namespace Utility
 			foreach (InGame.AUnitBattle unit in aliveList)
 			{
 				unit.OnDamaged(1000000);
-				unit.SendStateEvent(InGame.CharacterEventType.Event_Unit_Death, new object[]
-				{
-					unit
-				});
+				unit.SendStateEvent(InGame.CharacterEventType.Event_Unit_Death, unit);
 			}
 		}
 
@@ -439,10 +433,7 @@ namespace Utility
 			foreach (InGame.AUnitBattle unit in aliveList)
 			{
 				unit.OnDamaged(1000000);
-				unit.SendStateEvent(InGame.CharacterEventType.Event_Unit_Death, new object[]
-				{
-					unit
-				});
+				unit.SendStateEvent(InGame.CharacterEventType.Event_Unit_Death, unit);
 				break;
 			}
 		}

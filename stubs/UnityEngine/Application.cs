@@ -78,7 +78,10 @@ namespace UnityEngine
 
 	public static class Input
 	{
-		public static bool GetKeyDown(KeyCode key) { return false; }
+		internal static KeyCode _keyDown;
+		internal static int _keyDownFrame = -1;
+		// True during the one frame after the host pressed the key (EngineHost.PressKey).
+		public static bool GetKeyDown(KeyCode key) { return key == _keyDown && Time.frameCount == _keyDownFrame; }
 		public static bool GetKeyUp(KeyCode key) { return false; }
 		public static bool GetKey(KeyCode key) { return false; }
 		public static bool GetKeyDown(string name) { return false; }

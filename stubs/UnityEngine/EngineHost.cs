@@ -32,6 +32,7 @@ namespace UnityEngine
 			Application._loadedLevelName = "";
 			Application._logCallback = null;
 			GUI._pressed = null;
+			Input._keyDownFrame = -1;
 			PlayerPrefs.Load();
 		}
 
@@ -52,6 +53,9 @@ namespace UnityEngine
 
 		// The next GUI.Button or GUILayout.Button drawn with this text returns true, once.
 		public static void PressGuiButton(string label) { GUI._pressed = label; }
+
+		// Input.GetKeyDown(key) is true in the next frame (e.g. Escape, Android's back key).
+		public static void PressKey(KeyCode key) { Input._keyDown = key; Input._keyDownFrame = Time.frameCount + 1; }
 
 		public static GameObject BuildPrefab(string name, params Type[] components) { return Engine.BuildPrefab(name, components); }
 	}

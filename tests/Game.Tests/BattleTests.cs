@@ -60,7 +60,7 @@ namespace Game.Tests
 				if (path.StartsWith("BG/"))
 					bundles[bundle][key] = EngineHost.BuildPrefab(key, typeof(PatternPositionerData));
 				else if (key == "GameConstData")
-					bundles[bundle][key] = ConstPrefab();
+					bundles[bundle][key] = Prefabs.GameConstDataPrefab();
 				else if (key == "Shadow")
 					bundles[bundle][key] = EngineHost.BuildPrefab(key, typeof(SpriteRenderer));
 				else if (key == "EffectTool")
@@ -73,24 +73,6 @@ namespace Game.Tests
 
 			SingletonNew<AssetBundleManager>.CreateInstance();
 			SingletonNew<AssetBundleManager>.Instance.Initialize(new AssetBundleManager.AssetURLInfo() { baseURL = "bundles", patchVer = "1.0.0" });
-		}
-
-		/// <summary>
-		/// Manager/GameConstData with the settings a battle reads: move speeds and the shadow and
-		/// HP bar prefabs (HP bars and talk bubbles come from Resources).
-		/// </summary>
-		static GameObject ConstPrefab()
-		{
-			GameObject prefab = EngineHost.BuildPrefab("GameConstData", typeof(GameConstData));
-			InGameCommonSetting setting = prefab.GetComponent<GameConstData>().InGameCommonSetting;
-			setting.Move_KnockbackSpeed = 300;
-			setting.Move_NextWaveSpeed = 300;
-			setting.Res_ShadowCommon = "Character/Shadow";
-			setting.Res_HpBar_Hero = setting.Res_HpBar_Monster = setting.Res_HpBar_Monster_Boss = "UI/HpBar";
-			prefab.GetComponent<GameConstData>().UITalkInfoList.Hero_InGame = new UI.UITalkInfoList.TalkInfo() { prefabPath = "UI/Talk" };
-			EngineHost.RegisterResource("UI/HpBar", EngineHost.BuildPrefab("HpBar", typeof(UI.UIWidget_HpBar)));
-			EngineHost.RegisterResource("UI/Talk", EngineHost.BuildPrefab("Talk", typeof(UI.UIPopupDialog_Talk)));
-			return prefab;
 		}
 
 		/// <summary>

@@ -1,36 +1,56 @@
 using System;
+using System.Collections;
 using System.IO;
+using System.Reflection;
+using NetCommon;
+using UI;
 using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
 {
 	/// <summary>
-	/// The start as the host runs it: Scene_Intro from its builder, through the offline server,
-	/// to the lobby; a second start on the same folder finds the saved account. The battle tool's
-	/// start, through its IMGUI buttons.
+	/// A test that starts the host in a temporary data folder. Afterwards the engine, the log and
+	/// the game's global registrations (every Contents_* controller registers itself for replies and
+	/// UI events at the start) are put back, so later tests do not reach them.
 	/// </summary>
-	[Collection("Engine")]
-	public class HostTests : IDisposable
+	public abstract class HostTestBase : IDisposable
 	{
-		readonly string _Data = Path.Combine(Path.GetTempPath(), "HostTests_" + Guid.NewGuid().ToString("N"));
+		protected readonly string _Data;
 		readonly Action<string> _OldSink = EngineHost.LogSink;
 		readonly string _OldPath = EngineHost.PersistentDataPath;
 
-		public HostTests()
+		protected HostTestBase()
 		{
-			EngineHost.LogSink = line => { };
+			_Data = Path.Combine(Path.GetTempPath(), GetType().Name + "_" + Guid.NewGuid().ToString("N"));
 			GameHost.Output = line => { };
 		}
 
-		public void Dispose()
+		public virtual void Dispose()
 		{
+			((IList)typeof(NetReceiveCallback).GetField("_CallbackList", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
+			UIEventCallback.RemoveAll();
+			UIContentsUpdater.RemoveAll();
 			EngineHost.Reset();
 			EngineHost.PersistentDataPath = _OldPath;
 			EngineHost.LogSink = _OldSink;
 			GameHost.Output = Console.WriteLine;
 			if (Directory.Exists(_Data))
 				Directory.Delete(_Data, true);
+		}
+	}
+
+	/// <summary>
+	/// The start as the host runs it: Scene_Intro from its builder, through the offline server,
+	/// to the lobby; a second start on the same folder finds the saved account. The battle tool's
+	/// start, through its IMGUI buttons.
+	/// </summary>
+	[Collection("Engine")]
+	public class HostTests : HostTestBase
+	{
+		public HostTests()
+		{
+			EngineHost.LogSink = line => { };
 		}
 
 		[Fact]

@@ -1,0 +1,376 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using LocalDB;
+using NetCommon;
+using NetCommon.Client;
+using UI;
+using UnityEngine;
+using Utility;
+using Xunit;
+using Object = UnityEngine.Object;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// The deck, stage and result jobs from the lobby, as a user presses them: picking a deck and
+	/// unlocking one, choosing a stage from camp, the world map and the special map, a battle run
+	/// in the deck's slot to its result dialog and its buttons, the clear bonus, farming, leaving
+	/// a dungeon, hell-mode tickets and the HP recharge of the top bar.
+	/// </summary>
+	[Collection("Engine")]
+	public class StageJobTests : HostTestBase
+	{
+		// Exceptions logged since the lobby came up.
+		readonly List<string> _Exceptions = new List<string>();
+
+		public StageJobTests()
+		{
+			EngineHost.LogSink = line => { if (line.Contains("Exception")) _Exceptions.Add(line); };
+		}
+
+		/// <summary>
+		/// The lobby of an account past its tutorial (the cheat window's skip request, then a
+		/// restart), its summoner at the given exp; deck 0 sits in camp.
+		/// </summary>
+		void Lobby(int exp = 0)
+		{
+			HostOptions options = new HostOptions { DataDir = _Data, MaxFrames = 600 };
+			Assert.True(GameHost.Run(options));
+			NetManager.Instance.SendToGame(new C2S_TutorialComplete());
+			LocalDBManager.DB_USER.data.exp = exp;
+			LocalDBManager.Save();
+			PlayerPrefs.Save();
+			Assert.True(GameHost.Run(options));
+			_Exceptions.Clear();
+		}
+
+		static T Find<T>() where T : Component
+		{
+			return Object.FindObjectsOfType<T>().FirstOrDefault(c => c.gameObject.activeInHierarchy);
+		}
+
+		static void Step(int seconds = 1)
+		{
+			EngineHost.Step(seconds * 30);
+		}
+
+		static bool Until(Func<bool> done, int seconds)
+		{
+			for (int i = 0; i < seconds * 30 && !done(); i++)
+				EngineHost.Step();
+			return done();
+		}
+
+		// A serialized widget or a field the dialog keeps to itself.
+		static T Get<T>(Component ui, string field)
+		{
+			return (T)ui.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(ui);
+		}
+
+		static string Label(Component ui, string field)
+		{
+			return Get<UILabel>(ui, field).text;
+		}
+
+		static DeckInfo Deck(int id)
+		{
+			return NetDataContainer.GetDeckInfo(id);
+		}
+
+		static bool Enabled(Component ui, string button)
+		{
+			return Get<UIButton>(ui, button).enabled;
+		}
+
+		static bool Fighting(InGame.RPG_Player rpg)
+		{
+			return !rpg.BattleInfo.createInfo.isCampMode && rpg.BattleState == BattleState.Playing;
+		}
+
+		// From camp, the current stage's ready screen, then its start.
+		static void StartCurrentStage()
+		{
+			Find<UIDialog_InGame_PlayInfo_Camp>().OnButton_StartCurrent();
+			Step();
+			Find<UIDialog_InGame_IndunReady_Normal>().OnButton_StartGame();
+		}
+
+		// Picks a dungeon on the special map of the camp.
+		static void SpecialMap(int indun)
+		{
+			Find<UIDialog_InGame_PlayInfo_Camp>().OnButton_Special_WorldMap();
+			Step();
+			Object.FindObjectsOfType<UIWidget_WorldMap_DungeonInfo>().First(map => map._Indun_ID == indun && map.gameObject.activeInHierarchy).OnButton_Select();
+			Step();
+		}
+
+		[Fact]
+		public void DeckTab_ShowsTheLockedDeck_WhoseRubyUnlockOpensItsCamp_WhileTheFreeOneWaitsForTheLevel()
+		{
+			Lobby();
+			Find<UIScreen_BattleDeck>().OnButtonSlot2();
+			Step();
+			UIDialog_BattleDeck_BattleDeckUnlock unlock = Find<UIDialog_BattleDeck_BattleDeckUnlock>();
+			Assert.NotNull(unlock);
+
+			// Free needs summoner level 5: no request.
+			unlock.OnButton_FreeUnlock();
+			Step();
+			Assert.Null(Deck(1));
+
+			unlock.OnButton_DirectUnlock();
+			Step();
+			Assert.NotNull(Deck(1));
+			Assert.Equal(0, NetDataContainer.UserInfo.Ruby);
+			Assert.NotNull(LocalDBManager.DB_DECK.dataList[1]);
+			Assert.Contains(Object.FindObjectsOfType<UIDialog_InGame_PlayInfo_Camp>(), camp => camp.gameObject.activeInHierarchy && camp.GetComponentInParent<UIScreen_BattleDeck_Slot>().name.StartsWith("UIScreen_BattleDeck_Slot1"));
+			Assert.Empty(_Exceptions);
+		}
+
+		[Fact]
+		public void TopBar_ShowsTheHpInfo_AndBuysHpForRuby()
+		{
+			Lobby();
+			UIWidget_MoneyInfo money = Find<UIWidget_MoneyInfo>();
+			money.OnButton_HpInfoShow();
+			Step();
+			Assert.NotNull(Find<UIPopupDialog_HPRechargeInfo>());
+
+			int hp = NetDataContainer.UserInfo.HpCount;
+			money.OnButton_HpAdd();
+			Step();
+			Find<UIPopupDialog_HPRechargeConfirm>().OnButton_Buy();
+			Step();
+			Assert.Equal(hp + 20, NetDataContainer.UserInfo.HpCount);
+			Assert.Equal(90, LocalDBManager.DB_USER.data.ruby);
+			Assert.Equal((hp + 20) + "/21", Label(money, "_Label_HpCount"));
+			Assert.Empty(_Exceptions);
+		}
+
+		[Fact]
+		public void WorldMapStage_PlaysItsWavesInTheDeckSlot_ToTheClear_WhoseBonusCardFreesNextStage()
+		{
+			Lobby();
+			Find<UIDialog_InGame_PlayInfo_Camp>().OnButton_Normal_WorldMap();
+			Step();
+			Object.FindObjectsOfType<UIWidget_WorldMap_DungeonInfo>().First(map => map._Indun_ID == 1).OnButton_Select();
+			Step();
+			Object.FindObjectsOfType<UIWidget_StageSelect_StageInfo>().First(stage => stage.gameObject.activeInHierarchy && stage._StageData.StageId == 1).OnButton_Selected();
+			Step();
+			UIDialog_InGame_IndunReady_Normal ready = Find<UIDialog_InGame_IndunReady_Normal>();
+			Assert.EndsWith(" 1", Label(ready, "_Label_StageName"));
+
+			int clears = LocalDBManager.DB_INDUN.Find(1).stageInfoList[1].TotalStageClearCount;
+			ready.OnButton_StartGame();
+			Assert.True(Until(() => Find<UIDialog_InGame_StageClear>() != null, 200));
+			UIDialog_InGame_StageClear clear = Find<UIDialog_InGame_StageClear>();
+			Assert.Equal(3, Singleton<InGame.GameManagerInterface>.Instance.GetRPGByDeckID(0).BattleInfo.waveCount + 1);
+			Assert.Equal(clears + 1, LocalDBManager.DB_INDUN.Find(1).stageInfoList[1].TotalStageClearCount);
+			Assert.False(Enabled(clear, "_Button_NextStage"));
+
+			Find<UIDialog_BattleDeck_StageClearBonus>().OnButton_Bonus1();
+			Step(2);
+			Assert.True(Enabled(clear, "_Button_NextStage"));
+			clear.OnButton_NextStage();
+			Step();
+			Assert.EndsWith(" 2", Label(Find<UIDialog_InGame_IndunReady_Normal>(), "_Label_StageName"));
+			Assert.Empty(_Exceptions);
+		}
+
+		[Fact]
+		public void Stage_FailsWhenTheTeamFalls_RetryShowsTheReadyScreen_AndCampTheCamp()
+		{
+			Lobby();
+			// The back key's "cancel" opens the cheat window, whose button fells the team.
+			EngineHost.PressKey(KeyCode.Escape);
+			Step();
+			Assert.True(GameHost.Press("OnButton_Cancel"));
+			int clears = LocalDBManager.DB_INDUN.Find(1).stageInfoList[1].TotalStageClearCount;
+			InGame.RPG_Player rpg = Singleton<InGame.GameManagerInterface>.Instance.GetRPGByDeckID(0);
+			StartCurrentStage();
+			Assert.True(Until(() => Fighting(rpg), 30));
+			EngineHost.PressGuiButton("히어로 다 죽이기");
+			Assert.True(Until(() => Find<UIDialog_InGame_StageFail>() != null, 10));
+			Assert.Equal(clears, LocalDBManager.DB_INDUN.Find(1).stageInfoList[1].TotalStageClearCount);
+
+			Find<UIDialog_InGame_StageFail>().OnButton_Retry();
+			Step();
+			Assert.NotNull(Find<UIDialog_InGame_IndunReady_Normal>());
+			Find<UIDialog_InGame_IndunReady_Normal>().OnButton_Back();
+			Step();
+			Assert.NotNull(Find<UIDialog_InGame_PlayInfo_Camp>());
+			Assert.Empty(_Exceptions);
+		}
+
+		[Fact]
+		public void LeavingMidBattle_AfterTheConfirm_KeepsTheHeroesHpAndGoesToCamp()
+		{
+			Lobby();
+			InGame.RPG_Player rpg = Singleton<InGame.GameManagerInterface>.Instance.GetRPGByDeckID(0);
+			StartCurrentStage();
+			Assert.True(Until(() => Fighting(rpg), 30));
+			Step(3);
+			Find<UIDialog_BattleDeck_Summoner>().OnButton_GotoCamp();
+			Step();
+			Assert.True(GameHost.Press("OnButton_OK"));
+			Step();
+			Assert.NotNull(Find<UIDialog_InGame_PlayInfo_Camp>());
+			Assert.True(rpg.BattleInfo.createInfo.isCampMode);
+			int hero = Deck(0).HeroIdList[0];
+			Assert.Equal(NetDataContainer.GetHeroInfo(hero).HP, LocalDBManager.DB_HERO.Find(hero).hp);
+			Assert.Empty(_Exceptions);
+		}
+
+		[Fact]
+		public void SpecialMap_MovesTheDeckToTheMine_WhoseStageRunsToItsTimeLimit_AndCompleteReturnsToCamp()
+		{
+			Lobby(500);
+			SpecialMap(20000);
+			Assert.Equal(20000, LocalDBManager.DB_DECK.dataList[0].indunID);
+			Find<UIDialog_InGame_IndunReady_Special>().OnButton_StartGame();
+			Assert.True(Until(() => Find<UIDialog_InGame_StageSpecialComplete>() != null, 60));
+			StageInfo stage = LocalDBManager.DB_INDUN.Find(20000).stageInfoList[1];
+			Assert.Equal(1, stage.TotalStageClearCount);
+			Assert.Equal(2, stage.RemainTicketCount);
+
+			Find<UIDialog_InGame_StageSpecialComplete>().OnButton_Camp();
+			Step();
+			Assert.NotNull(Find<UIDialog_InGame_PlayInfo_Camp>());
+			Assert.Empty(_Exceptions);
+		}
+
+		[Fact]
+		public void Farming_EndsNowForRuby_ByTimeOnceExpired_OrIsCancelledToCamp()
+		{
+			Lobby(500);
+			FarmingInfo farming = NetDataContainer.UserInfo.Indun_InfoList.FarmingInfo;
+			SpecialMap(30000);
+			Find<UIDialog_InGame_IndunReady_Farming>().OnButton_StartGame();
+			Step();
+			Assert.Equal(0, LocalDBManager.DB_INDUN.FarmingInfo.DeckID);
+			// Finishing at once costs the whole price (20) with the hour still to run.
+			Find<UIDialog_BattleDeck_Summoner>().OnButton_FarmingDirectComplete();
+			Step();
+			Assert.NotNull(Find<UIDialog_InGame_StageClear>());
+			Assert.Equal(-1, LocalDBManager.DB_INDUN.FarmingInfo.DeckID);
+			Assert.Equal(100 - 20 + NetDataContainer.GetData<S2C_Deck_Indun_Farming_Complete>(PacketType.Deck_Indun_Farming_Complete).RewardRuby, NetDataContainer.UserInfo.Ruby);
+
+			// Again, and the hour runs out: the timed end pays without a price.
+			Find<UIDialog_BattleDeck_Summoner>().OnButton_GotoCamp();
+			GameHost.Press("OnButton_OK");
+			Step();
+			SpecialMap(30000);
+			Find<UIDialog_InGame_IndunReady_Farming>().OnButton_StartGame();
+			Step();
+			Find<UIDialog_BattleDeck_Summoner>().OnButton_FarmingCompleteByTime();
+			Step();
+			Assert.Equal(0, LocalDBManager.DB_INDUN.FarmingInfo.DeckID);
+			farming.ExpireTimeSec = LocalDBManager.DB_INDUN.FarmingInfo.ExpireTimeSec -= 3600;
+			Find<UIDialog_BattleDeck_Summoner>().OnButton_FarmingCompleteByTime();
+			Step();
+			Assert.Equal(-1, LocalDBManager.DB_INDUN.FarmingInfo.DeckID);
+
+			// A third run, cancelled: back to camp with nothing paid.
+			Find<UIDialog_BattleDeck_Summoner>().OnButton_GotoCamp();
+			GameHost.Press("OnButton_OK");
+			Step();
+			SpecialMap(30000);
+			Find<UIDialog_InGame_IndunReady_Farming>().OnButton_StartGame();
+			Step();
+			int coin = NetDataContainer.UserInfo.Coin;
+			Find<UIDialog_BattleDeck_Summoner>().OnButton_GotoCamp();
+			Assert.True(GameHost.Press("OnButton_OK"));
+			Step();
+			Assert.Equal(-1, LocalDBManager.DB_INDUN.FarmingInfo.DeckID);
+			Assert.Equal(coin, NetDataContainer.UserInfo.Coin);
+			Assert.NotNull(Find<UIDialog_InGame_PlayInfo_Camp>());
+			Assert.Empty(_Exceptions);
+		}
+
+		[Fact]
+		public void HellMode_SpendsATicket_AndTheReadyScreenBuysTheDaysTicketsBackForRuby()
+		{
+			Lobby(1000);
+			Find<UIDialog_InGame_PlayInfo_Camp>().OnButton_StartCurrent();
+			Step();
+			UIDialog_InGame_IndunReady_Normal ready = Find<UIDialog_InGame_IndunReady_Normal>();
+			ready.OnButton_HellMode();
+			Assert.EndsWith("3/3", Label(ready, "_Label_ChancesLeft"));
+			ready.OnButton_StartGame();
+			Step();
+			Assert.True(Singleton<InGame.GameManagerInterface>.Instance.GetRPGByDeckID(0).BattleInfo.createInfo.isHellMode);
+			StageInfo hell = LocalDBManager.DB_INDUN.Find(1).stageHellInfoList[1];
+			Assert.Equal(2, hell.RemainTicketCount);
+
+			// The day's tickets played out: the ready screen offers the refill.
+			Find<UIDialog_BattleDeck_Summoner>().OnButton_GotoCamp();
+			GameHost.Press("OnButton_OK");
+			Step();
+			hell.RemainTicketCount = NetDataContainer.GetIndunInfo(1).GetStageInfo(1, true).RemainTicketCount = 0;
+			Find<UIDialog_InGame_PlayInfo_Camp>().OnButton_StartCurrent();
+			Step();
+			ready.OnButton_HellMode();
+			Assert.EndsWith("0/3", Label(ready, "_Label_ChancesLeft"));
+			ready.OnButton_BuyPlayCount();
+			Step();
+			Find<UIPopupDialog_BattleDeck_BuyPlayCount>().OnButton_Buy();
+			Step();
+			Assert.Equal(3, hell.RemainTicketCount);
+			Assert.Equal(90, NetDataContainer.UserInfo.Ruby);
+			Assert.EndsWith("3/3", Label(ready, "_Label_ChancesLeft"));
+			Assert.Empty(_Exceptions);
+		}
+
+		[Fact]
+		public void ItemWayToGet_OnTheReadyScreensReward_MovesTheDeckToTheStageThatDropsIt()
+		{
+			Lobby(100);
+			Find<UIDialog_InGame_PlayInfo_Camp>().OnButton_StartCurrent();
+			Step();
+			Find<UIDialog_InGame_IndunReady_Normal>().GetComponentsInChildren<UIWidget_Slot_Item>().First(slot => slot._DataItem != null && slot._DataItem.Id == 6001).OnButton_Selected();
+			Step();
+			UIWidget_ItemInfo_WayToGet way = Find<UIPopupDialog_ItemInfo>().GetComponentsInChildren<UIWidget_ItemInfo_WayToGet>().First(w => Get<ExcelData.Data_StageInfoBase>(w, "_DataStage").IndunId == 2);
+			way.OnButton_Select();
+			Step();
+			Assert.Equal(2, LocalDBManager.DB_DECK.dataList[0].indunID);
+			Assert.Null(Find<UIPopupDialog_ItemInfo>());
+			Assert.Equal(2, Deck(0).IndunID);
+			Assert.NotNull(Find<UIDialog_InGame_IndunReady_Normal>());
+			Assert.Empty(_Exceptions);
+		}
+
+		[Fact]
+		public void SupportTeam_PickedOnTheReadyScreen_JoinsTheStageStarted()
+		{
+			// A summoner at level 5 unlocks the second deck for free and moves hero 1003 there.
+			Lobby(1000);
+			Find<UIScreen_BattleDeck>().OnButtonSlot2();
+			Step();
+			Find<UIDialog_BattleDeck_BattleDeckUnlock>().OnButton_FreeUnlock();
+			Step();
+			UIEventCallback.EventCall(UIEvent.HeroSwitch, Deck(0), 2, 0);
+			Step();
+			UIEventCallback.EventCall(UIEvent.HeroSwitch, Deck(1), 0, 1003);
+			Step();
+			Find<UIScreen_BattleDeck>().OnButtonSlot1();
+			Step();
+
+			Find<UIDialog_InGame_PlayInfo_Camp>().OnButton_StartCurrent();
+			Step();
+			UIDialog_InGame_IndunReady_Normal ready = Find<UIDialog_InGame_IndunReady_Normal>();
+			ready.OnButton_Support();
+			Step();
+			Find<UIPopupDialog_BattleDeck_SelectSupportTeam>().GetComponentsInChildren<UIWidget_BattleDeck_SupportTeamInfo>().Single(team => team._DeckInfo != null).OnButton_Select();
+			Step();
+			Assert.Same(Deck(1), Get<DeckInfo>(ready, "_SupportMyTeamInfo"));
+			ready.OnButton_StartGame();
+			Step();
+			Assert.Equal(new[] { 1003 }, Singleton<InGame.GameManagerInterface>.Instance.GetRPGByDeckID(0).BattleInfo.createInfo.supportTeamInfo.HeroList.Select(hero => hero.ID));
+			Assert.Empty(_Exceptions);
+		}
+	}
+}
