@@ -418,6 +418,11 @@ namespace NetCommon
 			res.Daily_EquipmentEnchantCount = CustomFunctions.GetHeroDailyEnchantEquipCount();
 			res.Daily_CoinBuyCount = LocalDBManager.DB_ITEM.Daily_CoinBuyCount;
 			res.Achievement_ShopBuyCount = LocalDBManager.DB_ITEM.ShopBuyCount;
+			// A new account gets the monthly sale's whole buy count on its first load.
+			if(User.TutorialStep == 0)
+			{
+				User.EventInfo.ItemSaleRemainCount = GameSettingInt(GameSetting.Event_SaleItemMaxBuyCount, 0);
+			}
 			res.EventInfo = User.EventInfo;
 			return res;
 		}

@@ -521,7 +521,7 @@ namespace NetCommon
 			S2C_Shop_BuyMonthlyItem res = new S2C_Shop_BuyMonthlyItem();
 			Data_EventItemMonthyShop monthly = DataManager.Data_EventItemMonthyShop.Find(req.ItemMonthlyShopID, false);
 			Data_ShopPackageItem package = monthly == null ? null : DataManager.Data_ShopPackageItem.Find(monthly.PackageItemID, false);
-			if(package == null)
+			if(package == null || User.EventInfo.ItemSaleRemainCount <= 0)
 			{
 				return Fail(res, ErrorCode.Store_Monthly_Not_Open);
 			}
@@ -543,6 +543,7 @@ namespace NetCommon
 			res.Coin = User.coin;
 			res.Ruby = User.ruby;
 			res.HpCount = User.hp;
+			res.MonthlyRemainCount = --User.EventInfo.ItemSaleRemainCount;
 			return res;
 		}
 		

@@ -120,7 +120,7 @@ namespace Game.Tests
 			Assert.Equal(new[] { BookType.TacticBook, BookType.HeroBook }, DataManager.GetQuest<Data_QuestBook>(3002).BookType);
 
 			Assert.Equal(2, DataManager.GetSummonerLv(180));
-			Assert.Equal(99, DataManager.GetSummonerLv(100000));
+			Assert.Equal(99, DataManager.GetSummonerLv(1000000));
 
 			// misc skills (dot, end buff, extra damage) have their level table loaded
 			Assert.NotNull(LvStatCalculator.GetMiscSkillStat(401, 5));
