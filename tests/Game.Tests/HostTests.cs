@@ -26,6 +26,32 @@ namespace Game.Tests
 			GameHost.Output = line => { };
 		}
 
+		// A copy of the served folder under the test's own, for a test that changes a table or the notice.
+		protected string CopyAssets()
+		{
+			HostOptions options = new HostOptions { DataDir = _Data };
+			GameHost.Prepare(options);
+			string assets = Path.Combine(_Data, "assets");
+			foreach (string file in Directory.GetFiles(options.AssetsDir, "*", SearchOption.AllDirectories))
+			{
+				string copy = Path.Combine(assets, Path.GetRelativePath(options.AssetsDir, file));
+				Directory.CreateDirectory(Path.GetDirectoryName(copy));
+				File.Copy(file, copy);
+			}
+			return assets;
+		}
+
+		// The tables are loaded once a process: the next start loads them again, from its own assets,
+		// as in a new process (no load under way, none done, no callbacks of an earlier start).
+		protected static void ReloadTables()
+		{
+			foreach (string field in new[] { "isLoading", "isLoadingComplete", "OnCompleteDelegate" })
+			{
+				FieldInfo f = typeof(ExcelData.DataManager).GetField(field, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+				f.SetValue(null, f.FieldType == typeof(bool) ? false : null);
+			}
+		}
+
 		public virtual void Dispose()
 		{
 			((IList)typeof(NetReceiveCallback).GetField("_CallbackList", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();

@@ -101,15 +101,8 @@ namespace Game.Tests
 		[Fact]
 		public void Notice_OfType1_QuitsAfterOk_InsteadOfConnecting()
 		{
-			string assets = Path.Combine(_Data, "assets");
+			string assets = CopyAssets();
 			HostOptions options = new HostOptions { DataDir = Path.Combine(_Data, "data"), MaxFrames = 60 };
-			GameHost.Prepare(options);
-			foreach (string file in Directory.GetFiles(options.AssetsDir, "*", SearchOption.AllDirectories))
-			{
-				string copy = Path.Combine(assets, Path.GetRelativePath(options.AssetsDir, file));
-				Directory.CreateDirectory(Path.GetDirectoryName(copy));
-				File.Copy(file, copy);
-			}
 			File.WriteAllText(Path.Combine(assets, "Development", "Android", "notification.txt"), "01\nMaintenance\nBack soon\n");
 			options.AssetsDir = assets;
 
