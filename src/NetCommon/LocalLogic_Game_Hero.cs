@@ -25,8 +25,10 @@ namespace NetCommon
 		static S2C_Hero_Create Hero_Create(C2S_Hero_Create req)
 		{
 			S2C_Hero_Create res = new S2C_Hero_Create();
-			Data_UnitHero data = DataManager.Data_UnitHero.Find(req.ItemID, false);
-			if(data == null || LocalDBManager.DB_HERO.Find(req.ItemID) != null)
+			// The client sends the hero's fragment item; the fragment names its hero.
+			Data_ItemFragment fragment = DataManager.GetItem<Data_ItemFragment>(new TwoKey(req.ItemID, Const.DEFAULT_ITEM_GRADE));
+			Data_UnitHero data = fragment == null ? null : DataManager.Data_UnitHero.Find(fragment.TargetId, false);
+			if(data == null || LocalDBManager.DB_HERO.Find(data.Id) != null)
 			{
 				return Fail(res, ErrorCode.Hero_Invalid);
 			}
@@ -36,8 +38,8 @@ namespace NetCommon
 			}
 			
 			res.Item = TakeItem(data.ItemId, data.ItemCount);
-			CustomFunctions.AddHero(req.ItemID);
-			res.Hero = CustomFunctions.GetHero(req.ItemID);
+			CustomFunctions.AddHero(data.Id);
+			res.Hero = CustomFunctions.GetHero(data.Id);
 			res.Coin = User.coin;
 			return res;
 		}

@@ -95,7 +95,7 @@ namespace Game.Tests
 
 		/// <summary>
 		/// The managers a battle reads, loaded as the battle tool loads them, and a player with
-		/// deck 0 holding heroes 1001 and 1002 at full HP.
+		/// deck 0 holding heroes 10001 and 10002 at full HP.
 		/// </summary>
 		static void LoadGame()
 		{
@@ -107,9 +107,9 @@ namespace Game.Tests
 			Assert.True(EngineHost.RunUntil(() => constLoaded && effectLoaded, 100));
 
 			var login = new S2C_InitializeLoading();
-			login.Deck_InfoList.DeckInfoList.Add(new DeckInfo() { ID = 0, IndunID = 1, HeroIdList = new[] { 1001, 1002, 0, 0 } });
-			login.Hero_InfoList.HeroList.Add(new HeroInfo() { ID = 1001, LV = 10, HP = 100000 });
-			login.Hero_InfoList.HeroList.Add(new HeroInfo() { ID = 1002, LV = 10, HP = 100000 });
+			login.Deck_InfoList.DeckInfoList.Add(new DeckInfo() { ID = 0, IndunID = 1, HeroIdList = new[] { 10001, 10002, 0, 0 } });
+			login.Hero_InfoList.HeroList.Add(new HeroInfo() { ID = 10001, LV = 10, HP = 100000 });
+			login.Hero_InfoList.HeroList.Add(new HeroInfo() { ID = 10002, LV = 10, HP = 100000 });
 			NetDataContainer.SetData(login);
 			UnitManager._unitPlayerLeft = null;
 		}
@@ -156,7 +156,7 @@ namespace Game.Tests
 			// The heroes' HP after the fight is what the deck's hero records now hold.
 			int[] hp = player.GetHeroSlotHpList();
 			Assert.InRange(hp[0], 1, 100000 - 1);
-			Assert.Equal(hp[0], NetDataContainer.GetHeroInfo(1001).HP);
+			Assert.Equal(hp[0], NetDataContainer.GetHeroInfo(10001).HP);
 		}
 
 		[Fact]

@@ -114,7 +114,7 @@ namespace Game.Tests
 			Assert.Equal(new[] { "1,2", "3" }, stage.Wave_Index);
 			Assert.NotNull(DataManager.GetStageInfo<Data_StageInfo_Farming>(new TwoKey(30000, 1)));
 
-			Assert.Equal(1001, DataManager.GetItem<Data_ItemFragment>(new TwoKey(1001, 0)).TargetId);
+			Assert.Equal(10001, DataManager.GetItem<Data_ItemFragment>(new TwoKey(1001, 0)).TargetId);
 			Assert.Equal(ItemType.AwakenRune, DataManager.GetItem<Data_Item>(new TwoKey(7001, 2)).Type);
 			Assert.Equal(QuestObjectiveType.Daily_DungeonNormalStageClearCount, DataManager.GetQuest<Data_QuestDaily>(1001).ObjectiveType);
 			Assert.Equal(new[] { BookType.TacticBook, BookType.HeroBook }, DataManager.GetQuest<Data_QuestBook>(3002).BookType);
@@ -124,7 +124,7 @@ namespace Game.Tests
 
 			// misc skills (dot, end buff, extra damage) have their level table loaded
 			Assert.NotNull(LvStatCalculator.GetMiscSkillStat(401, 5));
-			Assert.Equal(360, LvStatCalculator.Data_LvStatUnit(1001, 5).HP, 1);
+			Assert.Equal(360, LvStatCalculator.Data_LvStatUnit(10001, 5).HP, 1);
 		}
 
 		[Fact]

@@ -77,7 +77,7 @@ namespace Game.Tests
 			replies.Add(servers);
 			replies.Add(Request<S2C_ConnectGame>(() => net.SendToAuth(new C2S_ConnectGame { GameServerID = servers.InfoList[0].ID })));
 			replies.Add(Request<S2C_InitializeLoading>(() => net.SendToGame(new C2S_InitializeLoading())));
-			replies.Add(Request<S2C_Hero_LevelUp>(() => net.SendToGame(new C2S_Hero_LevelUp { HeroID = 1001 })));
+			replies.Add(Request<S2C_Hero_LevelUp>(() => net.SendToGame(new C2S_Hero_LevelUp { HeroID = 10001 })));
 			return replies;
 		}
 

@@ -99,10 +99,10 @@ namespace Game.Tests
 			Assert.Equal(ErrorCode.Success, state.ErrorCodeEnum);
 			Assert.Equal(PacketType.InitializeLoading, state.packetType);
 			Assert.Equal(new[] { 5000, 100, 5, 1, 21 }, new[] { state.Coin, state.Ruby, state.NormalHammer, state.AdvancedHammer, state.HpCount });
-			Assert.Equal(new[] { 1001, 1002, 1003 }, state.Hero_InfoList.HeroList.ConvertAll(h => h.ID));
+			Assert.Equal(new[] { 10001, 10002, 10003 }, state.Hero_InfoList.HeroList.ConvertAll(h => h.ID));
 			Assert.All(state.Hero_InfoList.HeroList, h => Assert.True(h.HP > 0 && h.LV == 1));
 			DeckInfo deck = Assert.Single(state.Deck_InfoList.DeckInfoList);
-			Assert.Equal(new[] { 1001, 1002, 1003, 0 }, deck.HeroIdList);
+			Assert.Equal(new[] { 10001, 10002, 10003, 0 }, deck.HeroIdList);
 			Assert.Equal(1, deck.IndunID);
 			Assert.Equal(new[] { 2001, 2002, 0, 0 }, state.Tactic_InfoList.SlotList);
 			Assert.Equal(5, ItemCount(state.Item_InfoList, 1001));
@@ -113,16 +113,16 @@ namespace Game.Tests
 		[Fact]
 		public void HeroLevelUp_PaysItsLvUpPrice_AndIsRefusedWhenCoinIsShort()
 		{
-			S2C_Hero_LevelUp up = Game<S2C_Hero_LevelUp>(new C2S_Hero_LevelUp { HeroID = 1001 });
+			S2C_Hero_LevelUp up = Game<S2C_Hero_LevelUp>(new C2S_Hero_LevelUp { HeroID = 10001 });
 			Assert.Equal(ErrorCode.Success, up.ErrorCodeEnum);
 			Assert.Equal(2, up.Lv);
 			Assert.Equal(5000 - 100, up.Coin);	// Data_LvUpPrice 1, Price[0]
 			Assert.Equal(1, up.Daily_HeroLevelUp);
 
 			LocalDBManager.DB_USER.data.coin = 199;	// Price[1] is 200
-			S2C_Hero_LevelUp refused = Game<S2C_Hero_LevelUp>(new C2S_Hero_LevelUp { HeroID = 1001 });
+			S2C_Hero_LevelUp refused = Game<S2C_Hero_LevelUp>(new C2S_Hero_LevelUp { HeroID = 10001 });
 			Assert.Equal(ErrorCode.NotEnough_Coin, refused.ErrorCodeEnum);
-			Assert.Equal(2, LocalDBManager.DB_HERO.Find(1001).lv);
+			Assert.Equal(2, LocalDBManager.DB_HERO.Find(10001).lv);
 			Assert.Equal(199, LocalDBManager.DB_USER.data.coin);
 		}
 
@@ -146,7 +146,7 @@ namespace Game.Tests
 
 			S2C_InitializeLoading state = Game<S2C_InitializeLoading>(new C2S_InitializeLoading());
 			Assert.Equal(items + done.RewardItemList.ConvertAll(i => i.Count).Sum(), TotalItems(state.Item_InfoList));
-			Assert.Equal(50, state.Hero_InfoList.Find(1001).HP);
+			Assert.Equal(50, state.Hero_InfoList.Find(10001).HP);
 			Assert.Equal(1, state.Indun_InfoList.Find(1).GetStageInfo(1, false).TotalStageClearCount);
 
 			// A stage the deck is not playing cannot be completed.
@@ -215,7 +215,7 @@ namespace Game.Tests
 			S2C_Arena_Play play = Game<S2C_Arena_Play>(new C2S_Arena_Play { DeckID = 0, SN = rival.SN });
 			Assert.Equal(ErrorCode.Success, play.ErrorCodeEnum);
 			Assert.Equal(rival.SN, play.OpponentSN);
-			Assert.Equal(new[] { 1001, 1002 }, play.InfoList.ConvertAll(h => h.ID).OrderBy(id => id));	// the heroes not hidden
+			Assert.Equal(new[] { 10001, 10002 }, play.InfoList.ConvertAll(h => h.ID).OrderBy(id => id));	// the heroes not hidden
 			Assert.All(play.InfoList, h => Assert.True(h.HP > 0));
 
 			S2C_Arena_Complete done = Game<S2C_Arena_Complete>(new C2S_Arena_Complete { DeckID = 0, SN = rival.SN, IsWin = true, AliveCountAlly = 2, HeroHp = new[] { 50, 50, 50, 0 } });
@@ -257,7 +257,7 @@ namespace Game.Tests
 		[Fact]
 		public void State_SurvivesARestartOfTheProgram()
 		{
-			Game<S2C_Hero_LevelUp>(new C2S_Hero_LevelUp { HeroID = 1002 });
+			Game<S2C_Hero_LevelUp>(new C2S_Hero_LevelUp { HeroID = 10002 });
 			Game<S2C_Quest_Complete>(new C2S_Quest_Complete { Id = 2001 });
 
 			// Everything in memory is gone; only the PlayerPrefs file under the persistent path remains.
@@ -268,7 +268,7 @@ namespace Game.Tests
 			Login();
 
 			S2C_InitializeLoading state = Game<S2C_InitializeLoading>(new C2S_InitializeLoading());
-			Assert.Equal(2, state.Hero_InfoList.Find(1002).LV);
+			Assert.Equal(2, state.Hero_InfoList.Find(10002).LV);
 			Assert.Equal(5000 - 100 + 100, state.Coin);
 			Assert.Contains(2001, state.Quest_List.CompleteList);
 		}

@@ -346,7 +346,7 @@ namespace Game.Tests
 		[Fact]
 		public void SupportTeam_PickedOnTheReadyScreen_JoinsTheStageStarted()
 		{
-			// A summoner at level 5 unlocks the second deck for free and moves hero 1003 there.
+			// A summoner at level 5 unlocks the second deck for free and moves hero 10003 there.
 			Lobby(1000);
 			Find<UIScreen_BattleDeck>().OnButtonSlot2();
 			Step();
@@ -354,7 +354,7 @@ namespace Game.Tests
 			Step();
 			UIEventCallback.EventCall(UIEvent.HeroSwitch, Deck(0), 2, 0);
 			Step();
-			UIEventCallback.EventCall(UIEvent.HeroSwitch, Deck(1), 0, 1003);
+			UIEventCallback.EventCall(UIEvent.HeroSwitch, Deck(1), 0, 10003);
 			Step();
 			Find<UIScreen_BattleDeck>().OnButtonSlot1();
 			Step();
@@ -369,7 +369,7 @@ namespace Game.Tests
 			Assert.Same(Deck(1), Get<DeckInfo>(ready, "_SupportMyTeamInfo"));
 			ready.OnButton_StartGame();
 			Step();
-			Assert.Equal(new[] { 1003 }, Singleton<InGame.GameManagerInterface>.Instance.GetRPGByDeckID(0).BattleInfo.createInfo.supportTeamInfo.HeroList.Select(hero => hero.ID));
+			Assert.Equal(new[] { 10003 }, Singleton<InGame.GameManagerInterface>.Instance.GetRPGByDeckID(0).BattleInfo.createInfo.supportTeamInfo.HeroList.Select(hero => hero.ID));
 			Assert.Empty(_Exceptions);
 		}
 	}

@@ -86,8 +86,8 @@ namespace Game.Tests
 			Assert.Equal((int)Contents_Tutorial.TutorialStep.Step_Max, LocalDBManager.DB_USER.data.TutorialStep);
 			UIWidget_TutorialStepContents_SummonerNickname greeting = UIScreen_Popup.instance.FindChild<UIPopupDialog_Tutorial>().GetComponentsInChildren<UIWidget_TutorialStepContents_SummonerNickname>(true).Single();
 			Assert.Contains("Summoner", Field<UILabel>(greeting, "_Message").text);
-			// The heal step's heroes are not in the tables: both heals are refused.
-			Assert.Contains(_Log, l => l.Contains("RecvError:Hero_Invalid") && l.Contains("Hero_HpHeal"));
+			// The heal step's heroes are at full HP: both heals are refused.
+			Assert.Contains(_Log, l => l.Contains("RecvError:Hero_Already_MaxHp") && l.Contains("Hero_HpHeal"));
 
 			// A step below zero (the account before the tutorial) opens the start dialog; Start goes on.
 			LocalDBManager.DB_USER.data.TutorialStep = -1;
