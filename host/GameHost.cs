@@ -61,8 +61,9 @@ public static class GameHost
 		Directory.CreateDirectory(options.DataDir);
 		EngineHost.Reset();
 		EngineHost.PersistentDataPath = options.DataDir;
-		// Random draws as in a fresh process, so a run repeats (the tool's default decks).
+		// As in a fresh process: random draws repeat (the tool's default decks), the game is not quitting.
 		UnityEngine.Random.seed = 0;
+		GameApplication.isApplicationQuit = false;
 		Steps.Clear();
 		_seen.Clear();
 		_frame = 0;
@@ -149,6 +150,13 @@ public static class GameHost
 			}
 		}
 		return false;
+	}
+
+	// The host's run ends as the player quits: OnApplicationQuit sent, PlayerPrefs written.
+	public static void Quit()
+	{
+		Step("quit");
+		EngineHost.Quit();
 	}
 
 	public static void Step(string text)

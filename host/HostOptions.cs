@@ -18,6 +18,8 @@ public class HostOptions
 	public int MaxFrames = 9000;
 	public List<string> Press = new List<string>();
 	public bool Tool;
+	// The dungeon and stage typed into the tool's settings; 0: the table's first dungeon, its stage 1.
+	public int Dungeon, Stage;
 
 	public static HostOptions Parse(string[] args)
 	{
@@ -34,6 +36,8 @@ public class HostOptions
 			case "--seconds": o.Frames = (int)Math.Ceiling(float.Parse(Need(args[i], next), CultureInfo.InvariantCulture) * 30f); i++; break;
 			case "--press": o.Press.Add(Need(args[i], next)); i++; break;
 			case "--tool": o.Tool = true; break;
+			case "--dungeon": o.Dungeon = int.Parse(Need(args[i], next), CultureInfo.InvariantCulture); i++; break;
+			case "--stage": o.Stage = int.Parse(Need(args[i], next), CultureInfo.InvariantCulture); i++; break;
 			default: throw new ArgumentException("unknown option " + args[i]);
 			}
 		}
@@ -49,5 +53,5 @@ public class HostOptions
 
 	public const string Usage =
 		"usage: dotnet run --project host -- [--data DIR] [--assets DIR] [--server http://127.0.0.1:PORT/]\n" +
-		"                                    [--frames N | --seconds S] [--press HandlerName]... [--tool]";
+		"                                    [--frames N | --seconds S] [--press HandlerName]... [--tool [--dungeon ID] [--stage N]]";
 }

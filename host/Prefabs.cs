@@ -28,9 +28,9 @@ public static class Prefabs
 	public static BundleInfoList Bundles { get { return _bundleList; } }
 
 	// Arrays of widgets get this many entries, unless named here (deck tabs: one per deck; the nine
-	// rune cells and their eight lines; the three reincarnation passives).
+	// rune cells and their eight lines; the three reincarnation passives; a ten-draw's result slots).
 	const int ArrayLength = 6;
-	static readonly Dictionary<string, int> _arrayLengths = new Dictionary<string, int> { { "_ButtonDeck", 4 }, { "_Grid_RunePage", 9 }, { "_LineAnimator", 8 }, { "_Sprite_Bonus_Checked", 3 }, { "_Sprite_Bonus_Unchecked", 3 }, { "_Label_Bonus_Ability", 3 } };
+	static readonly Dictionary<string, int> _arrayLengths = new Dictionary<string, int> { { "_ButtonDeck", 3 }, { "_Widget_ItemSlot", 10 }, { "_Grid_RunePage", 9 }, { "_LineAnimator", 8 }, { "_Sprite_Bonus_Checked", 3 }, { "_Sprite_Bonus_Unchecked", 3 }, { "_Label_Bonus_Ability", 3 } };
 	// Templates: GameObject fields that the code clones and then asks for this component
 	// ("A>B": a root holding A whose first child, the one cloned, holds B).
 	static readonly Dictionary<string, string> _templates = new Dictionary<string, string>
@@ -40,6 +40,7 @@ public static class Prefabs
 		{ "UIDialog_Quest_Daily._Prefab_Widget_QuestInfo", "UIWidget_Quest_Slot_Daily" },
 		{ "UIDialog_Quest_Mission._Prefab_Widget_QuestInfo", "UIWidget_Quest_Slot_Mission" },
 		{ "UIDialog_Shop_Item._Slot_Item", "UIWidget_Shop_Item_Slot" },
+		{ "UIPopupDialog_Shop_EventShop._Slot_Item", "UIWidget_Shop_Item_Slot" },
 		{ "UIPopupDialog_Event_Attendance._Slot_Item", "UIWidget_Attendance_ItemInfo" },
 		{ "UIPopupDialog_Event_ItemMonthlyShop._Slot_Item", "UIWidget_MonthlyShop_ItemInfo" },
 		{ "UIPopupDialog_MailList._Widget_ItemSlot", "UIWidget_MailList_Slot" },
@@ -83,6 +84,8 @@ public static class Prefabs
 		{ "UIPopupDialog_BattleDeck_SelectSupportTeam._Prefab_TeamInfo", "UIWidget_BattleDeck_SupportTeamInfo" },
 		{ "UIWidget_BattleDeck_SupportTeamInfo._Prefab_HeroListPrefab", "UIWidget_Slot_Hero" },
 	};
+	// Templates that the prefab holds hidden (the dialog shows them only while it clones them).
+	static readonly HashSet<string> _hiddenTemplates = new HashSet<string> { "UIPopupDialog_Arena_History._Widget_Slot", "UIPopupDialog_Arena_RankingList._Widget_Slot" };
 
 	public static void Register(HostOptions options)
 	{
@@ -168,12 +171,10 @@ public static class Prefabs
 				{
 					object value = f.GetValue(c);
 					if (value == null)
-					{
 						value = Activator.CreateInstance(ft);
-						// A talk set in the inspector names at least one line.
-						if (value is UITalkInfoList.TalkInfo talk)
-							talk.stringTableID.Add("IDS_TALK_1");
-					}
+					// A talk set in the inspector names at least one line.
+					if (value is UITalkInfoList.TalkInfo talk && talk.stringTableID.Count == 0)
+						talk.stringTableID.Add("IDS_TALK_1");
 					if (depth > 0)
 						Wire(go, value, ft, depth - 1);
 					f.SetValue(c, value);
@@ -201,6 +202,7 @@ public static class Prefabs
 						GameObject root = Child(go, Node(f.Name, depth - 1, new[] { FindType(parts[0]) }));
 						if (parts.Length > 1)
 							Child(root, Node(parts[1], depth - 1, new[] { FindType(parts[1]) }));
+						root.SetActive(!_hiddenTemplates.Contains(t.Name + "." + f.Name));
 						f.SetValue(c, rowTemplate = root);
 					}
 					else
@@ -288,10 +290,15 @@ public static class Prefabs
 	{
 		Type dialog;
 		GameObject go = _dialogs.TryGetValue(path, out dialog) ? Node(dialog.Name, dialog, typeof(UIPanel)) : EngineHost.BuildPrefab(Path.GetFileName(path));
-		// The recharge tab lays out one slot a package, each given its id in the inspector.
+		// The recharge tab lays out one slot a package that it sells (rubies for cash, coins for
+		// rubies), each given its id in the inspector.
 		if (dialog == typeof(UIDialog_Shop_Recharge))
-			foreach (string line in File.ReadLines(Path.Combine(_options.AssetsDir, "ShopPackageItem.csv")).Skip(1))
-				Set(Child(go, Node("Slot_" + line.Split(',')[0], typeof(UIWidget_Shop_Recharge_Slot))).GetComponent<UIWidget_Shop_Recharge_Slot>(), "_PackageID", int.Parse(line.Split(',')[0]));
+			foreach (string[] row in File.ReadLines(Path.Combine(_options.AssetsDir, "ShopPackageItem.csv")).Skip(1).Select(line => line.Split(',')))
+				if ((row[5] == "Cash" && row[7] != string.Empty) || (row[5] == "Ruby" && row[8] != string.Empty))
+					Set(Child(go, Node("Slot_" + row[0], typeof(UIWidget_Shop_Recharge_Slot))).GetComponent<UIWidget_Shop_Recharge_Slot>(), "_PackageID", int.Parse(row[0]));
+		// The mail's contents group sizes its collider to the text.
+		if (dialog == typeof(UIPopupDialog_MailItemContent))
+			go.transform.Find("_Group_Contents").gameObject.AddComponent<BoxCollider>();
 		// A world map holds a button a dungeon, each given its id in the inspector: the special map
 		// those of the special types, the other map the Normal ones.
 		if (dialog != null && typeof(UIPopupDialog_WorldMap).IsAssignableFrom(dialog))
@@ -367,6 +374,8 @@ public static class Prefabs
 		data.InGameCommonSetting.Res_ShadowCommon = "Character/Shadow";
 		data.InGameCommonSetting.Res_HpBar_Hero = data.InGameCommonSetting.Res_HpBar_Monster = data.InGameCommonSetting.Res_HpBar_Monster_Boss = "UI/HpBar";
 		data.UITalkInfoList.Hero_InGame = new UITalkInfoList.TalkInfo() { prefabPath = "UI/Talk" };
+		foreach (UITalkInfoList.TalkInfo talk in new[] { data.UITalkInfoList.UI_Need_SummonerLv, data.UITalkInfoList.UI_Need_Coin, data.UITalkInfoList.UI_Need_Ruby, data.UITalkInfoList.UI_Need_HpCount, data.UITalkInfoList.UI_Need_Hammer })
+			talk.prefabPath = "UI/Talk";
 		data.CampfireSetting.Res = "InGame/Campfire";
 		data.ShipSetting.Res = "InGame/Ship";
 		// Coins, item boxes and hammers: blank art that flies out along plain curves.

@@ -18,6 +18,7 @@ public static class Program
 		}
 
 		bool done = options.Tool ? ToolHost.Run(options) : GameHost.Run(options);
+		GameHost.Quit();
 		return done ? 0 : 1;
 	}
 }

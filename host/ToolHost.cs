@@ -1,8 +1,10 @@
 // The second start: the game's battle tool (ToolUI). Builds the tool's scene (a camera and the
 // ToolUIController, its bundles served from the persistent folder), lets it load its managers,
-// then presses the settings window's default button and the bottom menu's Play, as a user would,
-// and runs the battle to its result (the first stage cleared or failed).
+// then presses the settings window's default button, types the dungeon and stage into each deck's
+// fields and presses the bottom menu's Play, as a user would, and runs the battle to its result
+// (the stage cleared or failed).
 using System;
+using System.Collections.Generic;
 using System.IO;
 using InGame;
 using ToolUI;
@@ -40,18 +42,23 @@ public static class ToolHost
 		Singleton<GameManagerInterface>.Instance.AddGameEventReceiver((GameEvent e, RPG_Player rpg, object a, object b) =>
 		{
 			if (e == GameEvent.StartStage || e == GameEvent.WaveClear)
-				GameHost.Step("tool: " + e + " (deck " + rpg.DeckID + ")");
+				GameHost.Step("tool: " + e + " (deck " + rpg.DeckID + ", stage " + rpg.BattleInfo.stageData.IndunId + "-" + rpg.BattleInfo.stageData.StageId + ")");
 			else if ((e == GameEvent.StageClear || e == GameEvent.StageFailed) && result == null)
 				result = e + " (deck " + rpg.DeckID + ")";
 		});
 
-		// The settings window's default button, then each deck's dungeon field set to the first
-		// dungeon of the table (what a user types there), then the bottom menu's Play.
+		// The settings window's default button; then typed under each deck's dungeon label the
+		// dungeon asked for (or the table's first) and, when asked for, under its stage label the
+		// stage; then the bottom menu's Play.
 		EngineHost.PressGuiButton("기본값 셋팅");
 		GameHost.Frame();
-		foreach (NetCommon.DeckInfo deckInfo in NetCommon.NetDataContainer.Deck_InfoList.DeckInfoList)
-			deckInfo.IndunID = deckInfo.Deck_IndunInfoList[0].IndunID;
-		GameHost.Step("tool: pressed default settings (" + NetCommon.NetDataContainer.Deck_InfoList.DeckInfoList.Count + " decks), dungeon set, press Play");
+		List<NetCommon.DeckInfo> decks = NetCommon.NetDataContainer.Deck_InfoList.DeckInfoList;
+		int dungeon = options.Dungeon > 0 ? options.Dungeon : decks[0].Deck_IndunInfoList[0].IndunID;
+		EngineHost.TypeGuiField("던전아이디", dungeon.ToString());
+		if (options.Stage > 0)
+			EngineHost.TypeGuiField("시작 스테이지", options.Stage.ToString());
+		GameHost.Frame();
+		GameHost.Step("tool: pressed default settings (" + decks.Count + " decks), typed dungeon " + dungeon + (options.Stage > 0 ? ", stage " + options.Stage : string.Empty) + ", press Play");
 		EngineHost.PressGuiButton("플레이");
 		bool done = Until(() => result != null, options);
 		GameHost.Step(done ? "tool: battle result " + result : "tool: no battle result");

@@ -160,6 +160,7 @@ namespace UI
 
         public void OnButton_Ok()
         {
+            Hide();
         }
     }
 }

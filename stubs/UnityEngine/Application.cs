@@ -32,7 +32,8 @@ namespace UnityEngine
 		public static void LoadLevel(string name) { Engine._pendingLevel = name; Engine._pendingAdditive = false; }
 		public static void LoadLevelAdditive(string name) { Engine._pendingLevel = name; Engine._pendingAdditive = true; }
 		public static void OpenURL(string url) { Debug.Log("[Application.OpenURL] " + url); }
-		public static void Quit() { Debug.Log("[Application.Quit]"); }
+		// The player quits: OnApplicationQuit sent, PlayerPrefs written; the host's frames go on.
+		public static void Quit() { Debug.Log("[Application.Quit]"); Engine.Quit(); }
 	}
 
 	public static class Screen

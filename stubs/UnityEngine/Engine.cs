@@ -20,6 +20,7 @@ namespace UnityEngine
 		internal static readonly Dictionary<string, Action> _scenes = new Dictionary<string, Action>();
 		internal static string _pendingLevel;
 		internal static bool _pendingAdditive;
+		static bool _quit;
 		static readonly Dictionary<(Type, string, bool), MethodInfo> _methods = new Dictionary<(Type, string, bool), MethodInfo>();
 
 		internal static void Register(GameObject go) { _objects.Add(go); }
@@ -255,6 +256,7 @@ namespace UnityEngine
 				if (c._enabledCalled && c._started && !c._destroyed) Message(c, "LateUpdate");
 			foreach (Component c in Live())
 				if (c._enabledCalled && c._started && !c._destroyed) Message(c, "OnGUI");
+			GUI.EndFrame();
 			foreach (Coroutine co in _coroutines.ToArray())
 				if (!co._done && co._wait is WaitForEndOfFrame) Advance(co);
 			foreach (KeyValuePair<Object, float> d in _destroys.ToArray())
@@ -264,6 +266,16 @@ namespace UnityEngine
 				if (d.Key) DestroyNow(d.Key);
 			}
 			if (_pendingLevel != null) LoadPending();
+		}
+		// What the player does as it quits (once): OnApplicationQuit to the scene's active objects,
+		// then PlayerPrefs written to disk.
+		internal static void Quit()
+		{
+			if (_quit) return;
+			_quit = true;
+			foreach (Component c in Live())
+				if (!c._destroyed) Message(c, "OnApplicationQuit");
+			PlayerPrefs.Save();
 		}
 		static void LoadPending()
 		{
@@ -288,6 +300,7 @@ namespace UnityEngine
 			_destroys.Clear();
 			_scenes.Clear();
 			_pendingLevel = null;
+			_quit = false;
 		}
 
 		// ---- Instantiate ----

@@ -32,6 +32,7 @@ namespace UnityEngine
 			Application._loadedLevelName = "";
 			Application._logCallback = null;
 			GUI._pressed = null;
+			GUI.EndFrame();
 			Input._keyDownFrame = -1;
 			PlayerPrefs.Load();
 		}
@@ -53,6 +54,13 @@ namespace UnityEngine
 
 		// The next GUI.Button or GUILayout.Button drawn with this text returns true, once.
 		public static void PressGuiButton(string label) { GUI._pressed = label; }
+
+		// In the next frame, each text field drawn under a label with this text (the first field
+		// after it) returns this text, as if typed there.
+		public static void TypeGuiField(string label, string text) { GUI._typed[label] = text; }
+
+		// The player's quit, as at the end of the host's run: OnApplicationQuit sent, PlayerPrefs written.
+		public static void Quit() { Engine.Quit(); }
 
 		// Input.GetKeyDown(key) is true in the next frame (e.g. Escape, Android's back key).
 		public static void PressKey(KeyCode key) { Input._keyDown = key; Input._keyDownFrame = Time.frameCount + 1; }

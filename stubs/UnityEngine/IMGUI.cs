@@ -1,6 +1,9 @@
 // Stand-in for Unity's immediate-mode GUI (GUI, GUILayout, GUIStyle, GUISkin, GUIContent), not the
 // real engine: no-ops that return the value passed in, as if nothing were typed. Windows run their
-// function at once; a button returns true once when drawn with the text the host pressed.
+// function at once; a button returns true once when drawn with the text the host pressed; a text
+// field under a label that the host typed in returns the typed text in that frame.
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
 	public class GUIStyle
@@ -47,6 +50,18 @@ namespace UnityEngine
 			_pressed = null;
 			return true;
 		}
+		internal static readonly Dictionary<string, string> _typed = new Dictionary<string, string>();
+		static string _label;
+		internal static void Labeled(string text) { _label = text; }
+		// The text typed under the last label drawn, for the first field after it.
+		internal static string Typed(string text)
+		{
+			string typed;
+			if (_label == null || !_typed.TryGetValue(_label, out typed)) typed = text;
+			_label = null;
+			return typed;
+		}
+		internal static void EndFrame() { _typed.Clear(); _label = null; }
 		public static GUISkin skin { get { return _skin ?? (_skin = new GUISkin()); } set { _skin = value; } }
 		public static Color color { get; set; } = Color.white;
 		public static Color backgroundColor { get; set; } = Color.white;
@@ -63,13 +78,13 @@ namespace UnityEngine
 		public static void DragWindow() { }
 		public static void BringWindowToFront(int windowID) { }
 		public static void FocusWindow(int windowID) { }
-		public static void Label(Rect position, string text) { }
-		public static void Label(Rect position, string text, GUIStyle style) { }
+		public static void Label(Rect position, string text) { Labeled(text); }
+		public static void Label(Rect position, string text, GUIStyle style) { Labeled(text); }
 		public static void Box(Rect position, string text) { }
 		public static void DrawTexture(Rect position, Texture image) { }
 		public static bool Button(Rect position, string text) { return Pressed(text); }
 		public static bool Button(Rect position, string text, GUIStyle style) { return Pressed(text); }
-		public static string TextField(Rect position, string text) { return text; }
+		public static string TextField(Rect position, string text) { return Typed(text); }
 		public static bool Toggle(Rect position, bool value, string text) { return value; }
 		public static void BeginGroup(Rect position) { }
 		public static void EndGroup() { }
@@ -92,17 +107,17 @@ namespace UnityEngine
 		public static bool Button(string text, GUIStyle style, params GUILayoutOption[] options) { return GUI.Pressed(text); }
 		public static bool Button(Texture image, params GUILayoutOption[] options) { return false; }
 		public static bool RepeatButton(string text, params GUILayoutOption[] options) { return false; }
-		public static void Label(string text, params GUILayoutOption[] options) { }
-		public static void Label(string text, GUIStyle style, params GUILayoutOption[] options) { }
+		public static void Label(string text, params GUILayoutOption[] options) { GUI.Labeled(text); }
+		public static void Label(string text, GUIStyle style, params GUILayoutOption[] options) { GUI.Labeled(text); }
 		public static void Label(Texture image, params GUILayoutOption[] options) { }
 		public static void Box(string text, params GUILayoutOption[] options) { }
 		public static void Box(string text, GUIStyle style, params GUILayoutOption[] options) { }
-		public static string TextField(string text, params GUILayoutOption[] options) { return text; }
-		public static string TextField(string text, int maxLength, params GUILayoutOption[] options) { return text; }
-		public static string TextField(string text, GUIStyle style, params GUILayoutOption[] options) { return text; }
-		public static string TextArea(string text, params GUILayoutOption[] options) { return text; }
-		public static string TextArea(string text, GUIStyle style, params GUILayoutOption[] options) { return text; }
-		public static string PasswordField(string password, char maskChar, params GUILayoutOption[] options) { return password; }
+		public static string TextField(string text, params GUILayoutOption[] options) { return GUI.Typed(text); }
+		public static string TextField(string text, int maxLength, params GUILayoutOption[] options) { return GUI.Typed(text); }
+		public static string TextField(string text, GUIStyle style, params GUILayoutOption[] options) { return GUI.Typed(text); }
+		public static string TextArea(string text, params GUILayoutOption[] options) { return GUI.Typed(text); }
+		public static string TextArea(string text, GUIStyle style, params GUILayoutOption[] options) { return GUI.Typed(text); }
+		public static string PasswordField(string password, char maskChar, params GUILayoutOption[] options) { return GUI.Typed(password); }
 		public static bool Toggle(bool value, string text, params GUILayoutOption[] options) { return value; }
 		public static bool Toggle(bool value, string text, GUIStyle style, params GUILayoutOption[] options) { return value; }
 		public static int Toolbar(int selected, string[] texts, params GUILayoutOption[] options) { return selected; }

@@ -69,7 +69,7 @@ namespace Game.Tests
 	/// <summary>
 	/// The start as the host runs it: Scene_Intro from its builder, through the offline server,
 	/// to the lobby; a second start on the same folder finds the saved account. The battle tool's
-	/// start, through its IMGUI buttons.
+	/// start, through its IMGUI buttons and text fields.
 	/// </summary>
 	[Collection("Engine")]
 	public class HostTests : HostTestBase
@@ -95,11 +95,11 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Tool_PressesDefaultsAndPlay_AndPlaysABattleToItsResult()
+		public void Tool_PressesDefaultsTypesTheStageAndPlays_ABattleToItsResult()
 		{
-			Assert.True(ToolHost.Run(new HostOptions { DataDir = _Data }), string.Join("\n", GameHost.Steps));
-			Assert.Contains("tool: pressed default settings (4 decks), dungeon set, press Play", GameHost.Steps);
-			Assert.Contains("tool: StartStage (deck 0)", GameHost.Steps);
+			Assert.True(ToolHost.Run(new HostOptions { DataDir = _Data, Dungeon = 1, Stage = 2 }), string.Join("\n", GameHost.Steps));
+			Assert.Contains("tool: pressed default settings (4 decks), typed dungeon 1, stage 2, press Play", GameHost.Steps);
+			Assert.Contains("tool: StartStage (deck 0, stage 1-2)", GameHost.Steps);
 		}
 	}
 }

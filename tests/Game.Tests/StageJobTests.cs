@@ -112,6 +112,8 @@ namespace Game.Tests
 		public void DeckTab_ShowsTheLockedDeck_WhoseRubyUnlockOpensItsCamp_WhileTheFreeOneWaitsForTheLevel()
 		{
 			Lobby();
+			// A tab for each deck slot.
+			Assert.Equal(Find<UIScreen_BattleDeck>().GetComponentsInChildren<UIScreen_BattleDeck_Slot>(true).Length, Get<UIWidget_BattleDeck_TabButton[]>(Find<UIScreen_BattleDeck>(), "_ButtonDeck").Length);
 			Find<UIScreen_BattleDeck>().OnButtonSlot2();
 			Step();
 			UIDialog_BattleDeck_BattleDeckUnlock unlock = Find<UIDialog_BattleDeck_BattleDeckUnlock>();
@@ -207,7 +209,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void LeavingMidBattle_AfterTheConfirm_KeepsTheHeroesHpAndGoesToCamp()
+		public void LeavingMidBattle_AfterTheConfirm_KeepsTheHeroesHpAndGoesToCamp_WhereTheEventShopOpens()
 		{
 			Lobby();
 			InGame.RPG_Player rpg = Singleton<InGame.GameManagerInterface>.Instance.GetRPGByDeckID(0);
@@ -222,6 +224,9 @@ namespace Game.Tests
 			Assert.True(rpg.BattleInfo.createInfo.isCampMode);
 			int hero = Deck(0).HeroIdList[0];
 			Assert.Equal(NetDataContainer.GetHeroInfo(hero).HP, LocalDBManager.DB_HERO.Find(hero).hp);
+			// Leaving the dungeon opened the camp's event shop, a slot a good.
+			Find<UIDialog_InGame_PlayInfo_Camp>().OnButton_EventShop();
+			Assert.Equal(ExcelData.DataManager.Data_ShopItemList.Find(NetDataContainer.UserInfo.Shop_EventShopItemList.ShopItemListID).ItemCount, Object.FindObjectsOfType<UIWidget_Shop_Item_Slot>().Count(slot => slot.gameObject.activeInHierarchy));
 			Assert.Empty(_Exceptions);
 		}
 
