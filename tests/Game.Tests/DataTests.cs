@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using ExcelData;
 using UnityEngine;
 using Xunit;
@@ -115,7 +117,7 @@ namespace Game.Tests
 			Assert.NotNull(DataManager.GetStageInfo<Data_StageInfo_Farming>(new TwoKey(30000, 1)));
 
 			Assert.Equal(10001, DataManager.GetItem<Data_ItemFragment>(new TwoKey(1001, 0)).TargetId);
-			Assert.Equal(ItemType.AwakenRune, DataManager.GetItem<Data_Item>(new TwoKey(7001, 2)).Type);
+			Assert.Equal(ItemType.AwakenRune, DataManager.GetItem<Data_Item>(new TwoKey(40002, 2)).Type);
 			Assert.Equal(QuestObjectiveType.Daily_DungeonNormalStageClearCount, DataManager.GetQuest<Data_QuestDaily>(1001).ObjectiveType);
 			Assert.Equal(new[] { BookType.TacticBook, BookType.HeroBook }, DataManager.GetQuest<Data_QuestBook>(3002).BookType);
 
@@ -141,6 +143,35 @@ namespace Game.Tests
 
 			Assert.False(DataManager.IsValidNickname("superadmin7"));
 			Assert.True(DataManager.IsValidNickname("Hero7"));
+		}
+
+		[Fact]
+		public void EveryStringId_TheCodeOrATableNames_HasARow()
+		{
+			TableAssets.LoadDataManager();
+			string assets = TableAssets.Folder();
+			var intro = new CsvOneKeyDataContainer<Data_StringTable, PrimaryKey>(File.ReadAllBytes(Path.Combine(assets, "IntroStringTable.csv")), false);
+			SortedSet<string> ids = new SortedSet<string>();
+			// Literals in src outside comments; one that ends in "_" is the stem of a built id.
+			foreach (string file in Directory.GetFiles(Path.Combine(assets, "..", "src"), "*.cs", SearchOption.AllDirectories))
+				foreach (string line in File.ReadLines(file).Where(l => !l.TrimStart().StartsWith("//")))
+					foreach (Match m in Regex.Matches(line, "\"(IDS_\\w+[^_\\W])\""))
+						ids.Add(m.Groups[1].Value);
+			// Built by the code: the arena's rules, the rune table's types, the rune warehouse's tiers, the loading tips.
+			for (int i = 1; i < 8; i++)
+				ids.Add("IDS_ARENARULE_" + i);
+			for (int i = 40001; i <= 40010; i++)
+				ids.Add("IDS_RUNETYPE_" + i);
+			for (int i = 3; i <= 8; i++)
+				ids.Add("IDS_WAREHOUSE2_title_" + i);
+			for (int i = 1; i <= 30; i++)
+				ids.Add("IDS_Loading_Text_" + i);
+			// Named by the rows of the tables.
+			foreach (string file in Directory.GetFiles(assets, "*.csv"))
+				foreach (Match m in Regex.Matches(File.ReadAllText(file), "\\bIDS_\\w+"))
+					ids.Add(m.Value);
+
+			Assert.Empty(ids.Where(id => DataManager.Data_StringTable.Find(id, false) == null && intro.Find(id, false) == null));
 		}
 
 		[Fact]

@@ -106,7 +106,7 @@ namespace Game.Tests
 			Assert.Equal(1, deck.IndunID);
 			Assert.Equal(new[] { 2001, 2002, 0, 0 }, state.Tactic_InfoList.SlotList);
 			Assert.Equal(5, ItemCount(state.Item_InfoList, 1001));
-			Assert.Equal(new[] { 2001, 4001 }, state.Quest_List.InfoList.ConvertAll(q => q.ID));
+			Assert.Equal(new[] { 2001, 4001, 3001 }, state.Quest_List.InfoList.ConvertAll(q => q.ID));
 			Assert.Equal(3, state.Treasure_Info.FreeNormalTreasureCount);
 		}
 

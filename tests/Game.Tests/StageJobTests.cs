@@ -19,7 +19,7 @@ namespace Game.Tests
 	/// The deck, stage and result jobs from the lobby, as a user presses them: picking a deck and
 	/// unlocking one, choosing a stage from camp, the world map and the special map, a battle run
 	/// in the deck's slot to its result dialog and its buttons, the clear bonus, farming, leaving
-	/// a dungeon, hell-mode tickets and the HP recharge of the top bar.
+	/// a dungeon, hell-mode tickets, an arcade run and the HP recharge of the top bar.
 	/// </summary>
 	[Collection("Engine")]
 	public class StageJobTests : HostTestBase
@@ -196,6 +196,9 @@ namespace Game.Tests
 			EngineHost.PressGuiButton("히어로 다 죽이기");
 			Assert.True(Until(() => Find<UIDialog_InGame_StageFail>() != null, 10));
 			Assert.Equal(clears, LocalDBManager.DB_INDUN.Find(1).stageInfoList[1].TotalStageClearCount);
+			// A fallen hero waits out his regen time (600 s), or is revived now for ruby.
+			int hero = Deck(0).HeroIdList[0];
+			Assert.InRange(LocalDBManager.DB_HERO.Find(hero).hpFullTimeSec - UnixDateTimeHelper.ToUnixTimeTotalSecond(DateTime.UtcNow, ExcelData.DataManager.GMT), 590, 600);
 
 			Find<UIDialog_InGame_StageFail>().OnButton_Retry();
 			Step();
@@ -203,6 +206,11 @@ namespace Game.Tests
 			Find<UIDialog_InGame_IndunReady_Normal>().OnButton_Back();
 			Step();
 			Assert.NotNull(Find<UIDialog_InGame_PlayInfo_Camp>());
+			UIWidget_BattleDeck_HeroListInfo slot = Object.FindObjectsOfType<UIWidget_BattleDeck_HeroListInfo>().First(w => w.gameObject.activeInHierarchy && w.HeroID == hero);
+			Assert.Equal(UIWidget_BattleDeck_HeroListInfo.State.Regen, Get<UIWidget_BattleDeck_HeroListInfo.State>(slot, "_CurState"));
+			slot.OnButton_DirectRegen();
+			Step();
+			Assert.True(LocalDBManager.DB_HERO.Find(hero).hp > 0);
 			Assert.Empty(_Exceptions);
 		}
 
@@ -244,12 +252,62 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void Arcade_StartsAWaveAsTheLastOneIsOut_UntilTheStageEnds()
+		{
+			Lobby(500);
+			int waves = 0;
+			NetReceiveCallback.AddReceiveCallback(packet => waves += packet.packetType == PacketType.Deck_Indun_Wave_Start ? 1 : 0);
+			SpecialMap(70000);
+			Find<UIDialog_InGame_IndunReady_Special>().OnButton_StartGame();
+			Assert.True(Until(() => Find<UIDialog_InGame_StageSpecialComplete>() != null, 200));
+			// A wave starts once all of the last one's monsters are out: a few in the 180 s.
+			Assert.InRange(waves, 1, 100);
+			Assert.Equal(1, LocalDBManager.DB_INDUN.Find(70000).stageInfoList[1].TotalStageClearCount);
+			Assert.Empty(_Exceptions);
+		}
+
+		[Fact]
+		public void DungeonTwo_TheFirstClearOpensItsHellStage_AndTheBonusRuneFitsTheRuneTable()
+		{
+			Lobby(100);
+			UIEventCallback.EventCall(UIEvent.DeckWorldMapSelected, Deck(0), 2, 1);
+			Step();
+			Find<UIDialog_InGame_IndunReady_Normal>().OnButton_StartGame();
+			Assert.True(Until(() => Find<UIDialog_InGame_StageClear>() != null, 200));
+			Assert.Equal(3, NetDataContainer.GetIndunInfo(2).GetStageInfo(1, true).RemainTicketCount);
+
+			// The stage's bonus card is the rune of life, whose type slot the rune table of the next run has.
+			Find<UIDialog_BattleDeck_StageClearBonus>().OnButton_Bonus1();
+			Step(2);
+			Assert.True(GameHost.Run(new HostOptions { DataDir = _Data, MaxFrames = 600 }));
+			Find<UIWidget_BattleDeck_HeroListInfo>().OnButton_HeroInfo();
+			Step();
+			Find<UIPopupDialog_HeroInfo>().OnButton_RuneTable();
+			Step();
+			UIWidget_HeroInfo_RuneTypeSlot rune = Object.FindObjectsOfType<UIWidget_HeroInfo_RuneTypeSlot>().Single(slot => slot.gameObject.activeInHierarchy && Get<int>(slot, "_RuneID") == 40002);
+			int owned = LocalDBManager.DB_ITEM.dataList.Values.Count(item => item.id == 40002);
+			Assert.True(owned > 0);
+			Assert.Equal(owned.ToString(), Label(rune, "_Label_RuneCount"));
+			Assert.Empty(_Exceptions);
+		}
+
+		[Fact]
 		public void Farming_EndsNowForRuby_ByTimeOnceExpired_OrIsCancelledToCamp()
 		{
 			Lobby(500);
 			FarmingInfo farming = NetDataContainer.UserInfo.Indun_InfoList.FarmingInfo;
 			SpecialMap(30000);
-			Find<UIDialog_InGame_IndunReady_Farming>().OnButton_StartGame();
+			// The four time buttons read stages 1 to 4: each run is longer than the one before.
+			UIDialog_InGame_IndunReady_Farming ready = Find<UIDialog_InGame_IndunReady_Farming>();
+			List<TimeSpan> times = new List<TimeSpan>();
+			foreach (Action button in new Action[] { ready.OnButton_TimeSelect1, ready.OnButton_TimeSelect2, ready.OnButton_TimeSelect3, ready.OnButton_TimeSelect4 })
+			{
+				button();
+				times.Add(TimeSpan.Parse(Label(ready, "_Label_FarmingTime")));
+			}
+			Assert.Equal(times.OrderBy(time => time).Distinct(), times);
+			ready.OnButton_TimeSelect1();
+			ready.OnButton_StartGame();
 			Step();
 			Assert.Equal(0, LocalDBManager.DB_INDUN.FarmingInfo.DeckID);
 			// Finishing at once costs the whole price (20) with the hour still to run.
@@ -258,6 +316,8 @@ namespace Game.Tests
 			Assert.NotNull(Find<UIDialog_InGame_StageClear>());
 			Assert.Equal(-1, LocalDBManager.DB_INDUN.FarmingInfo.DeckID);
 			Assert.Equal(100 - 20 + NetDataContainer.GetData<S2C_Deck_Indun_Farming_Complete>(PacketType.Deck_Indun_Farming_Complete).RewardRuby, NetDataContainer.UserInfo.Ruby);
+			// The coin earned shows in the first reward slot as the gold item.
+			Assert.Equal(ExcelData.Const.ID_UI_ITEM_COIN, Get<List<UIWidget_Slot_Item>>(Find<UIDialog_BattleDeck_StageClearBonus>(), "_ItemRewardList")[0]._DataItem.Id);
 
 			// Again, and the hour runs out: the timed end pays without a price.
 			Find<UIDialog_BattleDeck_Summoner>().OnButton_GotoCamp();
@@ -274,13 +334,15 @@ namespace Game.Tests
 			Step();
 			Assert.Equal(-1, LocalDBManager.DB_INDUN.FarmingInfo.DeckID);
 
-			// A third run, cancelled: back to camp with nothing paid.
+			// A third run of eight hours (the fourth button), cancelled: back to camp with nothing paid.
 			Find<UIDialog_BattleDeck_Summoner>().OnButton_GotoCamp();
 			GameHost.Press("OnButton_OK");
 			Step();
 			SpecialMap(30000);
+			Find<UIDialog_InGame_IndunReady_Farming>().OnButton_TimeSelect4();
 			Find<UIDialog_InGame_IndunReady_Farming>().OnButton_StartGame();
 			Step();
+			Assert.Equal(4, LocalDBManager.DB_DECK.dataList[0].stageID);
 			int coin = NetDataContainer.UserInfo.Coin;
 			Find<UIDialog_BattleDeck_Summoner>().OnButton_GotoCamp();
 			Assert.True(GameHost.Press("OnButton_OK"));
