@@ -385,6 +385,8 @@ public static class Prefabs
 			drop.StartCurveX = AnimationCurve.Linear(0, 0, 1, 1);
 			drop.StartCurveY = AnimationCurve.EaseInOut(0, 0, 1, 1);
 		}
+		// The knock-up that the tables name (BuffState, the arcade's hits): up and back down in half a second.
+		data.AirBorneActionSettingData.Add(new AirBorneActionSetting() { ID = "1", duration = 0.5f, PosTarget = new Vector2(0, 1) });
 		// The damage, heal and miss numbers (assets/TextEffect.csv) rise and fade out.
 		foreach (string text in new[] { "Damage", "Heal", "Avoid" })
 		{
