@@ -191,12 +191,12 @@ namespace NetCommon
 		}
 		
 		/// <summary>
-		/// Price scaled by the share of time left, as PriceChecker does for the client; at least 1 while
-		/// time is left.
+		/// Price scaled by the share of time left, as PriceChecker does for the client (a total of 0
+		/// gives the whole price while time is left); at least 1.
 		/// </summary>
 		static int TimePrice(long expireTimeSec, float totalSec, int price)
 		{
-			float per = totalSec > 0 ? (expireTimeSec - Now()) / totalSec : 0f;
+			float per = (expireTimeSec - Now()) / totalSec;
 			per = Math.Max(0f, Math.Min(1f, per));
 			return Math.Max(1, (int)Math.Ceiling(per * price));
 		}
@@ -375,6 +375,7 @@ namespace NetCommon
 		#region 초기 로딩, 튜토리얼, 닉네임
 		static S2C_InitializeLoading InitializeLoading()
 		{
+			Attend();
 			UpdateHpRecharge();
 			
 			S2C_InitializeLoading res = new S2C_InitializeLoading();

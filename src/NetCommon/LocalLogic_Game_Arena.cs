@@ -134,14 +134,15 @@ namespace NetCommon
 		}
 		
 		/// <summary>
-		/// Owned heroes count with everything the local DB holds for them.
+		/// The player's own heroes (own) count with everything the local DB holds for them, a
+		/// computer team's with the stats of its own heroes.
 		/// </summary>
-		static int TeamPower(List<HeroInfo> team)
+		static int TeamPower(List<HeroInfo> team, bool own)
 		{
 			int power = 0;
 			foreach(HeroInfo hero in team)
 			{
-				power += Stat.CalcBattlePower(LocalDBManager.DB_HERO.Find(hero.ID) != null ? CustomFunctions.GetHeroStat(hero.ID) : TeamHeroStat(hero));
+				power += Stat.CalcBattlePower(own ? CustomFunctions.GetHeroStat(hero.ID) : TeamHeroStat(hero));
 			}
 			return power;
 		}
@@ -157,7 +158,7 @@ namespace NetCommon
 			info.Rank = TeamRank(sn);
 			info.SummonerType = team.Count > 0 ? team[0].ID : 0;
 			info.NickName = string.Format("{0} {1}", team.Count > 0 ? DataManager.GetString(DataManager.Data_UnitHero.Find(team[0].ID).Name) : "Team", sn);
-			info.BattlePower = TeamPower(team);
+			info.BattlePower = TeamPower(team, false);
 			return info;
 		}
 		
@@ -233,7 +234,7 @@ namespace NetCommon
 					List<HeroInfo> team = DefenceTeam();
 					info.NickName = User.name;
 					info.SummonerType = team.Count > 0 ? team[0].ID : 0;
-					info.BattlePower = TeamPower(team);
+					info.BattlePower = TeamPower(team, true);
 				}
 				else
 				{
@@ -333,7 +334,7 @@ namespace NetCommon
 			row.NickName = rival.NickName;
 			row.IsWin = req.IsWin;
 			row.BattleDateTimeSec = Now();
-			row.RankDelta = Arena.ArenaRank - oldRank;
+			row.RankDelta = oldRank - Arena.ArenaRank;
 			row.CanRevenge = req.IsWin == false;
 			Arena.ArenaHistoryList.Insert(0, row);
 			if(Arena.ArenaHistoryList.Count > ArenaHistoryMax)
@@ -351,7 +352,8 @@ namespace NetCommon
 		}
 		
 		/// <summary>
-		/// A lost play can be revenged once within the revenge cool time; the client then plays it.
+		/// A lost play can be revenged once within the revenge cool time, when a play would be let in;
+		/// the client then plays it.
 		/// </summary>
 		static S2C_Arena_Revenge Arena_Revenge(C2S_Arena_Revenge req)
 		{
@@ -364,6 +366,10 @@ namespace NetCommon
 			if(row == null)
 			{
 				return Fail(res, ErrorCode.Arena_History_Invalid);
+			}
+			if(ArenaRemainTryCount() <= 0 || Arena.ArenaExpireCooltimeSec > Now())
+			{
+				return Fail(res, ErrorCode.Arean_Enter_Restrict);
 			}
 			
 			row.CanRevenge = false;

@@ -8,6 +8,12 @@ namespace NetCommon
 	//덱, 던전 스테이지, 파밍, 입장권, 체력 충전
 	public static partial class LocalLogic_Game
 	{
+		/// <summary>
+		/// The wave drops of each deck's run, granted at the wave and handed to the client with the
+		/// stage's complete, whose reply is where it takes items; kept while the program runs.
+		/// </summary>
+		static Dictionary<int, List<ItemInfo>> _WaveItems = new Dictionary<int, List<ItemInfo>>();
+		
 		static DB_DECK.DATASET FindDeck(int deckID)
 		{
 			return LocalDBManager.DB_DECK.dataList.ContainsKey(deckID) ? LocalDBManager.DB_DECK.dataList[deckID] : null;
@@ -94,6 +100,38 @@ namespace NetCommon
 			stage.RemainTicketCount = data == null ? 0 : data.LimitPlayCount;
 			list.Add(stageID, stage);
 			return stage;
+		}
+		
+		/// <summary>
+		/// The item ids of the stage's bonus reward row, the clear dialog's three cards.
+		/// </summary>
+		static int[] BonusItems(int indunID, int stageID)
+		{
+			Data_StageInfoBase data = GetStageData(indunID, stageID, false);
+			Data_StageItemReward reward = data == null ? null : DataManager.Data_StageItemReward.Find(data.Bonus, false);
+			return reward == null ? new int[3] : reward.Item;
+		}
+		
+		/// <summary>
+		/// A summoner level-up heals every living hero not in reincarnation by the new level's
+		/// HpHealPercent of its max HP, as the client's level-up dialog does.
+		/// </summary>
+		static void HealOnLevelUp(int lvBefore)
+		{
+			Data_LvUpSummoner data = DataManager.Data_LvUpSummoner.Find(SummonerLv(), false);
+			if(SummonerLv() == lvBefore || data == null)
+			{
+				return;
+			}
+			float percent = data.HpHealPercent * 0.01f;
+			foreach(DB_HERO.DATASET hero in LocalDBManager.DB_HERO.dataList.Values)
+			{
+				if(hero.hp > 0 && hero.reincarnationTimeSec <= 0)
+				{
+					int max = HeroMaxHP(hero.id);
+					hero.hp = Math.Min(max, hero.hp + (int)(max * percent));
+				}
+			}
 		}
 		
 		static Data_StageInfoBase GetStageData(int indunID, int stageID, bool isHell)
@@ -217,6 +255,7 @@ namespace NetCommon
 			MoveDeck(deck, req.IndunID, req.StageID);
 			deck.wave = 0;
 			CountPlay(stage, ticket);
+			_WaveItems[req.DeckID] = new List<ItemInfo>();
 			
 			res.DeckID = req.DeckID;
 			res.IndunID = req.IndunID;
@@ -248,7 +287,8 @@ namespace NetCommon
 		}
 		
 		/// <summary>
-		/// Keeps the heroes' HP and pays the wave's coin and items (CustomFunctions rolls them).
+		/// Keeps the heroes' HP and pays the wave's coin and items (CustomFunctions rolls them); the
+		/// client takes the items with the stage's complete.
 		/// </summary>
 		static S2C_Deck_Indun_Wave_Complete Wave_Complete(C2S_Deck_Indun_Wave_Complete req)
 		{
@@ -263,6 +303,10 @@ namespace NetCommon
 			deck.wave = req.Wave;
 			CustomFunctions.GetWaveCompleteCoin(req.DeckID, req.Wave);
 			res.RewardItemList = CustomFunctions.GetWaveCompleteItems(req.DeckID);
+			if(_WaveItems.ContainsKey(req.DeckID))
+			{
+				_WaveItems[req.DeckID].AddRange(res.RewardItemList);
+			}
 			
 			res.DeckID = req.DeckID;
 			res.Wave = req.Wave;
@@ -272,8 +316,9 @@ namespace NetCommon
 		}
 		
 		/// <summary>
-		/// A success pays the summoner exp, the stage items and the rescue hammer, and counts the clear;
-		/// any other result only keeps the heroes' HP.
+		/// A success pays the summoner exp (a level-up heals), the stage items and the rescue hammer,
+		/// and counts the clear; any other result only keeps the heroes' HP. The run's wave drops go
+		/// with every result.
 		/// </summary>
 		static S2C_Deck_Indun_Stage_Complete Stage_Complete(C2S_Deck_Indun_Stage_Complete req)
 		{
@@ -285,10 +330,12 @@ namespace NetCommon
 			}
 			
 			KeepHeroHp(req.DeckID, req.HeroHp);
+			int lv = SummonerLv();
 			
 			if(req.IndunResultType == StageResultType.Success)
 			{
 				res.RewardItemList = CustomFunctions.GetStageCompleteItems(req.DeckID);
+				HealOnLevelUp(lv);
 				res.RescueRewardType = CustomFunctions.GetStageCompleteRescue(req.DeckID);
 				CountClear(req.IndunID, req.StageID, req.IsHellMode);
 				CustomFunctions.SaveMaxStage(req.IndunID, req.StageID);
@@ -303,6 +350,12 @@ namespace NetCommon
 				res.RewardItemList = new List<ItemInfo>();
 			}
 			
+			if(_WaveItems.ContainsKey(req.DeckID))
+			{
+				res.RewardItemList.AddRange(_WaveItems[req.DeckID]);
+				_WaveItems.Remove(req.DeckID);
+			}
+			
 			StageInfo stage = GetStage(req.IndunID, req.StageID, req.IsHellMode, true);
 			res.DeckID = req.DeckID;
 			res.ResultType = req.IndunResultType;
@@ -313,9 +366,13 @@ namespace NetCommon
 			res.AdvancedHammer = User.advancedHammer;
 			res.TotalStageClearCount = stage.TotalStageClearCount;
 			res.DailyStageClearCount = stage.DailyStageClearCount;
+			res.BonusItemList = BonusItems(req.IndunID, req.StageID);
 			return res;
 		}
 		
+		/// <summary>
+		/// Pays the first item of the stage's bonus reward row at its most.
+		/// </summary>
 		static S2C_Deck_Indun_Stage_ClearBonus Stage_ClearBonus(C2S_Deck_Indun_Stage_ClearBonus req)
 		{
 			S2C_Deck_Indun_Stage_ClearBonus res = new S2C_Deck_Indun_Stage_ClearBonus();
@@ -326,13 +383,14 @@ namespace NetCommon
 				return Fail(res, ErrorCode.Dungeon_Stage_Invalid_Complete);
 			}
 			
-			List<ItemInfo> items = CustomFunctions.GetRewardItems(data.Bonus, 100f);
-			if(items.Count == 0)
+			Data_StageItemReward reward = DataManager.Data_StageItemReward.Find(data.Bonus, false);
+			ItemInfo item = reward == null || reward.ItemCount <= 0 ? null : Grant(reward.Item[0], reward.Grade[0], reward.Count_Max[0]);
+			if(item == null)
 			{
 				return Fail(res, ErrorCode.Item_Invalid);
 			}
 			res.DeckID = req.DeckID;
-			res.BonusItemInfo = items[0];
+			res.BonusItemInfo = item;
 			return res;
 		}
 		
@@ -379,8 +437,12 @@ namespace NetCommon
 			CountPlay(stage, data.LimitPlayCount > 0);
 			FarmingInfo farming = LocalDBManager.DB_INDUN.FarmingInfo;
 			farming.DeckID = req.DeckID;
-			farming.ExpireTimeSec = Now() + data.Duration_Min * 60;
 			farming.HeroInfoList = SupportHeroes(req.SupportDeckID);
+			// As the ready screen shows it: 0.2 % off for each 100 battle power of the deck, 0.1 % for
+			// the support's.
+			int duration = data.Duration_Min * 60;
+			float cut = (TeamPower(SupportHeroes(req.DeckID).HeroList, true) * 0.002f + TeamPower(farming.HeroInfoList.HeroList, true) * 0.001f) * 0.01f;
+			farming.ExpireTimeSec = Now() + (int)(duration - duration * cut);
 			
 			res.DeckID = req.DeckID;
 			res.IndunID = req.IndunID;
@@ -445,6 +507,7 @@ namespace NetCommon
 			res.SummonerExp = User.exp;
 			res.DailyStageClearCount = stage.DailyStageClearCount;
 			res.TotalStageClearCount = stage.TotalStageClearCount;
+			res.BonusItemList = BonusItems(req.IndunID, req.StageID);
 			return res;
 		}
 		

@@ -198,6 +198,9 @@ namespace NetCommon
 			return DataManager.Data_ReincarnationHero.Find(new TwoKey(hero.id, hero.reincarnation + 1), false);
 		}
 		
+		/// <summary>
+		/// The hero keeps its HP, as the client does.
+		/// </summary>
 		static void CompleteReincarnation(DB_HERO.DATASET hero, Data_ReincarnationHero next, int passive)
 		{
 			hero.reincarnation++;
@@ -205,7 +208,6 @@ namespace NetCommon
 			hero.reincarnationPassive.Add(passive);
 			hero.reincarnationTimeSec = 0;
 			hero.reincarnationSelectedPassive = 0;
-			Rebirth(hero);
 		}
 		
 		/// <summary>
@@ -250,13 +252,17 @@ namespace NetCommon
 			{
 				return Fail(res, ErrorCode.Hero_Reincarnation_Invalid);
 			}
-			ErrorCode paid = Pay(PriceType.Ruby, next.Direct_PriceRuby);
+			ErrorCode paid = Pay(PriceType.Ruby, next.Complete_PriceRuby);
 			if(paid != ErrorCode.Success)
 			{
 				return Fail(res, paid);
 			}
 			
 			CompleteReincarnation(hero, next, req.HeroPassiveID);
+			if(hero.hpFullTimeSec > 0)
+			{
+				Rebirth(hero);
+			}
 			res.HeroID = hero.id;
 			res.HeroHP = hero.hp;
 			res.ReincarnationCount = hero.reincarnation;

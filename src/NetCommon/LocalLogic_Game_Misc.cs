@@ -152,15 +152,23 @@ namespace NetCommon
 			return items;
 		}
 		
+		/// <summary>
+		/// Grants each item times over; a rune does not stack, so each is granted on its own.
+		/// </summary>
 		static List<ItemInfo> GrantItems(List<ItemInfo> items, int times)
 		{
 			List<ItemInfo> granted = new List<ItemInfo>();
 			foreach(ItemInfo item in items)
 			{
-				ItemInfo info = Grant(item.ID, item.Grade, item.Count * times);
-				if(info != null)
+				for(int left = item.Count * times; left > 0; )
 				{
+					ItemInfo info = Grant(item.ID, item.Grade, left);
+					if(info == null)
+					{
+						break;
+					}
 					granted.Add(info);
+					left -= info.Count;
 				}
 			}
 			return granted;
@@ -661,6 +669,34 @@ namespace NetCommon
 			S2C_Event_Login res = new S2C_Event_Login();
 			res.DailyLoginRewardList = new List<int>(taken);
 			return res;
+		}
+		
+		/// <summary>
+		/// The first login of a service day counts an attendance and pays the package of that day in
+		/// the month's EventAttendance row, as the attendance popup shows it (days before the count
+		/// taken). lastLogoutTime keeps the time of the last login counted.
+		/// </summary>
+		static void Attend()
+		{
+			DateTime now = Now().FromUnixTime();
+			if(User.lastLogoutTime.FromUnixTime().Date == now.Date)
+			{
+				return;
+			}
+			User.lastLogoutTime = Now();
+			int day = User.EventInfo.AttendanceCount++;
+			Data_EventAttendance data = DataManager.Data_EventAttendance.Find(now.Month, false);
+			Data_ShopPackageItem package = data == null || day >= data.DayCount ? null : DataManager.Data_ShopPackageItem.Find(data.Day[day], false);
+			if(package == null)
+			{
+				return;
+			}
+			User.coin += package.Coin_Recharge;
+			User.ruby += package.Ruby_Recharge;
+			User.hp += package.Hp_Recharge;
+			User.normalHammer += package.NormalHammer_Recharge;
+			User.advancedHammer += package.AdvancedHammer_Recharge;
+			GrantItems(PackageItems(package), 1);
 		}
 		
 		/// <summary>

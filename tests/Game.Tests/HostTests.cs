@@ -57,6 +57,7 @@ namespace Game.Tests
 			((IList)typeof(NetReceiveCallback).GetField("_CallbackList", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
 			UIEventCallback.RemoveAll();
 			UIContentsUpdater.RemoveAll();
+			UIScreen_Popup._ShowQueue.Clear();
 			EngineHost.Reset();
 			EngineHost.PersistentDataPath = _OldPath;
 			EngineHost.LogSink = _OldSink;

@@ -105,7 +105,7 @@ namespace Game.Tests
 			Assert.Equal(new[] { 10001, 10002, 10003, 0 }, deck.HeroIdList);
 			Assert.Equal(1, deck.IndunID);
 			Assert.Equal(new[] { 2001, 2002, 0, 0 }, state.Tactic_InfoList.SlotList);
-			Assert.Equal(5, ItemCount(state.Item_InfoList, 1001));
+			Assert.Equal(5 + 3, ItemCount(state.Item_InfoList, 1001));	// and the first day's attendance, package 10003
 			Assert.Equal(new[] { 2001, 4001 }, state.Quest_List.InfoList.ConvertAll(q => q.ID));
 			Assert.Equal(3, state.Treasure_Info.FreeNormalTreasureCount);
 		}
@@ -134,11 +134,11 @@ namespace Game.Tests
 			Assert.Equal(1, start.TotalStagePlayCount);
 
 			Assert.Equal(ErrorCode.Success, Game<S2C_Deck_Indun_Wave_Start>(new C2S_Deck_Indun_Wave_Start { DeckID = 0, IndunID = 1, StageID = 1, Wave = 2 }).ErrorCodeEnum);
-			// Wave 2 of stage 1-1 pays its 30 coin at 100 percent.
+			int items = TotalItems(Game<S2C_InitializeLoading>(new C2S_InitializeLoading()).Item_InfoList);
+			// Wave 2 of stage 1-1 pays its 30 coin at 100 percent; its items come with the stage's complete.
 			S2C_Deck_Indun_Wave_Complete wave = Game<S2C_Deck_Indun_Wave_Complete>(new C2S_Deck_Indun_Wave_Complete { DeckID = 0, IndunID = 1, StageID = 1, Wave = 2, HeroHp = new int[4] });
 			Assert.Equal(5030, wave.Coin);
 
-			int items = TotalItems(Game<S2C_InitializeLoading>(new C2S_InitializeLoading()).Item_InfoList);
 			S2C_Deck_Indun_Stage_Complete done = Game<S2C_Deck_Indun_Stage_Complete>(new C2S_Deck_Indun_Stage_Complete { DeckID = 0, IndunID = 1, StageID = 1, IndunResultType = StageResultType.Success, HeroHp = new[] { 50, 0, 0, 0 } });
 			Assert.Equal(ErrorCode.Success, done.ErrorCodeEnum);
 			Assert.Equal(20, done.SummonerExp);
@@ -226,7 +226,7 @@ namespace Game.Tests
 			ArenaHistoryInfo row = Assert.Single(Game<S2C_Arena_History>(new C2S_Arena_History()).InfoList);
 			Assert.True(row.IsWin);
 			Assert.Equal(rival.SN, row.SN);
-			Assert.Equal(rival.Rank - 101, row.RankDelta);
+			Assert.Equal(101 - rival.Rank, row.RankDelta);
 			Assert.Equal(rival.Rank, Game<S2C_Arena_Info>(new C2S_Arena_Info()).Rank);
 
 			// The cool time, then the lack of tries, refuse a play; ruby ends the one and buys the other.

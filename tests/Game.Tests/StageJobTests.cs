@@ -34,14 +34,16 @@ namespace Game.Tests
 
 		/// <summary>
 		/// The lobby of an account past its tutorial (the cheat window's skip request, then a
-		/// restart), its summoner at the given exp; deck 0 sits in camp.
+		/// restart), its summoner at the given exp and the change made in the saved server DB; deck 0
+		/// sits in camp.
 		/// </summary>
-		void Lobby(int exp = 0)
+		void Lobby(int exp = 0, Action change = null)
 		{
 			HostOptions options = new HostOptions { DataDir = _Data, MaxFrames = 600 };
 			Assert.True(GameHost.Run(options));
 			NetManager.Instance.SendToGame(new C2S_TutorialComplete());
 			LocalDBManager.DB_USER.data.exp = exp;
+			change?.Invoke();
 			LocalDBManager.Save();
 			PlayerPrefs.Save();
 			Assert.True(GameHost.Run(options));
@@ -89,6 +91,33 @@ namespace Game.Tests
 		static bool Fighting(InGame.RPG_Player rpg)
 		{
 			return !rpg.BattleInfo.createInfo.isCampMode && rpg.BattleState == BattleState.Playing;
+		}
+
+		// The item ids of the stage's bonus reward row, and the ids on the clear dialog's three cards.
+		static int[] BonusRow(int indun)
+		{
+			return ExcelData.DataManager.Data_StageItemReward.Find(ExcelData.DataManager.GetStageInfo<ExcelData.Data_StageInfoBase>(new ExcelData.TwoKey(indun, 1)).Bonus).Item;
+		}
+
+		static int[] Cards()
+		{
+			return Get<UIWidget_Slot_Item[]>(Find<UIDialog_BattleDeck_StageClearBonus>(), "_Widget_BonusItem_SlotItem").Take(3).Select(card => card._DataItem.Id).ToArray();
+		}
+
+		// Each item id with its count: the save's and the screen's.
+		static string Bag(IEnumerable<(int id, int count)> items)
+		{
+			return string.Join(" ", items.GroupBy(i => i.id).OrderBy(g => g.Key).Select(g => g.Key + "x" + g.Sum(i => i.count)));
+		}
+
+		static void ScreenHoldsTheSavedItems()
+		{
+			Assert.Equal(Bag(LocalDBManager.DB_ITEM.dataList.Values.Select(i => (i.id, i.count))), Bag(NetDataContainer.Item_InfoList.InfoList.Select(i => (i.ID, i.Count))));
+		}
+
+		static long Now()
+		{
+			return UnixDateTimeHelper.ToUnixTimeTotalSecond(DateTime.UtcNow, ExcelData.DataManager.GMT);
 		}
 
 		// From camp, the current stage's ready screen, then its start.
@@ -154,7 +183,12 @@ namespace Game.Tests
 		[Fact]
 		public void WorldMapStage_PlaysItsWavesInTheDeckSlot_ToTheClear_WhoseBonusCardFreesNextStage()
 		{
-			Lobby();
+			// The summoner 10 exp short of level 2; hero 10003 hurt, out of the deck.
+			Lobby(90, () =>
+			{
+				LocalDBManager.DB_DECK.dataList[0].heros[2] = 0;
+				LocalDBManager.DB_HERO.Find(10003).hp = 1;
+			});
 			Find<UIDialog_InGame_PlayInfo_Camp>().OnButton_Normal_WorldMap();
 			Step();
 			Object.FindObjectsOfType<UIWidget_WorldMap_DungeonInfo>().First(map => map._Indun_ID == 1).OnButton_Select();
@@ -165,16 +199,28 @@ namespace Game.Tests
 			Assert.EndsWith(" 1", Label(ready, "_Label_StageName"));
 
 			int clears = LocalDBManager.DB_INDUN.Find(1).stageInfoList[1].TotalStageClearCount;
+			// Every item of the reward row (1, the waves' and the clear's) drops while it plays.
+			ExcelData.Data_StageItemReward reward = ExcelData.DataManager.Data_StageItemReward.Find(1);
+			int[] per = reward.Per;
+			reward.Per = per.Select(p => 100).ToArray();
 			ready.OnButton_StartGame();
-			Assert.True(Until(() => Find<UIDialog_InGame_StageClear>() != null, 200));
+			bool cleared = Until(() => Find<UIDialog_InGame_StageClear>() != null, 200);
+			reward.Per = per;
+			Assert.True(cleared);
 			UIDialog_InGame_StageClear clear = Find<UIDialog_InGame_StageClear>();
 			Assert.Equal(3, Singleton<InGame.GameManagerInterface>.Instance.GetRPGByDeckID(0).BattleInfo.waveCount + 1);
 			Assert.Equal(clears + 1, LocalDBManager.DB_INDUN.Find(1).stageInfoList[1].TotalStageClearCount);
 			Assert.False(Enabled(clear, "_Button_NextStage"));
+			Assert.Equal(BonusRow(1), Cards());
+			// The level-up healed the hero, on the screen and in the save.
+			Assert.Equal(CustomFunctions.CalcHeroMaxHP(10003), LocalDBManager.DB_HERO.Find(10003).hp);
+			Assert.Equal(LocalDBManager.DB_HERO.Find(10003).hp, NetDataContainer.GetHeroInfo(10003).HP);
 
 			Find<UIDialog_BattleDeck_StageClearBonus>().OnButton_Bonus1();
 			Step(2);
 			Assert.True(Enabled(clear, "_Button_NextStage"));
+			// The waves' drops, the clear's items and the bonus card's one: the screen holds what was saved.
+			ScreenHoldsTheSavedItems();
 			clear.OnButton_NextStage();
 			Step();
 			Assert.EndsWith(" 2", Label(Find<UIDialog_InGame_IndunReady_Normal>(), "_Label_StageName"));
@@ -249,15 +295,22 @@ namespace Game.Tests
 			Lobby(500);
 			FarmingInfo farming = NetDataContainer.UserInfo.Indun_InfoList.FarmingInfo;
 			SpecialMap(30000);
+			long shown = (long)TimeSpan.Parse(Label(Find<UIDialog_InGame_IndunReady_Farming>(), "_Label_FarmingTime")).TotalSeconds;
+			long start = Now();
 			Find<UIDialog_InGame_IndunReady_Farming>().OnButton_StartGame();
 			Step();
 			Assert.Equal(0, LocalDBManager.DB_INDUN.FarmingInfo.DeckID);
-			// Finishing at once costs the whole price (20) with the hour still to run.
+			// The run lasts what the ready screen showed: the hour, cut by the deck's battle power.
+			Assert.True(shown < 3600);
+			Assert.InRange(LocalDBManager.DB_INDUN.FarmingInfo.ExpireTimeSec - shown, start, Now());
+			// Finishing at once costs the price the summoner's dialog shows.
+			int price = int.Parse(Label(Find<UIDialog_BattleDeck_Summoner>(), "_Label_FarmingCompletePrice"));
 			Find<UIDialog_BattleDeck_Summoner>().OnButton_FarmingDirectComplete();
 			Step();
 			Assert.NotNull(Find<UIDialog_InGame_StageClear>());
 			Assert.Equal(-1, LocalDBManager.DB_INDUN.FarmingInfo.DeckID);
-			Assert.Equal(100 - 20 + NetDataContainer.GetData<S2C_Deck_Indun_Farming_Complete>(PacketType.Deck_Indun_Farming_Complete).RewardRuby, NetDataContainer.UserInfo.Ruby);
+			Assert.Equal(100 - price + NetDataContainer.GetData<S2C_Deck_Indun_Farming_Complete>(PacketType.Deck_Indun_Farming_Complete).RewardRuby, NetDataContainer.UserInfo.Ruby);
+			Assert.Equal(BonusRow(30000), Cards());
 
 			// Again, and the hour runs out: the timed end pays without a price.
 			Find<UIDialog_BattleDeck_Summoner>().OnButton_GotoCamp();
