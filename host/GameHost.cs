@@ -189,9 +189,9 @@ public static class GameHost
 		// A frame after the dialog shows (its Start has run), as a player's tap would come.
 		if (Active<UIDialog_Intro_Start>() && !_seen.Add("start up") && _seen.Add("press start"))
 			Step("press OnButton_Start: " + Press("OnButton_Start"));
-		if (TutorialShowing && _frame % 5 == 0)
-			PressTutorial();
-		Once("tutorial done", _seen.Contains("tutorial " + Contents_Tutorial.TutorialStep.Step_15_EnterBattle5 + " Contents") && !TutorialShowing, "tutorial finished");
+		if (TutorialShowing)
+			PressTutorial(_frame % 5 == 0);
+		Once("tutorial done", _seen.Contains("tutorial " + Contents_Tutorial.TutorialStep.Step_15_EnterBattle5 + " Camp") && !TutorialShowing, "tutorial finished");
 		UIPopupDialog_System popup = Object.FindObjectOfType<UIPopupDialog_System>();
 		if (popup != null && !LobbyReached && _seen.Add("popup " + _frame / 30))
 		{
@@ -201,11 +201,10 @@ public static class GameHost
 		}
 	}
 
-	// The player's part in the tutorial, a press every few frames: the nickname typed and sent,
-	// the heal buttons of the heal step (refused: the tutorial heroes 10001/10002 are not in the
-	// tables, so the host moves on with the contents' own OnButton_Process), and every other step
-	// passed with OnButton_Process; a contents waiting on a reply is left to it.
-	static void PressTutorial()
+	// The player's part in the tutorial, each contents printed as it shows and a press every few
+	// frames: the nickname typed and sent, the two heal buttons of the heal step, and every other
+	// step passed with OnButton_Process; a contents waiting on a reply (a battle's too) is left to it.
+	static void PressTutorial(bool press)
 	{
 		UIWidget_TutorialStep step = Object.FindObjectsOfType<UIWidget_TutorialStep>().FirstOrDefault(s => s.isActiveAndEnabled);
 		UIWidget_TutorialStepContents contents = step == null ? null : step.GetComponentsInChildren<UIWidget_TutorialStepContents>().FirstOrDefault();
@@ -216,6 +215,8 @@ public static class GameHost
 			Step("tutorial " + step._ThisStep + ": " + contents.name);
 			return;
 		}
+		if (!press)
+			return;
 		UIPopupDialog_CreateNickname nickname = Object.FindObjectOfType<UIPopupDialog_CreateNickname>();
 		if (contents is UIWidget_TutorialStepContents_NetworkEvent)
 		{
@@ -226,8 +227,11 @@ public static class GameHost
 			}
 			return;
 		}
-		if (contents is UIWidget_TutorialStepContents_HeroHeal && _seen.Add("heal"))
-			Step("press OnButton_10001: " + Press("OnButton_10001") + ", OnButton_10002: " + Press("OnButton_10002"));
+		if (contents is UIWidget_TutorialStepContents_HeroHeal)
+		{
+			if (_seen.Add("heal"))
+				Step("press OnButton_10001: " + Press("OnButton_10001") + ", OnButton_10002: " + Press("OnButton_10002"));
+		}
 		else
 			contents.OnButton_Process();
 	}
@@ -239,6 +243,8 @@ public static class GameHost
 
 	static void OnPacket(PacketBase packet)
 	{
+		if (TutorialShowing)
+			TutorialPrefab.Print(packet);
 		switch (packet.packetType)
 		{
 		case PacketType.ConnectSession:

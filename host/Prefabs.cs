@@ -100,6 +100,7 @@ public static class Prefabs
 		EngineHost.RegisterResource("Manager/NetManager", NetManagerPrefab());
 		EngineHost.RegisterResource("Manager/GameManager", Node("GameManager", typeof(InGame.GameManager)));
 		EngineHost.RegisterResource(TutorialPrefab.Path, TutorialPrefab.Build());
+		EngineHost.RegisterResource(GuidePrefab.Path, GuidePrefab.Build(options.AssetsDir));
 		EngineHost.ResourceFallback = Resource;
 		EngineHost.BundleSource = Bundle;
 

@@ -303,6 +303,14 @@ namespace NetCommon
 				res.RewardItemList = new List<ItemInfo>();
 			}
 			
+			// The tutorial's last battle is played after TutorialComplete; deck 0 then goes back to its
+			// camp in dungeon 1 stage 1 (Tutorial_Function_RPGPlayCamp), where TutorialComplete put it.
+			Data_StageInstanceDungeon dungeon = DataManager.Data_StageInstanceDungeon.Find(req.IndunID, false);
+			if(dungeon != null && dungeon.DungeonType == DungeonType.Tutorial && User.TutorialStep == (int)Contents_Tutorial.TutorialStep.Step_Max)
+			{
+				MoveDeck(deck, 1, 1);
+			}
+			
 			StageInfo stage = GetStage(req.IndunID, req.StageID, req.IsHellMode, true);
 			res.DeckID = req.DeckID;
 			res.ResultType = req.IndunResultType;

@@ -99,10 +99,12 @@ namespace Game.Tests
 			Assert.Equal(ErrorCode.Success, state.ErrorCodeEnum);
 			Assert.Equal(PacketType.InitializeLoading, state.packetType);
 			Assert.Equal(new[] { 5000, 100, 5, 1, 21 }, new[] { state.Coin, state.Ruby, state.NormalHammer, state.AdvancedHammer, state.HpCount });
-			Assert.Equal(new[] { 10001, 10002, 10003 }, state.Hero_InfoList.HeroList.ConvertAll(h => h.ID));
+			// The tutorial adds 10002 to the deck and summons 10003 from its fragments.
+			Assert.Equal(new[] { 10001, 10002 }, state.Hero_InfoList.HeroList.ConvertAll(h => h.ID));
 			Assert.All(state.Hero_InfoList.HeroList, h => Assert.True(h.HP > 0 && h.LV == 1));
 			DeckInfo deck = Assert.Single(state.Deck_InfoList.DeckInfoList);
-			Assert.Equal(new[] { 10001, 10002, 10003, 0 }, deck.HeroIdList);
+			Assert.Equal(new[] { 10001, 0, 0, 0 }, deck.HeroIdList);
+			Assert.Equal(20, ItemCount(state.Item_InfoList, 1003));
 			Assert.Equal(1, deck.IndunID);
 			Assert.Equal(new[] { 2001, 2002, 0, 0 }, state.Tactic_InfoList.SlotList);
 			Assert.Equal(5, ItemCount(state.Item_InfoList, 1001));

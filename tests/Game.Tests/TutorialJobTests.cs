@@ -38,7 +38,7 @@ namespace Game.Tests
 		// A first run to the lobby, through the tutorial; then the replies are recorded.
 		void ReachLobby()
 		{
-			Assert.True(GameHost.Run(new HostOptions { DataDir = _Data, MaxFrames = 900 }), string.Join("\n", GameHost.Steps));
+			Assert.True(GameHost.Run(new HostOptions { DataDir = _Data, MaxFrames = 1500 }), string.Join("\n", GameHost.Steps));
 			NetReceiveCallback.AddReceiveCallback(OnReply);
 		}
 
@@ -73,8 +73,18 @@ namespace Game.Tests
 			return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
 		}
 
+		static T Find<T>() where T : Component
+		{
+			return Object.FindObjectsOfType<T>().FirstOrDefault(c => c.gameObject.activeInHierarchy);
+		}
+
+		static int Count(string start)
+		{
+			return GameHost.Steps.Count(s => s.StartsWith(start));
+		}
+
 		[Fact]
-		public void FirstRun_PlaysTheTutorialWithTheNickname_AndABelowZeroStepShowsTheStartDialog()
+		public void FirstRun_PlaysTheTutorialsSteps_EndsInCamp_AGuideCompletesItsQuest_AndABelowZeroStepShowsTheStartDialog()
 		{
 			ReachLobby();
 
@@ -86,8 +96,45 @@ namespace Game.Tests
 			Assert.Equal((int)Contents_Tutorial.TutorialStep.Step_Max, LocalDBManager.DB_USER.data.TutorialStep);
 			UIWidget_TutorialStepContents_SummonerNickname greeting = UIScreen_Popup.instance.FindChild<UIPopupDialog_Tutorial>().GetComponentsInChildren<UIWidget_TutorialStepContents_SummonerNickname>(true).Single();
 			Assert.Contains("Summoner", Field<UILabel>(greeting, "_Message").text);
-			// The heal step's heroes are at full HP: both heals are refused.
-			Assert.Contains(_Log, l => l.Contains("RecvError:Hero_Already_MaxHp") && l.Contains("Hero_HpHeal"));
+			// Heroes joined deck 0, one summoned; five tutorial battles played to their success,
+			// the heroes hurt, two heals accepted; the enchant and the research done.
+			Assert.Equal(new[] { "hero 10002 joined deck 0 at slot 1", "hero 10003 summoned", "hero 10003 joined deck 0 at slot 2" },
+				GameHost.Steps.Where(s => s.Contains(" joined deck ") || s.EndsWith(" summoned")));
+			Assert.Equal(new[] { 10001, 10002, 10003, 0 }, LocalDBManager.DB_DECK.dataList[0].heros);
+			Assert.Equal(5, Count("battle: dungeon 80000 stage 1 started"));
+			Assert.Equal(5, Count("battle: result Success"));
+			Assert.Equal(2, GameHost.Steps.Count(s => s.StartsWith("hero 1000") && s.Contains(" healed to HP ")));
+			Assert.DoesNotContain(GameHost.Steps, s => s.Contains(" refused: "));
+			Assert.All(new[] { 10001, 10002 }, id => Assert.InRange(LocalDBManager.DB_HERO.Find(id).hp, 1, HeroStat.HeroMaxHP(NetDataContainer.GetHeroInfo(id)) - 1));
+			Assert.Equal(1, LocalDBManager.DB_HERO.Find(10003).equipList[5001].enchant);
+			Assert.True(LocalDBManager.DB_TACTIC.dataList[2002].lvUpCompleteTimeSec > 0);
+
+			// Deck 0 is in its camp, and a stage starts from it at once.
+			InGame.RPG_Player rpg = Utility.Singleton<InGame.GameManagerInterface>.Instance.GetRPGByDeckID(0);
+			Assert.True(rpg.BattleInfo.createInfo.isCampMode);
+			Assert.Equal(1, LocalDBManager.DB_DECK.dataList[0].indunID);
+			Find<UIDialog_InGame_PlayInfo_Camp>().OnButton_StartCurrent();
+			EngineHost.Step(5);
+			Find<UIDialog_InGame_IndunReady_Normal>().OnButton_StartGame();
+			EngineHost.Step(5);
+			Assert.Equal(ErrorCode.Success, _Replies.Single(r => r.packetType == PacketType.Deck_Indun_Stage_Start).ErrorCodeEnum);
+			Assert.False(rpg.BattleInfo.createInfo.isCampMode);
+
+			// The treasure guide (quest 4001, open from the start) opens with the treasure tab from
+			// summoner level 3 (the cheat's exp), and runs to its quest's completion.
+			GameApplication app = Object.FindObjectOfType<GameApplication>();
+			Prefabs.Set(app, "_CheatEnable", true);
+			app.SetVisibleCheat(true);
+			Assert.True(GameHost.Press("SummonerExpUp"));
+			UIScreen_Lobby.instance.OnButtonTresure();
+			EngineHost.Step(5);
+			Assert.Equal(4001, Find<UIWidget_GuideStep>()._QuestID);
+			Assert.True(GameHost.Press("OnButton_Process"));
+			EngineHost.Step(5);
+			Assert.Equal(ErrorCode.Success, _Replies.Single(r => r.packetType == PacketType.Quest_Complete).ErrorCodeEnum);
+			Assert.Contains(4001, LocalDBManager.DB_QUEST.completeList);
+			Assert.True(NetDataContainer.UserInfo.Quest_List.IsComplete(4001));
+			Assert.Null(Find<UIPopupDialog_Guide>());
 
 			// A step below zero (the account before the tutorial) opens the start dialog; Start goes on.
 			LocalDBManager.DB_USER.data.TutorialStep = -1;
