@@ -375,8 +375,13 @@ public static class Prefabs
 		data.InGameCommonSetting.Res_ShadowCommon = "Character/Shadow";
 		data.InGameCommonSetting.Res_HpBar_Hero = data.InGameCommonSetting.Res_HpBar_Monster = data.InGameCommonSetting.Res_HpBar_Monster_Boss = "UI/HpBar";
 		data.UITalkInfoList.Hero_InGame = new UITalkInfoList.TalkInfo() { prefabPath = "UI/Talk" };
-		foreach (UITalkInfoList.TalkInfo talk in new[] { data.UITalkInfoList.UI_Need_SummonerLv, data.UITalkInfoList.UI_Need_Coin, data.UITalkInfoList.UI_Need_Ruby, data.UITalkInfoList.UI_Need_HpCount, data.UITalkInfoList.UI_Need_Hammer })
+		// Each need-bubble says what is short.
+		UITalkInfoList talks = data.UITalkInfoList;
+		foreach (var (talk, line) in new[] { (talks.UI_Need_SummonerLv, "IDS_BTNNOTICE_9"), (talks.UI_Need_Coin, "IDS_Error_Text_1"), (talks.UI_Need_Ruby, "IDS_Error_Text_3"), (talks.UI_Need_HpCount, "IDS_Error_Text_5"), (talks.UI_Need_Hammer, "IDS_Error_Text_6") })
+		{
 			talk.prefabPath = "UI/Talk";
+			talk.stringTableID = new List<string> { line };
+		}
 		data.CampfireSetting.Res = "InGame/Campfire";
 		data.ShipSetting.Res = "InGame/Ship";
 		// Coins, item boxes and hammers: blank art that flies out along plain curves.
@@ -411,9 +416,10 @@ public static class Prefabs
 		Child(go, EngineHost.BuildPrefab("head"));
 		go.GetComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null);
 		SmoothMoves.BoneAnimation bone = go.GetComponent<SmoothMoves.BoneAnimation>();
-		foreach (string clip in new[] { "Regen", "Idle", "Walk", "Damaged", "Death", "Win", "Stop", "Buff", "attack", "skill" })
+		// Regen2 and Idle2: the campfire's, while the event shop is open.
+		foreach (string clip in new[] { "Regen", "Idle", "Walk", "Damaged", "Death", "Win", "Stop", "Buff", "attack", "skill", "Regen2", "Idle2" })
 		{
-			bool loop = clip == "Idle" || clip == "Walk" || clip == "Stop";
+			bool loop = clip == "Idle" || clip == "Walk" || clip == "Stop" || clip == "Idle2";
 			bone.mAnimation.AddClip(new AnimationClip() { length = 0.5f, wrapMode = loop ? WrapMode.Loop : WrapMode.Once }, clip);
 			bone.mAnimationClips.Add(new SmoothMoves.AnimationClipSM_Lite() { animationName = clip });
 		}

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using ExcelData;
 using LocalDB;
 
@@ -8,12 +9,6 @@ namespace NetCommon
 	//덱, 던전 스테이지, 파밍, 입장권, 체력 충전
 	public static partial class LocalLogic_Game
 	{
-		/// <summary>
-		/// The wave drops of each deck's run, granted at the wave and handed to the client with the
-		/// stage's complete, whose reply is where it takes items; kept while the program runs.
-		/// </summary>
-		static Dictionary<int, List<ItemInfo>> _WaveItems = new Dictionary<int, List<ItemInfo>>();
-		
 		static DB_DECK.DATASET FindDeck(int deckID)
 		{
 			return LocalDBManager.DB_DECK.dataList.ContainsKey(deckID) ? LocalDBManager.DB_DECK.dataList[deckID] : null;
@@ -260,7 +255,6 @@ namespace NetCommon
 			MoveDeck(deck, req.IndunID, req.StageID);
 			deck.wave = 0;
 			CountPlay(stage, ticket);
-			_WaveItems[req.DeckID] = new List<ItemInfo>();
 			
 			res.DeckID = req.DeckID;
 			res.IndunID = req.IndunID;
@@ -292,8 +286,7 @@ namespace NetCommon
 		}
 		
 		/// <summary>
-		/// Keeps the heroes' HP and pays the wave's coin and items (CustomFunctions rolls them); the
-		/// client takes the items with the stage's complete.
+		/// Keeps the heroes' HP and pays the wave's coin and items (CustomFunctions rolls them).
 		/// </summary>
 		static S2C_Deck_Indun_Wave_Complete Wave_Complete(C2S_Deck_Indun_Wave_Complete req)
 		{
@@ -308,10 +301,6 @@ namespace NetCommon
 			deck.wave = req.Wave;
 			CustomFunctions.GetWaveCompleteCoin(req.DeckID, req.Wave);
 			res.RewardItemList = CustomFunctions.GetWaveCompleteItems(req.DeckID);
-			if(_WaveItems.ContainsKey(req.DeckID))
-			{
-				_WaveItems[req.DeckID].AddRange(res.RewardItemList);
-			}
 			
 			res.DeckID = req.DeckID;
 			res.Wave = req.Wave;
@@ -322,8 +311,7 @@ namespace NetCommon
 		
 		/// <summary>
 		/// A success pays the summoner exp (a level-up heals), the stage items and the rescue hammer,
-		/// and counts the clear; any other result only keeps the heroes' HP. The run's wave drops go
-		/// with every result.
+		/// and counts the clear; any other result only keeps the heroes' HP.
 		/// </summary>
 		static S2C_Deck_Indun_Stage_Complete Stage_Complete(C2S_Deck_Indun_Stage_Complete req)
 		{
@@ -354,12 +342,6 @@ namespace NetCommon
 			{
 				res.RewardItemList = new List<ItemInfo>();
 			}
-			
-			if(_WaveItems.ContainsKey(req.DeckID))
-			{
-				res.RewardItemList.AddRange(_WaveItems[req.DeckID]);
-				_WaveItems.Remove(req.DeckID);
-			}
 			// The tutorial's last battle is played after TutorialComplete; deck 0 then goes back to its
 			// camp in dungeon 1 stage 1 (Tutorial_Function_RPGPlayCamp), where TutorialComplete put it.
 			Data_StageInstanceDungeon dungeon = DataManager.Data_StageInstanceDungeon.Find(req.IndunID, false);
@@ -383,7 +365,8 @@ namespace NetCommon
 		}
 		
 		/// <summary>
-		/// Pays the first item of the stage's bonus reward row at its most.
+		/// Pays one entry of the stage's bonus reward row, drawn by its Per weights, with a count
+		/// from Count_Min to Count_Max.
 		/// </summary>
 		static S2C_Deck_Indun_Stage_ClearBonus Stage_ClearBonus(C2S_Deck_Indun_Stage_ClearBonus req)
 		{
@@ -396,7 +379,18 @@ namespace NetCommon
 			}
 			
 			Data_StageItemReward reward = DataManager.Data_StageItemReward.Find(data.Bonus, false);
-			ItemInfo item = reward == null || reward.ItemCount <= 0 ? null : Grant(reward.Item[0], reward.Grade[0], reward.Count_Max[0]);
+			ItemInfo item = null;
+			if(reward != null && reward.ItemCount > 0)
+			{
+				System.Random rand = new System.Random();
+				int roll = rand.Next(0, reward.Per.Take(reward.ItemCount).Sum());
+				int index = 0;
+				while(index < reward.ItemCount - 1 && roll >= reward.Per[index])
+				{
+					roll -= reward.Per[index++];
+				}
+				item = Grant(reward.Item[index], reward.Grade[index], rand.Next(reward.Count_Min[index], reward.Count_Max[index] + 1));
+			}
 			if(item == null)
 			{
 				return Fail(res, ErrorCode.Item_Invalid);

@@ -674,14 +674,20 @@ namespace NetCommon
 		/// <summary>
 		/// The first login of a service day counts an attendance and pays the package of that day in
 		/// the month's EventAttendance row, as the attendance popup shows it (days before the count
-		/// taken). lastLogoutTime keeps the time of the last login counted.
+		/// taken); the count starts again in a new month. lastLogoutTime keeps the time of the last
+		/// login counted.
 		/// </summary>
 		static void Attend()
 		{
 			DateTime now = Now().FromUnixTime();
-			if(User.lastLogoutTime.FromUnixTime().Date == now.Date)
+			DateTime last = User.lastLogoutTime.FromUnixTime();
+			if(last.Date == now.Date)
 			{
 				return;
+			}
+			if(last.Year != now.Year || last.Month != now.Month)
+			{
+				User.EventInfo.AttendanceCount = 0;
 			}
 			User.lastLogoutTime = Now();
 			int day = User.EventInfo.AttendanceCount++;
@@ -731,7 +737,7 @@ namespace NetCommon
 			switch(req.CheatSubType)
 			{
 			case Cheat_SubType.Cheat_SubType_SetUserExp:		User.exp = req.Exp; break;
-			case Cheat_SubType.Cheat_SubType_AddUserExp:		User.exp += req.Exp; break;
+			case Cheat_SubType.Cheat_SubType_AddUserExp:		User.exp += req.Exp == 0 ? 1000 : req.Exp; break;	// 0: the client leaves the amount to the server
 			case Cheat_SubType.Cheat_SubType_AddMoney:			User.coin += 100000; User.ruby += 1000; break;
 			case Cheat_SubType.Cheat_SubType_SetMoney:			User.coin = 9999999; User.ruby = 99999; break;
 			case Cheat_SubType.Cheat_SubType_SubtractMoney:		User.coin = 0; User.ruby = 0; break;

@@ -909,6 +909,10 @@ namespace NetCommon
 					{
 						UserInfo.Coin = test.Coin;
 					}
+					for (int i = 0; i < test.RewardItemList.Count; i++)
+					{
+						AddItem(test.RewardItemList[i]);
+					}
 				}
 			}
 			else if (recvData.packetType == PacketType.Deck_Indun_Farming_Start)

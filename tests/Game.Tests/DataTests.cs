@@ -138,7 +138,7 @@ namespace Game.Tests
 			Assert.Equal("전사", DataManager.GetString("IDS_UNIT_NAME_1001"));
 			DataManager.contryCode = DataManager.LanguageCode.us;
 			Assert.Equal("Warrior", DataManager.GetString("IDS_UNIT_NAME_1001"));
-			Assert.Equal("Get your reward, now!", DataManager.GetString("IDS_EVENT_title_04"));
+			Assert.Equal("Day {0}", DataManager.GetString("IDS_EVENT_title_04"));
 			Assert.Equal(string.Empty, DataManager.GetString("IDS_NOT_THERE"));
 
 			Assert.False(DataManager.IsValidNickname("superadmin7"));

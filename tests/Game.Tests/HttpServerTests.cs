@@ -105,6 +105,9 @@ namespace Game.Tests
 				net = NetTests.LoadNetManager(server.BaseURL, SenderType.UnityHTTP);
 				http = LoginAndLevelUp(net);
 				Assert.Equal(server.BaseURL + "game", net.GetServerInfo(ServerType.Game).baseURL);
+				// The server cheat window's "Exp추가" sends 0: the server adds an amount of its own.
+				C2S_Cheat cheat = new C2S_Cheat { CheatSubType = NetCommon.Cheat.Cheat_SubType.Cheat_SubType_AddUserExp, Exp = 0 };
+				Assert.Equal(((S2C_InitializeLoading)http[6]).Exp + 1000, Request<S2C_Cheat>(() => net.SendToGame(cheat)).Exp);
 			}
 
 			Assert.Equal(SenderType.UnityHTTP, net.GetServerInfo(ServerType.Game).senderType);

@@ -107,7 +107,7 @@ namespace Game.Tests
 		// Each item id with its count: the save's and the screen's.
 		static string Bag(IEnumerable<(int id, int count)> items)
 		{
-			return string.Join(" ", items.GroupBy(i => i.id).OrderBy(g => g.Key).Select(g => g.Key + "x" + g.Sum(i => i.count)));
+			return string.Join(" ", items.GroupBy(i => i.id).Where(g => g.Sum(i => i.count) != 0).OrderBy(g => g.Key).Select(g => g.Key + "x" + g.Sum(i => i.count)));
 		}
 
 		static void ScreenHoldsTheSavedItems()
@@ -205,6 +205,7 @@ namespace Game.Tests
 			ExcelData.Data_StageItemReward reward = ExcelData.DataManager.Data_StageItemReward.Find(1);
 			int[] per = reward.Per;
 			reward.Per = per.Select(p => 100).ToArray();
+			var before = LocalDBManager.DB_ITEM.dataList.Values.Select(i => (i.id, -i.count)).ToList();
 			ready.OnButton_StartGame();
 			bool cleared = Until(() => Find<UIDialog_InGame_StageClear>() != null, 200);
 			reward.Per = per;
@@ -214,12 +215,20 @@ namespace Game.Tests
 			Assert.Equal(clears + 1, LocalDBManager.DB_INDUN.Find(1).stageInfoList[1].TotalStageClearCount);
 			Assert.False(Enabled(clear, "_Button_NextStage"));
 			Assert.Equal(BonusRow(1), Cards());
+			// Each drop of the waves and the clear is on the result screen once, as in the save.
+			var shown = Get<List<UIWidget_Slot_Item>>(Find<UIDialog_BattleDeck_StageClearBonus>(), "_ItemRewardList").Where(slot => slot._DataItem != null && slot._DataItem.Id < 80000);
+			Assert.Equal(Bag(LocalDBManager.DB_ITEM.dataList.Values.Select(i => (i.id, i.count)).Concat(before)), Bag(shown.Select(slot => (slot._DataItem.Id, slot._ItemCount))));
 			// The level-up healed the hero, on the screen and in the save.
 			Assert.Equal(CustomFunctions.CalcHeroMaxHP(10003), LocalDBManager.DB_HERO.Find(10003).hp);
 			Assert.Equal(LocalDBManager.DB_HERO.Find(10003).hp, NetDataContainer.GetHeroInfo(10003).HP);
 
+			// The card pays an entry drawn by the row's weights: here only the second, 6001 x1-2.
+			reward.Per = new[] { 0, 100, 0 };
 			Find<UIDialog_BattleDeck_StageClearBonus>().OnButton_Bonus1();
 			Step(2);
+			reward.Per = per;
+			Assert.Equal(6001, Cards()[0]);
+			Assert.InRange(NetDataContainer.GetData<S2C_Deck_Indun_Stage_ClearBonus>(PacketType.Deck_Indun_Stage_ClearBonus).BonusItemInfo.Count, 1, 2);
 			Assert.True(Enabled(clear, "_Button_NextStage"));
 			// The waves' drops, the clear's items and the bonus card's one: the screen holds what was saved.
 			ScreenHoldsTheSavedItems();
@@ -282,6 +291,14 @@ namespace Game.Tests
 			Find<UIDialog_InGame_PlayInfo_Camp>().OnButton_EventShop();
 			Assert.Equal(ExcelData.DataManager.Data_ShopItemList.Find(NetDataContainer.UserInfo.Shop_EventShopItemList.ShopItemListID).ItemCount, Object.FindObjectsOfType<UIWidget_Shop_Item_Slot>().Count(slot => slot.gameObject.activeInHierarchy));
 			Assert.Empty(_Exceptions);
+
+			// The next start's camp, the event shop still open: the campfire plays its event clips.
+			List<string> log = new List<string>();
+			Action<string> sink = EngineHost.LogSink;
+			EngineHost.LogSink = line => { sink(line); log.Add(line); };
+			Assert.True(GameHost.Run(new HostOptions { DataDir = _Data, MaxFrames = 600 }));
+			Step(3);
+			Assert.DoesNotContain(log, line => line.Contains("Play fail"));
 		}
 
 		[Fact]
@@ -327,9 +344,14 @@ namespace Game.Tests
 			Assert.True(Until(() => Find<UIDialog_InGame_StageClear>() != null, 200));
 			Assert.Equal(3, NetDataContainer.GetIndunInfo(2).GetStageInfo(1, true).RemainTicketCount);
 
-			// The stage's bonus card is the rune of life, whose type slot the rune table of the next run has.
+			// The stage's bonus card is the rune of life (its row's first entry, fixed here), whose type
+			// slot the rune table of the next run has.
+			ExcelData.Data_StageItemReward reward = ExcelData.DataManager.Data_StageItemReward.Find(2);
+			int[] per = reward.Per;
+			reward.Per = new[] { 100, 0, 0 };
 			Find<UIDialog_BattleDeck_StageClearBonus>().OnButton_Bonus1();
 			Step(2);
+			reward.Per = per;
 			Assert.True(GameHost.Run(new HostOptions { DataDir = _Data, MaxFrames = 600 }));
 			Find<UIWidget_BattleDeck_HeroListInfo>().OnButton_HeroInfo();
 			Step();
