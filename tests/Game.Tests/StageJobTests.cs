@@ -185,11 +185,17 @@ namespace Game.Tests
 		[Fact]
 		public void WorldMapStage_PlaysItsWavesInTheDeckSlot_ToTheClear_WhoseBonusCardFreesNextStage()
 		{
-			// The summoner 10 exp short of level 2; hero 10003 hurt, out of the deck.
+			// The summoner 10 exp short of level 2; hero 10003 hurt, out of the deck; the two left at
+			// level 20 and full HP, so that they clear the waves whose warriors hit back.
 			Lobby(90, () =>
 			{
 				LocalDBManager.DB_DECK.dataList[0].heros[2] = 0;
 				LocalDBManager.DB_HERO.Find(10003).hp = 1;
+				foreach (int id in new[] { 10001, 10002 })
+				{
+					LocalDBManager.DB_HERO.Find(id).lv = 20;
+					LocalDBManager.DB_HERO.Find(id).hp = CustomFunctions.CalcHeroMaxHP(id);
+				}
 			});
 			Find<UIDialog_InGame_PlayInfo_Camp>().OnButton_Normal_WorldMap();
 			Step();
