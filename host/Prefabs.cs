@@ -325,10 +325,10 @@ public static class Prefabs
 	// ---- asset bundles ----
 
 	// Each bundle is "<folder>.Android" holding the assets named under that folder; the bundle
-	// URL ends with its export name.
+	// URL ends with its export name, which may hold a folder (Character/Ship.Android).
 	static AssetBundle Bundle(string url)
 	{
-		string name = url.Substring(url.LastIndexOf('/') + 1);
+		string name = _bundleList.bundleList.Keys.Where(key => url.EndsWith("/" + key)).OrderByDescending(key => key.Length).FirstOrDefault() ?? string.Empty;
 		AssetBundle bundle;
 		if (_bundles.TryGetValue(name, out bundle))
 			return bundle;

@@ -62,7 +62,9 @@ public class BattleInfo
 		indunData = DataManager.Data_StageInstanceDungeon.Find(info.indunID);
 
 		TwoKey key = new TwoKey(info.indunID, info.stageID);
-		if (info.isHellMode)
+		// The hell row only for a stage played in hell mode: a camp keeps the flag of the deck's
+		// last battle, and its dungeon (e.g. farming) may have no hell rows.
+		if (info.isHellMode && !info.isCampMode)
 			stageData = DataManager.Data_StageInfo_NormalHell.Find(key);
 		else
 			stageData = DataManager.GetStageInfo<Data_StageInfoBase>(key);

@@ -345,9 +345,22 @@ namespace Game.Tests
 		[Fact]
 		public void Farming_EndsNowForRuby_ByTimeOnceExpired_OrIsCancelledToCamp()
 		{
-			Lobby(500);
+			Lobby(1000);
 			FarmingInfo farming = NetDataContainer.UserInfo.Indun_InfoList.FarmingInfo;
+			InGame.RPG_Player rpg = Singleton<InGame.GameManagerInterface>.Instance.GetRPGByDeckID(0);
+			// The deck's last battle in hell mode (left for camp): farming's camp, whose dungeon has
+			// no hell rows, still loads its background and heroes.
+			Find<UIDialog_InGame_PlayInfo_Camp>().OnButton_StartCurrent();
+			Step();
+			Find<UIDialog_InGame_IndunReady_Normal>().OnButton_HellMode();
+			Find<UIDialog_InGame_IndunReady_Normal>().OnButton_StartGame();
+			Step();
+			Find<UIDialog_BattleDeck_Summoner>().OnButton_GotoCamp();
+			GameHost.Press("OnButton_OK");
+			Step();
 			SpecialMap(30000);
+			Assert.Empty(_Exceptions);
+			Assert.Equal(BattleState.Playing, rpg.BattleState);
 			// The four time buttons read stages 1 to 4: each run is longer than the one before.
 			UIDialog_InGame_IndunReady_Farming ready = Find<UIDialog_InGame_IndunReady_Farming>();
 			List<TimeSpan> times = new List<TimeSpan>();
@@ -363,6 +376,8 @@ namespace Game.Tests
 			ready.OnButton_StartGame();
 			Step();
 			Assert.Equal(0, LocalDBManager.DB_INDUN.FarmingInfo.DeckID);
+			// The ship's second part comes from its own bundle (Character/Ship.Android).
+			Assert.Contains(rpg.TriggerManager._Ship.GameObject.GetComponentsInChildren<Transform>(), part => part.name == "Ship2");
 			// The run lasts what the ready screen showed: the hour, cut by the deck's battle power.
 			Assert.True(shown < 3600);
 			Assert.InRange(LocalDBManager.DB_INDUN.FarmingInfo.ExpireTimeSec - shown, start, Now());
