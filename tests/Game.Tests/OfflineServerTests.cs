@@ -137,7 +137,7 @@ namespace Game.Tests
 
 			Assert.Equal(ErrorCode.Success, Game<S2C_Deck_Indun_Wave_Start>(new C2S_Deck_Indun_Wave_Start { DeckID = 0, IndunID = 1, StageID = 1, Wave = 2 }).ErrorCodeEnum);
 			int items = TotalItems(Game<S2C_InitializeLoading>(new C2S_InitializeLoading()).Item_InfoList);
-			// Wave 2 of stage 1-1 pays its 30 coin at 100 percent; its items come with the stage's complete.
+			// Wave 2 of stage 1-1 pays its 30 coin at 100 percent, and its items with its own reply.
 			S2C_Deck_Indun_Wave_Complete wave = Game<S2C_Deck_Indun_Wave_Complete>(new C2S_Deck_Indun_Wave_Complete { DeckID = 0, IndunID = 1, StageID = 1, Wave = 2, HeroHp = new int[4] });
 			Assert.Equal(5030, wave.Coin);
 
@@ -147,7 +147,7 @@ namespace Game.Tests
 			Assert.Equal(1, done.TotalStageClearCount);
 
 			S2C_InitializeLoading state = Game<S2C_InitializeLoading>(new C2S_InitializeLoading());
-			Assert.Equal(items + done.RewardItemList.ConvertAll(i => i.Count).Sum(), TotalItems(state.Item_InfoList));
+			Assert.Equal(items + wave.RewardItemList.ConvertAll(i => i.Count).Sum() + done.RewardItemList.ConvertAll(i => i.Count).Sum(), TotalItems(state.Item_InfoList));
 			Assert.Equal(50, state.Hero_InfoList.Find(10001).HP);
 			Assert.Equal(1, state.Indun_InfoList.Find(1).GetStageInfo(1, false).TotalStageClearCount);
 
