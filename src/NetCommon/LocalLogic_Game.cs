@@ -370,6 +370,25 @@ namespace NetCommon
 				}
 			}
 		}
+		
+		/// <summary>
+		/// An index below count drawn by the weights in per; the last one when the roll passes them all.
+		/// </summary>
+		static int DrawByWeight(System.Random rand, int[] per, int count)
+		{
+			int total = 0;
+			for(int i = 0; i < count; i++)
+			{
+				total += per[i];
+			}
+			int roll = rand.Next(0, Math.Max(1, total));
+			int index = 0;
+			while(index < count - 1 && roll >= per[index])
+			{
+				roll -= per[index++];
+			}
+			return index;
+		}
 		#endregion
 		
 		#region 초기 로딩, 튜토리얼, 닉네임

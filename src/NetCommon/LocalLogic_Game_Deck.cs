@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using ExcelData;
 using LocalDB;
 
@@ -383,12 +382,7 @@ namespace NetCommon
 			if(reward != null && reward.ItemCount > 0)
 			{
 				System.Random rand = new System.Random();
-				int roll = rand.Next(0, reward.Per.Take(reward.ItemCount).Sum());
-				int index = 0;
-				while(index < reward.ItemCount - 1 && roll >= reward.Per[index])
-				{
-					roll -= reward.Per[index++];
-				}
+				int index = DrawByWeight(rand, reward.Per, reward.ItemCount);
 				item = Grant(reward.Item[index], reward.Grade[index], rand.Next(reward.Count_Min[index], reward.Count_Max[index] + 1));
 			}
 			if(item == null)

@@ -133,20 +133,10 @@ namespace NetCommon
 			for(int draw = 0; rows.Count > 0 && draw < setting.RewardItemCount; draw++)
 			{
 				Data_TreasureItemList row = rows[draw % rows.Count];
-				int total = 0;
-				for(int i = 0; i < row.ItemSlot; i++)
+				if(row.ItemSlot > 0)
 				{
-					total += row.Per[i];
-				}
-				int roll = rand.Next(0, Math.Max(1, total));
-				for(int i = 0; i < row.ItemSlot; i++)
-				{
-					roll -= row.Per[i];
-					if(roll < 0 || i == row.ItemSlot - 1)
-					{
-						items.Add(new ItemInfo() { ID = row.Item[i], Grade = row.Grade[i], Count = rand.Next(row.CountMin[i], Math.Max(row.CountMin[i], row.CountMax[i]) + 1) });
-						break;
-					}
+					int i = DrawByWeight(rand, row.Per, row.ItemSlot);
+					items.Add(new ItemInfo() { ID = row.Item[i], Grade = row.Grade[i], Count = rand.Next(row.CountMin[i], Math.Max(row.CountMin[i], row.CountMax[i]) + 1) });
 				}
 			}
 			return items;

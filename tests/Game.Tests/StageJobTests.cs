@@ -120,6 +120,14 @@ namespace Game.Tests
 			return UnixDateTimeHelper.ToUnixTimeTotalSecond(DateTime.UtcNow, ExcelData.DataManager.GMT);
 		}
 
+		// The summoner's camp button and its confirm: the deck leaves its stage for camp.
+		static void LeaveForCamp()
+		{
+			Find<UIDialog_BattleDeck_Summoner>().OnButton_GotoCamp();
+			Assert.True(GameHost.Press("OnButton_OK"));
+			Step();
+		}
+
 		// From camp, the current stage's ready screen, then its start.
 		static void StartCurrentStage()
 		{
@@ -383,9 +391,7 @@ namespace Game.Tests
 			Find<UIDialog_InGame_IndunReady_Normal>().OnButton_HellMode();
 			Find<UIDialog_InGame_IndunReady_Normal>().OnButton_StartGame();
 			Step();
-			Find<UIDialog_BattleDeck_Summoner>().OnButton_GotoCamp();
-			GameHost.Press("OnButton_OK");
-			Step();
+			LeaveForCamp();
 			SpecialMap(30000);
 			Assert.Empty(_Exceptions);
 			Assert.Equal(BattleState.Playing, rpg.BattleState);
@@ -421,9 +427,7 @@ namespace Game.Tests
 			Assert.Equal(ExcelData.Const.ID_UI_ITEM_COIN, Get<List<UIWidget_Slot_Item>>(Find<UIDialog_BattleDeck_StageClearBonus>(), "_ItemRewardList")[0]._DataItem.Id);
 
 			// Again, and the hour runs out: the timed end pays without a price.
-			Find<UIDialog_BattleDeck_Summoner>().OnButton_GotoCamp();
-			GameHost.Press("OnButton_OK");
-			Step();
+			LeaveForCamp();
 			SpecialMap(30000);
 			Find<UIDialog_InGame_IndunReady_Farming>().OnButton_StartGame();
 			Step();
@@ -436,18 +440,14 @@ namespace Game.Tests
 			Assert.Equal(-1, LocalDBManager.DB_INDUN.FarmingInfo.DeckID);
 
 			// A third run of eight hours (the fourth button), cancelled: back to camp with nothing paid.
-			Find<UIDialog_BattleDeck_Summoner>().OnButton_GotoCamp();
-			GameHost.Press("OnButton_OK");
-			Step();
+			LeaveForCamp();
 			SpecialMap(30000);
 			Find<UIDialog_InGame_IndunReady_Farming>().OnButton_TimeSelect4();
 			Find<UIDialog_InGame_IndunReady_Farming>().OnButton_StartGame();
 			Step();
 			Assert.Equal(4, LocalDBManager.DB_DECK.dataList[0].stageID);
 			int coin = NetDataContainer.UserInfo.Coin;
-			Find<UIDialog_BattleDeck_Summoner>().OnButton_GotoCamp();
-			Assert.True(GameHost.Press("OnButton_OK"));
-			Step();
+			LeaveForCamp();
 			Assert.Equal(-1, LocalDBManager.DB_INDUN.FarmingInfo.DeckID);
 			Assert.Equal(coin, NetDataContainer.UserInfo.Coin);
 			Assert.NotNull(Find<UIDialog_InGame_PlayInfo_Camp>());
@@ -470,9 +470,7 @@ namespace Game.Tests
 			Assert.Equal(2, hell.RemainTicketCount);
 
 			// The day's tickets played out: the ready screen offers the refill.
-			Find<UIDialog_BattleDeck_Summoner>().OnButton_GotoCamp();
-			GameHost.Press("OnButton_OK");
-			Step();
+			LeaveForCamp();
 			hell.RemainTicketCount = NetDataContainer.GetIndunInfo(1).GetStageInfo(1, true).RemainTicketCount = 0;
 			Find<UIDialog_InGame_PlayInfo_Camp>().OnButton_StartCurrent();
 			Step();
