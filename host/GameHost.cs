@@ -125,19 +125,25 @@ public static class GameHost
 	/// <summary>
 	/// Presses a UI button by its handler: the first active component that has a method of that
 	/// name gets it, as NGUI's button would send it (an exception in it is logged, as the engine
-	/// logs it).
+	/// logs it). "Type.Handler#N" presses the Nth active component of that type, as a row further
+	/// down a list.
 	/// </summary>
 	public static bool Press(string handler)
 	{
+		string[] nth = handler.Split('#');
+		string[] name = nth[0].Split('.');
+		int skip = nth.Length > 1 ? int.Parse(nth[1]) - 1 : 0;
 		foreach (MonoBehaviour mb in Object.FindObjectsOfType<MonoBehaviour>())
 		{
-			if (!mb.isActiveAndEnabled)
+			if (!mb.isActiveAndEnabled || name.Length > 1 && mb.GetType().Name != name[0])
 				continue;
 			for (Type t = mb.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
 			{
-				MethodInfo m = t.GetMethod(handler, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+				MethodInfo m = t.GetMethod(name[name.Length - 1], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
 				if (m == null)
 					continue;
+				if (skip-- > 0)
+					break;
 				try
 				{
 					m.Invoke(mb, null);

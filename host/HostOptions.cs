@@ -53,5 +53,5 @@ public class HostOptions
 
 	public const string Usage =
 		"usage: dotnet run --project host -- [--data DIR] [--assets DIR] [--server http://127.0.0.1:PORT/]\n" +
-		"                                    [--frames N | --seconds S] [--press HandlerName]... [--tool [--dungeon ID] [--stage N]]";
+		"                                    [--frames N | --seconds S] [--press [Type.]HandlerName[#N]]... [--tool [--dungeon ID] [--stage N]]";
 }

@@ -716,12 +716,13 @@ namespace NetCommon
                     }
 
                     // Items are added to the inventory as they are rolled, so the returned list
-                    // only holds what AddItem accepted, each with its stored serial number.
+                    // only holds what AddItem accepted, each with its stored serial number; a rune
+                    // goes out as its own record, with its stats and a count of 1.
                     var addResult = AddItem(itemInfo.ID, itemInfo.Grade, itemInfo.Count);
                     if (addResult != null)
                     {
                         itemInfo.SN = addResult.sn;
-                        Items.Add(itemInfo);
+                        Items.Add(addResult.StatInfoList.Count > 0 ? GetItemBySn(addResult.sn) : itemInfo);
                     }
                 }
                 

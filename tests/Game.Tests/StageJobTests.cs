@@ -215,10 +215,10 @@ namespace Game.Tests
 			Assert.EndsWith(" 1", Label(ready, "_Label_StageName"));
 
 			int clears = LocalDBManager.DB_INDUN.Find(1).stageInfoList[1].TotalStageClearCount;
-			// Every item of the reward row (1, the waves' and the clear's) drops while it plays.
+			// The reward row (1, the waves' and the clear's) drops its fragment and its rune each time.
 			ExcelData.Data_StageItemReward reward = ExcelData.DataManager.Data_StageItemReward.Find(1);
 			int[] per = reward.Per;
-			reward.Per = per.Select(p => 100).ToArray();
+			reward.Per = new[] { 100, 0, 100 };
 			var before = LocalDBManager.DB_ITEM.dataList.Values.Select(i => (i.id, -i.count)).ToList();
 			ready.OnButton_StartGame();
 			bool cleared = Until(() => Find<UIDialog_InGame_StageClear>() != null, 200);
@@ -232,6 +232,9 @@ namespace Game.Tests
 			// Each drop of the waves and the clear is on the result screen once, as in the save.
 			var shown = Get<List<UIWidget_Slot_Item>>(Find<UIDialog_BattleDeck_StageClearBonus>(), "_ItemRewardList").Where(slot => slot._DataItem != null && slot._DataItem.Id < 80000);
 			Assert.Equal(Bag(LocalDBManager.DB_ITEM.dataList.Values.Select(i => (i.id, i.count)).Concat(before)), Bag(shown.Select(slot => (slot._DataItem.Id, slot._ItemCount))));
+			// Each rune is listed, as the rune switch list and the warehouse read them, with its saved stats.
+			Assert.True(LocalDBManager.DB_ITEM.dataList.Values.Count(i => i.id == 40002) > before.Count(i => i.id == 40002));
+			Assert.Equal(LocalDBManager.DB_ITEM.dataList.Values.Where(i => i.StatInfoList.Count > 0).Select(i => i.sn + ":" + i.StatInfoList[0].StatValue).OrderBy(r => r), NetDataContainer.GetRuneList().Select(r => r.SN + ":" + r.RuneInfo.StatInfoList[0].StatValue).OrderBy(r => r));
 			// The level-up healed the hero, on the screen and in the save.
 			Assert.Equal(CustomFunctions.CalcHeroMaxHP(10003), LocalDBManager.DB_HERO.Find(10003).hp);
 			Assert.Equal(LocalDBManager.DB_HERO.Find(10003).hp, NetDataContainer.GetHeroInfo(10003).HP);
