@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using NetCommon;
 using UI;
@@ -24,6 +25,12 @@ namespace Game.Tests
 		{
 			_Data = Path.Combine(Path.GetTempPath(), GetType().Name + "_" + Guid.NewGuid().ToString("N"));
 			GameHost.Output = line => { };
+		}
+
+		// The first active component of that type: the dialog or widget on show.
+		protected static T Find<T>() where T : Component
+		{
+			return UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(c => c.gameObject.activeInHierarchy);
 		}
 
 		// A copy of the served folder under the test's own, for a test that changes a table or the notice.

@@ -50,11 +50,6 @@ namespace Game.Tests
 			_Exceptions.Clear();
 		}
 
-		static T Find<T>() where T : Component
-		{
-			return Object.FindObjectsOfType<T>().FirstOrDefault(c => c.gameObject.activeInHierarchy);
-		}
-
 		static void Step(int seconds = 1)
 		{
 			EngineHost.Step(seconds * 30);

@@ -73,11 +73,6 @@ namespace Game.Tests
 			return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
 		}
 
-		static T Find<T>() where T : Component
-		{
-			return Object.FindObjectsOfType<T>().FirstOrDefault(c => c.gameObject.activeInHierarchy);
-		}
-
 		static int Count(string start)
 		{
 			return GameHost.Steps.Count(s => s.StartsWith(start));
