@@ -61,6 +61,13 @@ public class BattleState_Arcade_Playing : BattleStateInterface
             // A monster ID of 0 ends the pattern early and moves on to the next wave.
             if (_CurWavePattenData.Monster_Id[_CurIndex] == 0)
             {
+                var waveID = _Controller.RPGPlayer.BattleInfo.waveCount;
+                if (_CurIndex > 0
+                    && _Controller.RPGPlayer.UnitManager.GetAliveList(TeamType.Right, waveID).Count == 0
+                    && _EndWaveIndexList.Add(waveID))
+                {
+                    GameManagerInterface.Instance.WaveClear(_Controller.RPGPlayer, waveID);
+                }
                 _Controller.SwitchState(BattleState.WaveStart);
                 return;
             }
@@ -151,7 +158,7 @@ public class BattleState_Arcade_Playing : BattleStateInterface
             {
                 _Controller.SwitchState(BattleState.StageEnd);
             }
-            else if (teamcount == 0)
+            else if (teamcount == 0 && unit.Data.WaveID != _Controller.RPGPlayer.BattleInfo.waveCount)
             {
                 // Prevents a second clear notification for the same wave.
                 if (_EndWaveIndexList.Contains(unit.Data.WaveID))
