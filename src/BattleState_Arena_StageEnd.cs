@@ -20,7 +20,8 @@ public class BattleState_Arena_StageEnd : BattleStateInterface
 
         // With LimitTime turned off the timer stays at zero, so this branch cannot fire unless the
         // limit is positive.
-        if (_Controller.RPGPlayer.BattleInfo.battleTimer > _Controller.RPGPlayer.BattleInfo.stageData.LimitTime)
+        if (_Controller.RPGPlayer.BattleInfo.stageData.LimitTime > 0 &&
+            _Controller.RPGPlayer.BattleInfo.battleTimer > _Controller.RPGPlayer.BattleInfo.stageData.LimitTime)
         {
             OnTimeOver();
         }
