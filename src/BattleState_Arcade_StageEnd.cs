@@ -19,7 +19,7 @@ public class BattleState_Arcade_StageEnd : BattleStateInterface
         int left = _Controller.RPGPlayer.UnitManager.GetAliveList(InGame.TeamType.Left).Count;
         int right = _Controller.RPGPlayer.UnitManager.GetAliveList(InGame.TeamType.Right).Count;
 
-        if (_Controller.RPGPlayer.BattleInfo.battleTimer > _Controller.RPGPlayer.BattleInfo.stageData.LimitTime)
+        if (_Controller.RPGPlayer.BattleInfo.stageData.LimitTime > 0 && _Controller.RPGPlayer.BattleInfo.battleTimer > _Controller.RPGPlayer.BattleInfo.stageData.LimitTime)
         {
             OnTimeOver();
         }

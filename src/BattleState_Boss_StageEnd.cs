@@ -19,7 +19,7 @@ public class BattleState_Boss_StageEnd : BattleStateInterface
         int right = _Controller.RPGPlayer.UnitManager.GetAliveList(InGame.TeamType.Right).Count;
 
         // Timeout takes priority even if every enemy is already dead.
-        if (_Controller.RPGPlayer.BattleInfo.battleTimer > _Controller.RPGPlayer.BattleInfo.stageData.LimitTime)
+        if (_Controller.RPGPlayer.BattleInfo.stageData.LimitTime > 0 && _Controller.RPGPlayer.BattleInfo.battleTimer > _Controller.RPGPlayer.BattleInfo.stageData.LimitTime)
         {
             OnTimeOver();
         }

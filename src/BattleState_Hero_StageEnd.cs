@@ -21,8 +21,8 @@ public class BattleState_Hero_StageEnd : BattleStateInterface
 		int rightAliveCount = _Controller.RPGPlayer.UnitManager.GetAliveList(TeamType.Right).Count;
 
 		// A timeout is checked first, so it counts as failure even if every enemy is dead. With a
-		// limit of zero or less the timer stays at 0, so this branch never fires.
-		if (_Controller.RPGPlayer.BattleInfo.battleTimer > _Controller.RPGPlayer.BattleInfo.stageData.LimitTime)
+		// limit of zero or less there is no time limit, so this branch never fires.
+		if (_Controller.RPGPlayer.BattleInfo.stageData.LimitTime > 0 && _Controller.RPGPlayer.BattleInfo.battleTimer > _Controller.RPGPlayer.BattleInfo.stageData.LimitTime)
 		{
 			OnTimeOver();
 		}

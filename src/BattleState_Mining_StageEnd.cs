@@ -32,7 +32,7 @@ public class BattleState_Mining_StageEnd : BattleStateInterface
 
         // The timer is checked first, so a timeout counts as a failure even when every enemy is
         // dead.
-        if (_Controller.RPGPlayer.BattleInfo.battleTimer > _Controller.RPGPlayer.BattleInfo.stageData.LimitTime)
+        if (_Controller.RPGPlayer.BattleInfo.stageData.LimitTime > 0 && _Controller.RPGPlayer.BattleInfo.battleTimer > _Controller.RPGPlayer.BattleInfo.stageData.LimitTime)
         {
             OnTimeOver();
             return;

@@ -31,7 +31,7 @@ public class BattleState_Training_StageEnd : BattleStateInterface
         int rightCount = _Controller.RPGPlayer.UnitManager.GetAliveList(TeamType.Right).Count;
 
         // The timeout check comes first and overrides any kill result.
-        if (_Controller.RPGPlayer.BattleInfo.battleTimer > _Controller.RPGPlayer.BattleInfo.stageData.LimitTime)
+        if (_Controller.RPGPlayer.BattleInfo.stageData.LimitTime > 0 && _Controller.RPGPlayer.BattleInfo.battleTimer > _Controller.RPGPlayer.BattleInfo.stageData.LimitTime)
         {
             OnTimeOver();
             return;
