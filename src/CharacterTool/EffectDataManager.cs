@@ -115,16 +115,19 @@ namespace CharacterTool
 
         /// <summary>
         /// Starts counting LifeTime when the load is requested, not when it completes, so a slow
-        /// load shortens how long the effect shows or leaves it in place.
+        /// load shortens how long the effect shows.
         /// </summary>
         IEnumerator PlayEffect(EventEffect effData)
         {
             GameObject effectLoaded = null;
+            bool loadDone = false;
 
             yield return new WaitForSeconds(effData.Delay);
 
             AssetBundleManager.LoadObject(effData.PrefabPath, (obj) =>
             {
+                loadDone = true;
+
                 if(null == obj)
                     return;
 
@@ -162,7 +165,10 @@ namespace CharacterTool
 
             yield return new WaitForSeconds(effData.LifeTime);
 
-            // If the load failed or has not yet finished, nothing is destroyed.
+            while (!loadDone)
+                yield return null;
+
+            // If the load failed, nothing is destroyed.
             if (null != effectLoaded)
                 GameObject.Destroy(effectLoaded);
         }
