@@ -43,13 +43,14 @@ namespace InGame
 
         /// <summary>
         /// Every path calls onComplete exactly once, either at once or after the pattern loads.
-        /// While a load is in progress, onComplete fires early and the method then goes on.
+        /// While a load is in progress, onComplete fires early and the method returns.
         /// </summary>
         public void LoadStageBG(string resPath, Action onComplete)
         {
             if(isLoading) 
             {
                 if (onComplete != null) { onComplete(); }
+                return;
             }
             
             if (_BattleBG != null) 
