@@ -103,12 +103,12 @@ namespace InGame
         {
             if (zoomInEnum != null)
             {
-                Utility.Singleton<GameManagerInterface>.Instance.StopCoroutine(zoomInEnum);
+                _tkCam.StopCoroutine(zoomInEnum);
                 zoomInEnum = null;
             }
             if (shakeEnum != null)
             {
-                Utility.Singleton<GameManagerInterface>.Instance.StopCoroutine(shakeEnum);
+                _tkCam.StopCoroutine(shakeEnum);
                 shakeEnum = null;
             }
         }
@@ -143,7 +143,7 @@ namespace InGame
 
         /// <summary>
         /// In ZoomIn mode the coroutine owns the position, and this method only layers shake on
-        /// top. MoveSpeed mode never advances the position here.
+        /// top. MoveSpeed mode advances the position at the set speed.
         /// </summary>
         public override void UpdateEx(float timeDelta)
         {
@@ -158,6 +158,7 @@ namespace InGame
             }
             else if (_camMode == Mode.MoveSpeed)
             {
+                OnMoveSpeedMode(timeDelta);
                 UpdateShake(timeDelta);
             }
             else if (_camMode == Mode.ZoomIn)
@@ -335,8 +336,8 @@ namespace InGame
                 }
                 // Several shakes in the same frame keep the largest offset per axis instead of
                 // adding up.
-                shakeDelta.x = Mathf.Max(shakeDelta.x, x);
-                shakeDelta.y = Mathf.Max(shakeDelta.y, y);
+                shakeDelta.x = Mathf.Abs(x) > Mathf.Abs(shakeDelta.x) ? x : shakeDelta.x;
+                shakeDelta.y = Mathf.Abs(y) > Mathf.Abs(shakeDelta.y) ? y : shakeDelta.y;
 
                 yield return null;
             }
