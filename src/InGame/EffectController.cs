@@ -283,6 +283,8 @@ namespace InGame
         {
             // OnDestroyed returns the effect to the pool, so callers must not keep using it
             // afterwards.
+            if (e == _playingTargeting)
+                _playingTargeting = null;
             e.OnDestroyed ();
             _playingList.Remove (e);
         }
@@ -294,6 +296,8 @@ namespace InGame
                 // slot i.
                 if (_playingList [i]._id == id)
                 {
+                    if (_playingList [i] == _playingTargeting)
+                        _playingTargeting = null;
                     _playingList [i].OnDestroyed ();
                     _playingList.Remove (_playingList [i]);
                 }
@@ -310,6 +314,7 @@ namespace InGame
                 effect.OnDestroyed ();
             }
 
+            _playingTargeting = null;
             _playingList.Clear ();
         }
         #endregion
