@@ -88,6 +88,7 @@ namespace InGame
         }
         public override void OnDestroyed ()
         {
+            ClearTweener ();
             // The base release returns this object to the pool before the text mesh is despawned.
             base.OnDestroyed ();
             if (null != _textMesh)
