@@ -121,8 +121,8 @@ namespace InGame
 		}
 
 		/// <summary>
-		/// The visibility countdown runs down to below zero and then stops, but nothing shown hides
-		/// the bar when it runs out.
+		/// The visibility countdown runs down to below zero and then stops, hiding the bar when it
+		/// runs out.
 		/// </summary>
 		public override void UpdateEx( float timeDelta )
 		{
@@ -133,6 +133,8 @@ namespace InGame
 				return;
 
 			_CurrentVisibleTime -= timeDelta;
+			if ( _CurrentVisibleTime < 0 )
+				_HpBar.gameObject.SetActive( false );
 		}
 
 		private void SetVisible()
