@@ -251,6 +251,10 @@ namespace InGame
 
         private void ChangeMoveState(MoveState state)
         {
+            if (MoveState.AirBorne == MoveState && MoveState.AirBorne != state)
+            {
+                GetState<Move_AirBorne>().KillTweens();
+            }
             _currentMove = null;
             MoveState = state;
             if (MoveState.Stop == state)
@@ -377,6 +381,8 @@ namespace InGame
             // duration, so that single callback ends the whole airborne move.
             var usedfirstStep = false;
 
+            KillTweens();
+
             var targetPos = Unit.LocalPos;
             if (DirectionType.Left == dir)
             {
@@ -445,11 +451,23 @@ namespace InGame
             Resume();
         }
 
+        /// <summary>
+        /// Killed tweens never finish, so a move that starts after them is not stopped by them.
+        /// </summary>
+        public void KillTweens()
+        {
+            if (null != _scaleTweener) _scaleTweener.Kill();
+            if (null != _moveTweener1) _moveTweener1.Kill();
+            if (null != _moveTweener2) _moveTweener2.Kill();
+            if (null != _rotTweener) _rotTweener.Kill();
+            _scaleTweener = _moveTweener1 = _moveTweener2 = _rotTweener = null;
+        }
+
         private void OnFirstStepComplete(TweenEvent e)
         {
             // The tween can finish after the unit's model is gone, so it bails out instead of
             // touching destroyed objects.
-            if (null == this || Unit == null || null == Unit.ModelObject)
+            if (null == this || Unit == null || null == Unit.ModelObject || MoveState.AirBorne != Unit.Move.MoveState)
                 return;
             Unit.ModelObject.transform.localScale = Vector3.one;
             Unit.RotRootObject.transform.rotation = Quaternion.identity;
