@@ -143,6 +143,7 @@ namespace InGame
         /// </summary>
         public void StartAutoScroll(float smoothTime)
         {
+            HOTween.Kill(this);
             _isScrolling = true;
             _currentScrollSpeed = 0.0f;
 

@@ -39,6 +39,20 @@ namespace Holoville.HOTween
 			return count;
 		}
 
+		public static int Kill(object p_target)
+		{
+			int count = 0;
+			foreach (Tweener tweener in _tweens)
+			{
+				if (!tweener.isDone && tweener.target == p_target)
+				{
+					tweener.Kill();
+					count++;
+				}
+			}
+			return count;
+		}
+
 		void Update()
 		{
 			foreach (Tweener tweener in _tweens.ToArray())

@@ -33,6 +33,8 @@ namespace Holoville.HOTween
 
 		internal bool isDone { get; private set; }
 
+		internal object target { get { return _target; } }
+
 		internal Tweener(object target, float duration, TweenParms parms)
 		{
 			_target = target;
