@@ -192,10 +192,11 @@ namespace InGame
             {
                 int count = (int)(abs / _data.totalLength);
                 // More than 20 lengths in one frame is treated as a jump: logged and skipped, and
-                // the accumulator keeps its value.
+                // the accumulator keeps only its remainder.
                 if( count > 20 )
                 {
                     Debug.LogError(string.Format("Pattern Position Prefab : Too Many Object count:{0}, abs:{1}, totallen:{2}, distance:{3}",count,abs,_data.totalLength,distance));
+                    _accumPosDelta = _accumPosDelta % _data.totalLength;
                     return ;
                 }
 
@@ -363,9 +364,13 @@ namespace InGame
         {
             if ( false == PoolManager.Pools.ContainsKey(PoolName()) )
             {
-                // Creates the pool only if missing; if it exists but _pool is null, _pool stays
-                // null.
+                // Creates the pool only if missing; if it exists but _pool is null, the existing
+                // pool is taken.
                 _pool = PoolManager.Pools.Create(PoolName());
+            }
+            else if ( null == _pool )
+            {
+                _pool = PoolManager.Pools[PoolName()];
             }
 
             // Counts down per entry; names already loaded call back at once. An empty list never

@@ -9,6 +9,11 @@ namespace PathologicalGames
 	{
 		readonly Dictionary<string, SpawnPool> _pools = new Dictionary<string, SpawnPool>();
 
+		public SpawnPool this[string poolName]
+		{
+			get { return _pools[poolName]; }
+		}
+
 		public bool ContainsKey(string poolName)
 		{
 			SpawnPool pool;
