@@ -93,10 +93,10 @@ namespace InGame
             for (int i = 0; i < _projectileList.Count; ++i)
             {
                 Projectile p = _projectileList[i];
-                ObjectPoolCollection.Delete(p);
                 p.OnRemove();
                  if (destroy)
                  p.Release();
+                ObjectPoolCollection.Delete(p);
             }
 
             _projectileList.Clear();
@@ -141,6 +141,7 @@ namespace InGame
                 // skipped.
                 if (!Enabled)
                 {
+                    --i;
                     yield return 0;
                     continue;
                 }
