@@ -448,9 +448,12 @@ namespace InGame
 			
 			if(buff._EndSkillData != null)
 			{
-				// The end skill is queued and reads the buff, so it is deferred one update, after
-				// the buff below has already been released to the pool.
-				_Unit.SendStateEvent(CharacterEventType.Event_Buff_EndBuffSkill, buff);
+				// The end skill reads the buff, so it is used here, before the buff below is
+				// released to the pool.
+				if(Unit.IsAlive)
+				{
+					BattleUnit.Skill.UseSkill(buff._EndSkillData.Id ,buff._EndSkillStatData.Lv ,0f);
+				}
 			}
 
 			// Buffs are rechecked before this one is released, so a waiting buff can take over.

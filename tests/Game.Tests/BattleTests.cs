@@ -179,6 +179,23 @@ namespace Game.Tests
 			Assert.Equal(20f, hero.Buff.GetBuffStat()[StatType.POWER]);
 			EngineHost.Step(30 * 2);
 			Assert.Equal(0f, hero.Buff.GetBuffStat()[StatType.POWER]);
+
+			// Buff 3 casts its end skill (402) as its 4 seconds end, on the enemy in reach of the
+			// warrior, who has walked up to one by now.
+			AUnitBattle warrior = player.UnitManager.GetUnitBySlot(0, TeamType.Left);
+			int endSkills = 0;
+			EngineHost.LogSink = line => endSkills += line.Contains("StateEvent_Skill_Use 402") ? 1 : 0;
+			GameApplication.LogRPGMessage = warrior.EnableLog = true;
+			try
+			{
+				warrior.Buff.Add(3, 30, warrior);
+				EngineHost.Step(30 * 5);
+			}
+			finally
+			{
+				GameApplication.LogRPGMessage = false;
+			}
+			Assert.Equal(1, endSkills);
 		}
 
 		[Fact]
