@@ -115,14 +115,14 @@ namespace InGame
 			BgColorChange(skill);
 
 			// The combo fires only when ComboSkillId is positive and differs from this skill's id,
-			// so a skill cannot chain into itself. skillUnitData is read without a null check
-			// here.
-			if (skillUnitData.Id != skill._SkillData.ComboSkillId && skill._SkillData.ComboSkillId > 0)
+			// so a skill cannot chain into itself. The id is read from _SkillData, so any skill
+			// data type works here.
+			if (skill._SkillData.Id != skill._SkillData.ComboSkillId && skill._SkillData.ComboSkillId > 0)
 			{
 				BattleUnit.Skill.UseSkill(skill._SkillData.ComboSkillId, skill._SkillData.ComboSkillLv, skill._SkillData.ComboSkillDelay); 
 			}
 
-			if (BattleUnit.UnitType == AUnit.Type.Hero && skillUnitData.UnitSkillType == ExcelData.UnitSkillType.UnitActive)
+			if (BattleUnit.UnitType == AUnit.Type.Hero && skillUnitData != null && skillUnitData.UnitSkillType == ExcelData.UnitSkillType.UnitActive)
 			{ 
 				BattleUnit.Effect.PlayGraphic(Utility.Singleton<GameConstData>.Instance.InGameEffectList.Effec_HeroSkillOn, BattleUnit.Direction.DirectionType);
 
