@@ -16,11 +16,13 @@ namespace InGame
 
     private List<DropItemEntity> _dropBoxList = new List<DropItemEntity>();
     private int _itemCount;
+    private bool _released;
 
     // 드랍템 몇개 생성 ( 캐릭터 위치 , 회득시 가산되는 graph )
     public void Create(RPG_Player rpgPlayer, Vector3 startPos, int itemCount)
     {
       Initialize(rpgPlayer);
+      _released = false;
 
       // The count is stored here because the spawn coroutine reads it later.
       _itemCount = itemCount;
@@ -46,8 +48,12 @@ namespace InGame
     /// </summary>
     public override void Release()
     {
-      // Unlike the coin group there is no released flag here, so a second call releases and
-      // returns to pools again.
+      // As in the coin group, a released flag keeps a second call from releasing and
+      // returning to pools again.
+      if (_released)
+        return;
+      _released = true;
+
       RemoveDropBoxAll();
       ReleaseBase();
 
