@@ -214,7 +214,9 @@ namespace InGame
         /// </summary>
         public void UpdateHeroEquipEffect()
         {
-            this.Data.EquipPromotion = NetDataContainer.GetHeroInfo(this.Data.UnitData.Id).EquipPromotionIndex;
+            HeroInfo heroInfo = NetDataContainer.GetHeroInfo(this.Data.UnitData.Id);
+            if (heroInfo != null)
+                this.Data.EquipPromotion = heroInfo.EquipPromotionIndex;
 
             this.Effect.PlayGraphic(GameConstData.Instance.InGameEffectList.Effec_HeroLevelUp, Direction.DirectionType);
 
