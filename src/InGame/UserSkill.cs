@@ -30,7 +30,10 @@ namespace InGame
         {
             get
             {
-                // Fraction elapsed: max 10 with 4 left gives 0.6. A max of 0 divides by zero.
+                // Fraction elapsed: max 10 with 4 left gives 0.6. A max of 0 counts as fully
+                // elapsed.
+                if (_cooltimeMax <= 0)
+                    return 1f;
                 return 1 - (_coolTime / _cooltimeMax);
             }
         }
