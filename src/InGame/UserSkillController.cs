@@ -154,7 +154,7 @@ namespace InGame
 
         /// <summary>
         /// Re-inits matching skills with the new level's stats but keeps their current cooldown. It
-        /// then removes the TacticInfo from SkillData.
+        /// then replaces the TacticInfo in SkillData.
         /// </summary>
         public void StatUpdate(TacticInfo data)
         {
@@ -168,7 +168,10 @@ namespace InGame
                     skill.Init(Unit, skillData, skillStat);
                 }
             }
+            int index = Unit.Data.SkillData.FindIndex(delegate(TacticInfo info) { return info.ID == data.ID; });
             Unit.Data.SkillData.RemoveAll(delegate(TacticInfo info) { return info.ID == data.ID; });
+            if (index >= 0)
+                Unit.Data.SkillData.Insert(index, data);
         }
 
         public void ResetCooltime()
