@@ -154,10 +154,8 @@ namespace NetCommon
         {
             float result = 0;
 
-            // A new Random seeded from the clock on every call can give equal rolls to calls made
-            // close together.
-            System.Random rnd = new System.Random();
-            int randomNumber = rnd.Next(0, 100);
+            // Uses the shared generator so calls made close together still roll independently.
+            int randomNumber = UnityEngine.Random.Range(0, 100);
             // Draws 0.00 to 0.99 and takes the first band whose cumulative weight is above it.
             float randomPercentage = randomNumber * 0.01f;
 
