@@ -883,9 +883,9 @@ namespace NetCommon
             int MaxHp = CalcHeroMaxHP(HeroID);
             StatArray HeroStat = GetHeroStat(HeroID);
             float RGT = HeroStat[StatType.RGT];
-            // This uses current HP over max, so a hero at 500 of 1000 with RGT 600 gives 300
+            // This uses missing HP over max, so a hero at 500 of 1000 with RGT 600 gives 300
             // seconds; a max HP of zero divides by zero.
-            float HpRatio = ((float)DbHero.hp / MaxHp);//채워야할hp 수치를 비율로
+            float HpRatio = ((float)(MaxHp - DbHero.hp) / MaxHp);//채워야할hp 수치를 비율로
             float RequredTimeSec = RGT * HpRatio;//풀HP로 도달하는데 걸리는 시간
             return RequredTimeSec;
         }
