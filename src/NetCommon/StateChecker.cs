@@ -404,9 +404,11 @@ namespace NetCommon
             }
             
             // Taking the last list entry's ID as the stage reached assumes stages are added in
-            // order. The dungeon opens when that equals the prerequisite's stage count.
-            int stageCount = limitInfo.NormalStageInfoList[limitInfo.NormalStageInfoList.Count - 1].ID;
-            if (limitData.StageCount == stageCount) {
+            // order. The dungeon opens when that equals the prerequisite's stage count and that
+            // stage has been cleared.
+            var lastStageInfo = limitInfo.NormalStageInfoList[limitInfo.NormalStageInfoList.Count - 1];
+            int stageCount = lastStageInfo.ID;
+            if (limitData.StageCount == stageCount && lastStageInfo.TotalStageClearCount > 0) {
                 return false;
             }
 
