@@ -292,8 +292,17 @@ public static class QuestConditionDictionary
 			{
 				var info = indunInfoList[index];
 
+                if (info.ID <= 0)
+                {
+                    continue;
+                }
+
                 // 인던 정보 가져오기
                 var indunData = DataManager.Data_StageInstanceDungeon.Find(info.ID);
+                if (indunData == null)
+                {
+                    continue;
+                }
                 // Special dungeons are taken as everything except normal and tutorial dungeons.
                 if (indunData.DungeonType == DungeonType.Normal || indunData.DungeonType == DungeonType.Tutorial)
 				{
