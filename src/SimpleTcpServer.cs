@@ -74,7 +74,7 @@ class SimpleTcpServer : MonoBehaviour
 	{
 		foreach (var kv in tcpConnectList)
 		{			
-			// Each send, once done, starts another receive on that connection.
+			// Each send leaves the connection's pending receive as it is.
 			kv.Value.BeginSend(bytes);
 		}
 	}
@@ -120,8 +120,6 @@ public class TcpState
 	{
 		TcpState state = ar.AsyncState as TcpState;
 		state.client.Client.EndSend(ar);
-
-		BeginReceive();
 	}
 
 	public void BeginReceive()
@@ -160,7 +158,7 @@ public class TcpState
 		{
 			byte[] buffer = state.ms.ToArray();
 			RecevieComplete(buffer);
-			BeginReceive();
+			state.client.Close();
 			return;
 		}
 	}
