@@ -65,7 +65,7 @@ public abstract class SkinnedEntity : Entity
                         Debug.LogError(string.Format("[SkinnedEntity] Load Parts Asset[{0}] Error", assetPath));
                         return;
                     }
-                    GameObject partsObj = obj as GameObject;
+                    GameObject partsObj = GameObject.Instantiate(obj) as GameObject;
                     SkinnedPartsElement element = partsObj.GetComponent<SkinnedPartsElement>();
                     if (element == null)
                     {
@@ -79,6 +79,8 @@ public abstract class SkinnedEntity : Entity
                     {
                         // 스킨 조합
                         Generate(root, elementList);
+
+                        onLoadModelComplete();
 
                     }
                 });
@@ -99,7 +101,7 @@ public abstract class SkinnedEntity : Entity
                 return;
             }
 
-            GameObject rootObject = obj as GameObject;
+            _modelObject = GameObject.Instantiate(obj) as GameObject;
 
             _modelObject.transform.parent = _rotRootObject.transform;
             _modelObject.transform.position = Vector3.zero;
@@ -119,7 +121,7 @@ public abstract class SkinnedEntity : Entity
 
 
 
-            onComplete(rootObject);
+            onComplete(_modelObject);
         });        
     }
 
