@@ -91,8 +91,8 @@ namespace ToolUI
 
                 if (isItemCreate)
                 {
-                    var itemCount = int.Parse(rpg.BattleInfo.stageData.WaveItem.Split(',')[waveIdx]);
-                    var coinCount = int.Parse(rpg.BattleInfo.stageData.WaveCoin.Split(',')[waveIdx]);
+                    var itemCount = string.IsNullOrEmpty(rpg.BattleInfo.stageData.WaveItem) ? 0 : int.Parse(rpg.BattleInfo.stageData.WaveItem.Split(',')[waveIdx]);
+                    var coinCount = string.IsNullOrEmpty(rpg.BattleInfo.stageData.WaveCoin) ? 0 : int.Parse(rpg.BattleInfo.stageData.WaveCoin.Split(',')[waveIdx]);
 
                     if (itemCount > 0 && !string.IsNullOrEmpty(rpg.BattleInfo.stageData.WaveItem))
                     {
