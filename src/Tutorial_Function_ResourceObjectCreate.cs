@@ -55,7 +55,7 @@ public class Tutorial_Function_ResourceObjectCreate : Tutorial_Function
 		// same path.
 		if(_RemoveAnimationFinished)
 		{
-			Destroy (GameObject.Find(_PrefabPath));
+			RemoveEntity(_PrefabPath);
 			_IntroMovie = null;
 		}
 	}
@@ -66,6 +66,13 @@ public class Tutorial_Function_ResourceObjectCreate : Tutorial_Function
 	/// </summary>
 	public static void RemoveEntity(string path)
 	{
-		Destroy (GameObject.Find(path));
+		foreach (GameObject go in GameObject.FindObjectsOfType<GameObject>())
+		{
+			if (go.name == path)
+			{
+				Destroy (go);
+				return;
+			}
+		}
 	}
 }
