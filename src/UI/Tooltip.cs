@@ -272,6 +272,7 @@ namespace UI {
 			case TooltipType.ACT: value = heroStat[StatType.ACT]; break;
 			case TooltipType.MS: value = heroStat[StatType.MS]; break;
 			case TooltipType.RGT: value = heroStat[StatType.RGT]; break;
+			case TooltipType.IDR: value = heroStat[StatType.IDR]; break;
 			case TooltipType.Damage:
 			case TooltipType.Cooltime:
 			case TooltipType.HpHeal:
