@@ -82,7 +82,7 @@ namespace UI
 			{
 				// Unity's null check also skips destroyed GameObjects whose entries were never
 				// removed.
-				if (it.Key != null)
+				if ((GameObject)it.Key != null)
 				{
 					CallbackFunction del = it.Value as CallbackFunction;
 
