@@ -69,9 +69,9 @@ namespace UI
             this._Slot_Opponent.InitSlot(!this._Res.IsWin, "User");
             // The loser animation starts only after the winner animation ends, from the total
             // minus the winner's share.
-            base.StartCoroutine(this.UpdateResultEffect(this._Slot_User, this._CoinTotal, this._Res.CoinGetWinner, delegate (int total)
+            base.StartCoroutine(this.UpdateResultEffect(this._Res.IsWin ? this._Slot_User : this._Slot_Opponent, this._CoinTotal, this._Res.CoinGetWinner, delegate (int total)
             {
-                base.StartCoroutine(this.UpdateResultEffect(this._Slot_Opponent, total, this._Res.CoinGetLoser, null));
+                base.StartCoroutine(this.UpdateResultEffect(this._Res.IsWin ? this._Slot_Opponent : this._Slot_User, total, this._Res.CoinGetLoser, null));
             }));
         }
 
@@ -139,9 +139,9 @@ namespace UI
                 float cur = (float)expStart + curExp - (float)curLvData.Exp;
                 float max = (float)nextLvData.Exp - (float)curLvData.Exp;
                 this._Progress_ExpCurrent.value = cur / max;
-                // The result fill uses total exp capped at the current level's span, not exp
-                // within the level.
-                float resultCur = Mathf.Min(max, (float)NetDataContainer.UserInfo.Exp);
+                // The result fill uses the final exp within the current level, capped at the
+                // current level's span.
+                float resultCur = Mathf.Min(max, (float)NetDataContainer.UserInfo.Exp - (float)curLvData.Exp);
                 this._Sprite_ExpResult.fillAmount = resultCur / max;
                 yield return wait;
             }
