@@ -76,9 +76,8 @@ namespace UI
         /// </summary>
         public void InitDeckInfo(DeckInfo deckInfo)
         {
-            // The first call builds the slot widgets; later calls reuse them, so a null first deck
-            // leaves _DeckInfo null and the next call builds a second set of four slots.
-            if (_DeckInfo == null)
+            // The first call builds the slot widgets; later calls reuse them.
+            if (_HeroSlotList.Count == 0)
             {
                 CreateDeckInfoList(deckInfo);
             }
