@@ -383,7 +383,7 @@ namespace UI
 				
 				_Progress_ExpCurrent.value = cur / max;
 
-				float resultCur = Mathf.Min(max,(float)NetDataContainer.UserInfo.Exp);
+				float resultCur = Mathf.Min(max,(float)NetDataContainer.UserInfo.Exp - curLvData.Exp);
 				_Sprite_ExpResult.fillAmount = resultCur / max;
 				yield return wait;
 			}
