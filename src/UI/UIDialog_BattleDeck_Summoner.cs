@@ -221,7 +221,7 @@ namespace UI
 			bool flag = (bool)args[1];
 			if (uIElement == Tutorial_Function_UIVisible.UIElement.Button_GoCamp)
 			{
-				if (_DataIndun.DungeonType == DungeonType.Normal || _DataIndun.DungeonType == DungeonType.Tutorial)
+				if (_DataIndun != null && (_DataIndun.DungeonType == DungeonType.Normal || _DataIndun.DungeonType == DungeonType.Tutorial))
 				{
 					// Before tutorial step 15 the tutorial decides whether the leave button is
 					// visible; from step 15 on it is always shown in normal and tutorial dungeons.
