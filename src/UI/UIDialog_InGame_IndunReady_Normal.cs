@@ -80,8 +80,7 @@ namespace UI
 			// _IndunInfo and _StageInfo stay null when the player has no record for this dungeon
 			// yet; the UI falls back to table values in that case.
 			_IndunInfo = NetDataContainer.UserInfo.Indun_InfoList.Find (deckInfo.IndunID);
-			if (_IndunInfo != null)
-				_StageInfo = _IndunInfo.GetStageInfo (deckInfo.RecentStageID, false);
+			_StageInfo = (_IndunInfo != null) ? _IndunInfo.GetStageInfo (deckInfo.RecentStageID, false) : null;
 			_SupportMyTeamInfo = null;
 			_SupportFriendTeamInfo = null;
 
@@ -101,8 +100,8 @@ namespace UI
 
 		public override void UpdateUI()
 		{
-			// Reward and monster lists are not rebuilt here, so after a mode switch they still
-			// show the rows loaded at SetDeckInfo time.
+			// Reward and monster lists are not rebuilt here; ChangeMode rebuilds them after a
+			// mode switch.
 			_StageData = (_Mode == ModeType.Normal) ? _StageDataNormal : _StageDataHell;
 
 			_Group_HellMode.SetActive (_Mode == ModeType.Hell);
@@ -192,6 +191,8 @@ namespace UI
 			_Mode = type;
 
 			UpdateUI ();
+			UpdateRewardItems ();
+			UpdateMonster ();
 		}
 
 		/// <summary>
