@@ -211,7 +211,7 @@ namespace UI
             NetCommon.DeckInfo deckInfo = args[0] as NetCommon.DeckInfo;
             NetCommon.S2C_Deck_Indun_Wave_Complete waveComplete = args[1] as NetCommon.S2C_Deck_Indun_Wave_Complete;
 
-            if (deckInfo.ID != this._DeckInfo.ID)
+            if (null == this._DeckInfo || deckInfo.ID != this._DeckInfo.ID)
             {
                 return;
             }
@@ -247,7 +247,7 @@ namespace UI
             NetCommon.DeckInfo deckInfo = args[0] as NetCommon.DeckInfo;
             int currentWave = (int)args[1];
 
-            if (deckInfo.ID != this._DeckInfo.ID)
+            if (null == this._DeckInfo || deckInfo.ID != this._DeckInfo.ID)
             {
                 return;
             }
