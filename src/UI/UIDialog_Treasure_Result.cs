@@ -55,6 +55,7 @@ namespace UI
         private UIWidget_Slot_Item[] _Widget_ItemSlot;
         
         private int _CurrentTreasureID = 0;
+        private int _PlaySerial = 0;
         NetCommon.S2C_Treasure_FirstGamble _S2C_Treasure_FirstGamble; 
         NetCommon.S2C_Treasure_SecondGamble _S2C_Treasure_SecondGamble;
         
@@ -244,9 +245,11 @@ namespace UI
         {
             // Clears whatever the previous view left active, so only activeGroup and the effect
             // are visible once the second wait ends.
+            int serial = ++_PlaySerial;
             DisableChildAll();
             
             yield return new WaitForSeconds( delay[ 0 ] );
+            if( serial != _PlaySerial ) yield break;
             BattleUtil.PlaySound( soundID );
             _Animator.Play( name );
             int count = _Widget_ItemSlot.Length;
@@ -272,6 +275,7 @@ namespace UI
             }
 
             yield return new WaitForSeconds( delay[ 1 ] );
+            if( serial != _PlaySerial ) yield break;
             
             activeGroup.SetActive( true );
             _Group_Effect.SetActive( true );
