@@ -26,6 +26,7 @@ namespace UI
 
         public void InitItemInfo(int itemID, int itemGrade)
         {
+            _Info = null;
             _ItemID = itemID;
             _ItemGrade = itemGrade;
             _DataItem = DataManager.GetItem<Data_Item>(new TwoKey(_ItemID, itemGrade));
@@ -33,8 +34,8 @@ namespace UI
         }
 
         /// <summary>
-        /// Only this overload sets _Info, so the stat labels fill only when opened from a owned
-        /// item; the id and grade overload leaves them as they were.
+        /// Only this overload gives _Info a value, so the stat labels fill only when opened from a
+        /// owned item; the id and grade overload leaves them as they were.
         /// </summary>
         public void InitItemInfo(ItemInfo info)
         {
@@ -62,13 +63,16 @@ namespace UI
                     strBuild.Append("\n");
                 }
                 _Label_StatInfo.text = strBuild.ToString();
-                // Without an extra stat the bonus label is not cleared and keeps whatever text it
-                // already had.
+                // Without an extra stat the bonus label is cleared.
                 if (_Info.RuneInfo.ExtraStat != null)
                 {
                     System.Text.StringBuilder strBuild2 = new System.Text.StringBuilder();
                     strBuild2.Append(string.Format("{0} {1}{2}", Tooltip.GetStatName((ExcelData.TooltipType)System.Enum.Parse(typeof(ExcelData.TooltipType), _Info.RuneInfo.ExtraStat.StatType.ToString())), "+", _Info.RuneInfo.ExtraStat.StatValue));
                     _Label_BonusStatInfo.text = strBuild2.ToString();
+                }
+                else
+                {
+                    _Label_BonusStatInfo.text = string.Empty;
                 }
 
             }
