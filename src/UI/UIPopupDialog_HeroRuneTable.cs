@@ -535,6 +535,8 @@ namespace UI
                 {
                     BuildBingoState();
                     UpdateUI();
+                    for (int i = 0; i < _AwakenRuneSlotList.Count; ++i)
+                        _AwakenRuneSlotList[i].SetBingo(IsBingoState(i));
                     UpdateBingoState(slotID, true);
                 });
 
