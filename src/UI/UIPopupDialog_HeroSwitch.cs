@@ -101,11 +101,11 @@ namespace UI
 			{
                 // 튜토리얼
                 if (tableIndex == 0 && !Tutorial_Function_UIVisible.IsVisible(Tutorial_Function_UIVisible.UIElement.HeroSwitch_Slot1))
-                    return;
+                    break;
                 if (tableIndex == 1 && !Tutorial_Function_UIVisible.IsVisible(Tutorial_Function_UIVisible.UIElement.HeroSwitch_Slot2))
-                    return;
+                    break;
                 if (tableIndex == 2 && !Tutorial_Function_UIVisible.IsVisible(Tutorial_Function_UIVisible.UIElement.HeroSwitch_Slot3))
-                    return;
+                    break;
 
                 // Skips the hero already in this slot and any hero already placed in some deck.
                 if (infoList[i].ID == _DeckInfo.HeroIdList[_SlotID])
