@@ -135,14 +135,18 @@ namespace UI
 
 			_Label_Selected_Stat.text = buf.ToString();
 
-			// The bonus label is only written when an extra stat exists. Otherwise it keeps its
-			// previous text.
+			// The bonus label is only written when an extra stat exists. Otherwise it is
+			// cleared.
 			if (null != runeInfo.ExtraStat)
 			{
 				StringBuilder buf1 = new StringBuilder();
 				string statName = Tooltip.GetStatName((TooltipType)(int)Enum.Parse(typeof(TooltipType), runeInfo.ExtraStat.StatType.ToString()));
 				buf1.Append(string.Format("{0} +{1}", statName, runeInfo.ExtraStat.StatValue.ToString("F1")));
 				_Label_Selected_BonusStat.text = buf1.ToString();
+			}
+			else
+			{
+				_Label_Selected_BonusStat.text = string.Empty;
 			}
 		}
 
