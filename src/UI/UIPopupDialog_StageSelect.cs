@@ -110,7 +110,7 @@ namespace UI
             {
                 // The stage holding the current deck gets the current-deck marker style; every
                 // other occupied stage gets the other-deck style.
-                if (_DeckInfo.RecentStageID == map.Key)
+                if (_DeckInfo.IndunID == _IndunID && _DeckInfo.RecentStageID == map.Key)
                 {
                     // A deck whose recent stage has no entry in this indun layout would make this
                     // lookup throw.
