@@ -348,7 +348,7 @@ namespace UI
                 return;
             }
 
-            if (playAnim && null != _Animation && _OnHideAnimation != null && _OnHideAnimation.clip != null)
+            if (playAnim && gameObject.activeInHierarchy && null != _Animation && _OnHideAnimation != null && _OnHideAnimation.clip != null)
             {
                 // The object stays active until the hide clip has finished, then is deactivated.
                 StartCoroutine(OnAnimationPlay(_OnHideAnimation, null, () =>
