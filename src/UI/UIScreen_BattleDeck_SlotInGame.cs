@@ -131,9 +131,9 @@ namespace UI
         public void OnEvent_Arena_Play(params object[] args)
         {
             DeckInfo deckInfo = (DeckInfo)args[0];
-            // Compares against _DeckInfo.ID instead of _DeckID, so this throws if the event
+            // Compares against _DeckID, so this also works if the event
             // arrives before InitDeckInfo has set a deck.
-            if (deckInfo.ID != _DeckInfo.ID)
+            if (deckInfo.ID != _DeckID)
                 return;
 
             // Leftover talk bubbles from the previous stage are cleared before the panels are
@@ -147,9 +147,9 @@ namespace UI
         public void OnEvent_BattleDeck_RPG_IndunChange(params object[] args)
         {
             DeckInfo deckInfo = (DeckInfo)args[0];
-            // Compares against _DeckInfo.ID, so it needs a non-null deck, unlike the handlers that
-            // compare _DeckID.
-            if (deckInfo.ID != _DeckInfo.ID)
+            // Compares against _DeckID, like the other handlers, so it does not need a non-null
+            // deck.
+            if (deckInfo.ID != _DeckID)
                 return;
 
             UpdateState();
