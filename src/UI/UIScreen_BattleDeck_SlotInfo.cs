@@ -234,14 +234,14 @@ namespace UI
         }
 
         /// <summary>
-        /// This does not check the deck ID, so every slot screen that is subscribed opens the
-        /// popup.
+        /// Only the slot screen whose deck ID matches opens the popup.
         /// </summary>
         void OnEvent_UI_ShowDlg_TacticSwitch(params object[] args)
         {
             NetCommon.DeckInfo deckInfo = (NetCommon.DeckInfo)args[0];
             int slotID = (int)args[1];
-            ShowTacticSwitch(slotID);
+            if (deckInfo.ID == _DeckID)
+                ShowTacticSwitch(slotID);
         }
         
         void OnEvent_UI_DeckGoCamp(params object[] args)
