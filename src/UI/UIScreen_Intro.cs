@@ -218,7 +218,10 @@ namespace UI
 				Debug.Log("공지사항 확인후 종료 처리");
 			}
 
-			OnCIAnimationFinished();
+			if (this.ciAnimationFinished && this.res_sessionConnect.ErrorCodeEnum == ErrorCode.Success)
+			{
+				ShowDlg<UIDialog_Intro_Patch>("UIDialog_Intro_Patch", true);
+			}
 		}
 
 		public void OnCIAnimationFinished()
