@@ -1027,7 +1027,8 @@ namespace UI
 			if( _HeroInfo == null )
 				return;
 
-			// Dimming runs first and is not undone anywhere in this class.
+			// The button is first shown enabled; below max level it is dimmed while the
+			// enchant requirement is not met.
 			Utililty.SetButtonDimmed(true, _PlayState_Button_LevelUp);
 
 
@@ -1048,6 +1049,7 @@ namespace UI
 
 			Data_LvStatUnit nextLevelStat = LvStatCalculator.Data_LvStatUnit( _HeroInfo.ID, _HeroInfo.LV+1 );			
 			_PlayState_Button_LevelUp.gameObject.SetActive(true);
+			Utililty.SetButtonDimmed(total >= nextLevelStat.LimitEquipEnchantAll, _PlayState_Button_LevelUp);
 
 			// Only coin prices update the label and the enable sprites; other price types keep
 			// what was shown before.
