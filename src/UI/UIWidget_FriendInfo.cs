@@ -81,18 +81,17 @@ namespace UI
 
 
             // 선물보내기는 하루 한번만 가능하게
-            if (_Mode == Mode.Button_Gift
-                && _FriendInfo.RecentSendTimeSec > 0)
+            if (_Mode == Mode.Button_Gift)
             {
                 // A gift is allowed again only if the last send came before one day prior to
                 // GetSystemResetTime(). For example, a reset time of 05:00 sets the cutoff at
-                // 05:00 the day before. A RecentSendTimeSec of 0 means never sent, and the block
-                // is skipped.
+                // 05:00 the day before. A RecentSendTimeSec of 0 means never sent, and the gift
+                // is allowed.
                 DateTime resetTime = Utililty.GetSystemResetTime().AddDays(-1);
 
                 DateTime sendtime = UnixDateTimeHelper.FromUnixTime(_FriendInfo.RecentSendTimeSec);
 
-                bool enable = sendtime < resetTime;
+                bool enable = _FriendInfo.RecentSendTimeSec <= 0 || sendtime < resetTime;
 
                 Utililty.SetButtonEnable( enable , _Button_Gift);
             }
