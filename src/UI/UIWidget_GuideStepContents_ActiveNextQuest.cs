@@ -12,11 +12,12 @@ namespace UI
 		int _QuestID;
 
         /// <summary>
-        /// Never sets _parentDlg, so this step must not reach Complete; it only runs its functions
+        /// Sets _parentDlg so Complete can reach the parent guide; it runs its functions
         /// and opens the guide popup for _QuestID.
         /// </summary>
         public override void Init(UIWidget_GuideStep parentDlg)
         {
+            _parentDlg = parentDlg;
             Execute();
 
             UIScreen_Popup.Show<UIPopupDialog_Guide>("UIPopupDialog_Guide", false, (dlg) =>
