@@ -70,7 +70,7 @@ namespace UI
 			_SlotIndex	= slotIndex;
 			_Info		= tacticInfo;
 			_rpg		= GameManagerInterface.Instance.GetRPGVisible();
-			_Data_Indun	= DataManager.Data_StageInstanceDungeon.Find(_rpg.BattleInfo.createInfo.indunID);
+			_Data_Indun	= (null != _rpg) ? DataManager.Data_StageInstanceDungeon.Find(_rpg.BattleInfo.createInfo.indunID) : null;
 			// Cleared first so a slot re-initialised as empty stops its cooldown display in
 			// Update.
 			_userSkill	= null;
@@ -93,6 +93,8 @@ namespace UI
 		/// </summary>
 		public override void UpdateUI()
 		{
+			if (null == _rpg)
+				return;
 			bool isEmptySlot	= (null == _Info);					// 슬롯이 비었나?
 			bool isCampMode		= _rpg.BattleInfo.createInfo.isCampMode;
 
