@@ -158,6 +158,8 @@ namespace UI
 
         public void OnEvent_Quest_Complete(params object[] args)
         {
+            _IsCompleteQuest    = NetCommon.NetDataContainer.UserInfo.Quest_List.IsComplete(_Data.Id);
+            _CanComplete        = ContentsController.Quest.CanCompleteQuest(_Data.Id);
             UpdateUI();
         }
 
