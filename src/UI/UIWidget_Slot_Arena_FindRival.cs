@@ -23,6 +23,7 @@ namespace UI
         {
             _DeckInfo = DeckInfo;
             _Info = info;
+            _Group_SlotInfo.SetActive(true);
             UpdateUI();
         }
 
