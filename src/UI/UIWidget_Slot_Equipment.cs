@@ -67,10 +67,14 @@ namespace UI
 			UIContentsUpdater.Remove(this.gameObject);
 		}
 		/// <summary>
-		/// Any item change refreshes the slot, which throws if no equipment was set yet.
+		/// Any item change refreshes the slot, unless no equipment was set yet.
 		/// </summary>
 		public void OnEvent_Alarm_ItemChanged(params object[] args)
 		{
+			if(null == _EquipInfo || null == _HeroInfo)
+			{
+				return;
+			}
 			UpdateUI();
 		}
 		
