@@ -29,7 +29,8 @@ namespace UI
 		{
 			_DataItem = ExcelData.DataManager.Data_ShopPackageItem.Find(id);
 			// The first entry of the bundle decides the fragment marker and the detail popup; an
-			// entry of 0 or less leaves _DataItemFirst as it was.
+			// entry of 0 or less leaves _DataItemFirst empty.
+			_DataItemFirst = null;
 			if (_DataItem.Item[0] > 0)
 			{
 				_DataItemFirst = ExcelData.DataManager.GetItem<ExcelData.Data_Item>(
@@ -68,7 +69,11 @@ namespace UI
 			{
 				_Desc.text = ExcelData.DataManager.GetString(_DataItem.Desc);
 			}
-			// With no first item, the fragment marker stays as it last was.
+			// With no first item, the fragment marker is hidden.
+			if (null != _FragmentIcon && _DataItemFirst == null)
+			{
+				_FragmentIcon.gameObject.SetActive(false);
+			}
 			if (null != _FragmentIcon && _DataItemFirst != null)
 			{
 				_FragmentIcon.gameObject.SetActive(_DataItemFirst.Type == ExcelData.ItemType.HeroFragment ||
