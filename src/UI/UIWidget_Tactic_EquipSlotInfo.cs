@@ -70,11 +70,12 @@ namespace UI
 		}
 
 		/// <summary>
-		/// Passes the slot ID to OnChangeSelected, which treats its argument as a tactic ID.
+		/// Passes the equipped tactic ID to OnChangeSelected, which treats its argument as a
+		/// tactic ID.
 		/// </summary>
 		public void OnButton_Select()
 		{
-			_ParentDialog.OnChangeSelected(_SlotID);
+			_ParentDialog.OnChangeSelected(TacticID);
 		}
 
 		/// <summary>
