@@ -151,8 +151,8 @@ namespace UnityLibrary.AssetBundle
             try
             {
                 // A body that fails to unpack throws and lands in the catch below. A body that
-                // unpacks but is not valid JSON returns null instead, which StartDownload catches
-                // and only logs.
+                // unpacks but is not valid JSON returns null instead, which StartDownload catches,
+                // logs and reports through onErrorVersionInfoDown.
                 var newVersionInfo = BundleInfoListLoader.LoadFromByteArray(www.bytes, true);
 
                 if (GameApplication.LogAssetBundle)
@@ -177,8 +177,7 @@ namespace UnityLibrary.AssetBundle
         }
 
         /// <summary>
-        /// Exceptions are logged and not passed to onErrorVersionInfoDown, so a failure here leaves
-        /// the pass running with no callback fired.
+        /// Exceptions are logged and passed to onErrorVersionInfoDown.
         /// </summary>
         public void StartDownload(BundleInfoList newVersionInfo)
         {
@@ -194,6 +193,10 @@ namespace UnityLibrary.AssetBundle
             catch (Exception ex)
             {
                 Debug.LogException(ex);
+                if (null != onErrorVersionInfoDown)
+                {
+                    onErrorVersionInfoDown(ex.ToString());
+                }
             }
         }
 
