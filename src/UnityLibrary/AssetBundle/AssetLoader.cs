@@ -110,10 +110,12 @@ namespace UnityLibrary.AssetBundle
 
         public void OnDownloadingError(BundleDownloadInfo info, string error, Action onRetry)
         {
+            eventReceiver.OnAssetLoadError(string.Format("[AssetBundleManager] : Bundle Download Failed\n\t=>Error : {0}", error));
         }
         
         public void OnLoadingAssetError(BundleDownloadInfo info, string error)
         {
+            eventReceiver.OnAssetLoadError(string.Format("[AssetBundleManager] : LoadObject Failed( Asset Load Error )\n\t=>Error : {0}", error));
         }
         
         public void OnDownloadTaskComplete(BundleDownloadInfo info)
