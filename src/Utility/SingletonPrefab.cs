@@ -71,6 +71,9 @@ namespace Utility
 					instance = prefabInstance.GetComponent<T>();
 					if(null == instance)
 						throw new Exception( string.Format("[{0}] GetComponent is Null : {1} \n", typeof(T).Name, GetPrefabName()));
+
+					// Awake of the new copy has already called OnInstanceCreated.
+					return;
 				}
 
 				// Instance create callback.
