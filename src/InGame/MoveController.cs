@@ -467,7 +467,7 @@ namespace InGame
         {
             // The tween can finish after the unit's model is gone, so it bails out instead of
             // touching destroyed objects.
-            if (null == this || Unit == null || null == Unit.ModelObject || MoveState.AirBorne != Unit.Move.MoveState)
+            if (null == this || Unit == null || null == Unit.ModelObject)
                 return;
             Unit.ModelObject.transform.localScale = Vector3.one;
             Unit.RotRootObject.transform.rotation = Quaternion.identity;
