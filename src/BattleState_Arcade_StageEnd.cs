@@ -19,17 +19,18 @@ public class BattleState_Arcade_StageEnd : BattleStateInterface
         int left = _Controller.RPGPlayer.UnitManager.GetAliveList(InGame.TeamType.Left).Count;
         int right = _Controller.RPGPlayer.UnitManager.GetAliveList(InGame.TeamType.Right).Count;
 
+        // Defeat is checked before clear, as the Playing state does, so a wipe on both sides fails.
         if (_Controller.RPGPlayer.BattleInfo.stageData.LimitTime > 0 && _Controller.RPGPlayer.BattleInfo.battleTimer > _Controller.RPGPlayer.BattleInfo.stageData.LimitTime)
         {
             OnTimeOver();
         }
-        else if (right == 0)
-        {
-            OnDeadAllUnit(InGame.TeamType.Right);
-        }
         else if (left == 0)
         {
             OnDeadAllUnit(InGame.TeamType.Left);
+        }
+        else if (right == 0)
+        {
+            OnDeadAllUnit(InGame.TeamType.Right);
         }
     }
 

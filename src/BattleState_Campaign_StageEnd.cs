@@ -22,7 +22,9 @@ public class BattleState_Campaign_StageEnd : BattleStateInterface
 			Debug.Log(string.Format("[BattleState_Campaign_StageEnd] {0}", _Controller.RPGPlayer.DeckID));
 
 		int leftAliveCount = _Controller.RPGPlayer.UnitManager.GetAliveList(TeamType.Left).Count;
-		int rightAliveCount = _Controller.RPGPlayer.UnitManager.GetAliveList(TeamType.Right).Count;
+		// Only the current wave's monsters count, as the Playing state clears a wave by them, so one
+		// left from an earlier wave does not hold up the end of the last wave.
+		int rightAliveCount = _Controller.RPGPlayer.UnitManager.GetAliveList(TeamType.Right, _Controller.RPGPlayer.BattleInfo.waveCount).Count;
 		
 		// Right-team deaths are checked first, so a tie where both teams are dead counts as a
 		// clear.

@@ -77,6 +77,10 @@ public class EntityAnimator_SmoothMove : EntityAnimator
 			return false;
 		}
 
+		// The last play-once timer is stopped, so it cannot finish the new animation early.
+		if ( null != EnumAnimationComplete )
+			_Mono.StopCoroutine( EnumAnimationComplete );
+
 		_onComplete				= onComplete;
 		_playAnimationName		= animationName;
 

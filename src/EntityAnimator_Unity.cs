@@ -15,6 +15,7 @@ public class EntityAnimator_Unity : EntityAnimator
 	private string				_animationName;
 	private	bool				_isPlaying				= false;
 	private AnimationClip		_CurAnimation;
+	private IEnumerator			_EnumAnimationComplete;
 
 	protected override void OnInitialized()
 	{
@@ -46,11 +47,16 @@ public class EntityAnimator_Unity : EntityAnimator
 		_onComplete				= onComplete;
 		_animationName			= animationName;
 
+		// The last play's finish timer is stopped, so it cannot finish this animation early.
+		if ( null != _EnumAnimationComplete )
+			Singleton<GameManagerInterface>.Instance.StopCoroutine( _EnumAnimationComplete );
+
 		var res = _Animator.Play( animationName );
 		if ( true == res )
 		{
 			_CurAnimation = _Animator.GetClip( animationName );
-			Singleton<GameManagerInterface>.Instance.StartCoroutine( OnPlayAnimation() );
+			_EnumAnimationComplete = OnPlayAnimation();
+			Singleton<GameManagerInterface>.Instance.StartCoroutine( _EnumAnimationComplete );
 			_isPlaying		= true;
 			return true;
 		}
@@ -94,7 +100,8 @@ public class EntityAnimator_Unity : EntityAnimator
 			yield break;
 		}
 
-		Singleton<GameManagerInterface>.Instance.StartCoroutine( OnAnimationComplete(  _CurAnimation.length  ) );
+		_EnumAnimationComplete = OnAnimationComplete(  _CurAnimation.length  );
+		Singleton<GameManagerInterface>.Instance.StartCoroutine( _EnumAnimationComplete );
 
 
 		yield break;
@@ -103,6 +110,8 @@ public class EntityAnimator_Unity : EntityAnimator
 	private IEnumerator OnAnimationComplete( float duration )
 	{
 		yield return new WaitForSeconds( duration);
+
+		_isPlaying		= false;
 
 		if ( null != _onComplete)
 			_onComplete( _animationName );
@@ -119,15 +128,19 @@ public class EntityAnimator_Unity : EntityAnimator
 		_isPlaying		= false;
 	}
 
+	// Pausing holds the clip where it is, so Resume goes on with the same clip.
 	public	override void Pause()
 	{
-		Stop();
+		if (null != _Animator )
+			_Animator.enabled	= false;
+
+		_isPlaying		= false;
 	}
 
 	public	override void Resume()
 	{
 		_isPlaying		= true;
-		_Animator.Play();
+		_Animator.enabled	= true;
 	}
 
 

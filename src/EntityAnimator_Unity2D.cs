@@ -14,6 +14,7 @@ public class EntityAnimator_Unity2D : EntityAnimator
 
 	private string				_animationName;
 	private	bool				_isPlaying				= false;
+	private IEnumerator			_EnumAnimationComplete;
 
 
 	protected override void OnInitialized()
@@ -40,12 +41,17 @@ public class EntityAnimator_Unity2D : EntityAnimator
 
 		_onComplete				= onComplete;
 		_animationName			= animationName;
+
+		// The last play's finish timer is stopped, so it cannot finish this animation early.
+		if ( null != _EnumAnimationComplete )
+			Singleton<GameManagerInterface>.Instance.StopCoroutine( _EnumAnimationComplete );
 		
         _Animator.StartPlayback();
         _Animator.StopPlayback();
         _Animator.Play( animationName );
 
-		Singleton<GameManagerInterface>.Instance.StartCoroutine( OnPlayAnimation() );
+		_EnumAnimationComplete = OnPlayAnimation();
+		Singleton<GameManagerInterface>.Instance.StartCoroutine( _EnumAnimationComplete );
 
 
 		_isPlaying				= true;
@@ -97,12 +103,15 @@ public class EntityAnimator_Unity2D : EntityAnimator
 			yield break;
 		}
 
-		Singleton<GameManagerInterface>.Instance.StartCoroutine( OnAnimationComplete(  _Animator.GetCurrentAnimatorStateInfo( 0 ).length  ) );
+		_EnumAnimationComplete = OnAnimationComplete(  _Animator.GetCurrentAnimatorStateInfo( 0 ).length  );
+		Singleton<GameManagerInterface>.Instance.StartCoroutine( _EnumAnimationComplete );
 	}
 
 	private IEnumerator OnAnimationComplete( float duration )
 	{
 		yield return new WaitForSeconds( duration);
+
+		_isPlaying		= false;
 
 		if ( null != _onComplete)
 			_onComplete( _animationName );

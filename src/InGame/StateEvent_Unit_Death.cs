@@ -102,13 +102,13 @@ namespace InGame
 				}
 				else if (upLineUnit.Data.UnitData.Range > downLineUnit.Data.UnitData.Range)
 				{
-					// 위로 올라감
-					MoveUp(aliveUnitList, BattleUnit.Move.BasePosY);
+					// 아래로 내려감
+					MoveDown(aliveUnitList, BattleUnit.Move.BasePosY);
 				}
 				else
 				{
-					// 아래로 내려감
-					MoveDown(aliveUnitList, BattleUnit.Move.BasePosY);
+					// 위로 올라감
+					MoveUp(aliveUnitList, BattleUnit.Move.BasePosY);
 				}
 			}
 			else 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using ExcelData;
 using InGame;
@@ -157,6 +158,139 @@ namespace Game.Tests
 			int[] hp = player.GetHeroSlotHpList();
 			Assert.InRange(hp[0], 1, 100000 - 1);
 			Assert.Equal(hp[0], NetDataContainer.GetHeroInfo(10001).HP);
+		}
+
+		// The stage played from loading until its battle is on, its game events recorded.
+		static RPG_Player PlayUntilFighting(int indun, List<GameEvent> events)
+		{
+			Singleton<GameManagerInterface>.CreateInstance();
+			Singleton<GameManagerInterface>.Instance.AddGameEventReceiver((e, rpg, arg1, arg2) => events.Add(e));
+			RPG_Player player = Singleton<GameManagerInterface>.Instance.AddRpgPlayer(new BattleInfo.CreateInfo() { deckID = 0, indunID = indun, stageID = 1, randomSeed = 1 });
+			Singleton<GameManagerInterface>.Instance.PlayStage(0, indun, 1);
+			Assert.True(EngineHost.RunUntil(() => player.BattleState == BattleState.Playing && player.UnitManager.GetAliveCount(TeamType.Right) > 0, 30 * 60));
+			return player;
+		}
+
+		static void KillAll(RPG_Player player, TeamType team)
+		{
+			foreach (AUnitBattle unit in player.UnitManager.GetAliveList(team))
+				unit.Kill();
+		}
+
+		[Fact]
+		public void StageEnd_ADoubleWipeFailsTheArcade_AndAFirstWaveStragglerDoesNotHoldUpTheCampaignsClear()
+		{
+			// Arcade: the last monsters and the last heroes fall in the same frame.
+			LoadGame();
+			var events = new List<GameEvent>();
+			RPG_Player arcade = PlayUntilFighting(70000, events);
+			KillAll(arcade, TeamType.Right);
+			KillAll(arcade, TeamType.Left);
+			EngineHost.Step();
+			Assert.Equal(BattleState.StageEnd, arcade.BattleState);
+			Assert.Contains(GameEvent.StageFailed, events);
+			Assert.DoesNotContain(GameEvent.StageClear, events);
+
+			// Campaign, its last wave without a boss: a monster of the first wave still stands as the
+			// last wave falls.
+			EngineHost.Reset();
+			LoadGame();
+			Data_StageInfoBase stage = DataManager.GetStageInfo<Data_StageInfoBase>(new TwoKey(1, 1));
+			string[] patterns = stage.Wave_Patten;
+			stage.Wave_Patten = new[] { "1", "1" };
+			try
+			{
+				events.Clear();
+				RPG_Player campaign = PlayUntilFighting(1, events);
+				Assert.True(EngineHost.RunUntil(() => campaign.BattleInfo.waveCount == campaign.BattleInfo.WaveCountTotal - 1 && campaign.BattleState == BattleState.Playing, 30 * 600));
+				UnitFactory.CreateMonster(campaign, stage, 0, 3001, 1, 99);
+				foreach (AUnitBattle monster in campaign.UnitManager.GetAliveList(TeamType.Right, campaign.BattleInfo.waveCount))
+					monster.Kill();
+				EngineHost.Step();
+				Assert.Equal(BattleState.StageEnd, campaign.BattleState);
+				Assert.Contains(GameEvent.StageClear, events);
+			}
+			finally
+			{
+				stage.Wave_Patten = patterns;
+			}
+		}
+
+		[Fact]
+		public void Death_OnTheCentreLine_BringsTheLongerRangedNeighbourToIt()
+		{
+			LoadGame();
+			NetDataContainer.GetDeckInfo(0).HeroIdList[2] = 10003;
+			NetDataContainer.Hero_InfoList.HeroList.Add(new HeroInfo() { ID = 10003, LV = 10, HP = 100000 });
+			RPG_Player player = PlayUntilFighting(1, new List<GameEvent>());
+			EngineHost.Step(30);
+			AUnitBattle centre = player.UnitManager.GetUnitByLineIndex(TeamType.Left, 0);
+			// The mage (range 5) and the knight or warrior (range 1.5) stand on the lines beside it.
+			AUnitBattle mage = player.UnitManager.GetList(TeamType.Left).Single(u => u.Data.ID == 10002);
+			Assert.NotSame(centre, mage);
+
+			centre.Kill();
+			EngineHost.Step();
+			Assert.Equal(0, mage.Move.LineIndex);
+		}
+
+		// Each animator a model can have: SmoothMoves bones, Unity's Animation and its Animator.
+		[Fact]
+		public void Animators_FinishAPlayOnceOnItsOwnTime_AndResumeThePausedClip()
+		{
+			Singleton<GameManagerInterface>.CreateInstance();
+			MonoBehaviour mono = Singleton<GameManagerInterface>.Instance;
+			GameObject legacy = new GameObject("Legacy");
+			Animation animation = legacy.AddComponent<Animation>();
+			foreach (string clip in new[] { "attack", "skill" })
+				animation.AddClip(new AnimationClip() { length = 0.5f, wrapMode = WrapMode.Once }, clip);
+			GameObject mecanim = new GameObject("Mecanim");
+			mecanim.AddComponent<Animator>();
+
+			// A second clip asked for before the first one's end: only the second finishes, once, on
+			// its own time. The Animator stand-in knows no clip lengths, so its clips end with the frame.
+			foreach (GameObject model in new[] { UnityEngine.Object.Instantiate(Model("Bones")), legacy, mecanim })
+			{
+				EntityAnimator animator = EntityAnimator.CreateAnimator(model);
+				animator.Initialize(model, mono);
+				var finished = new List<string>();
+				animator.Play("attack", finished.Add);
+				EngineHost.Step(model == mecanim ? 0 : 9);
+				animator.Play("skill", finished.Add);
+				EngineHost.Step(9);
+				if (model != mecanim)
+					Assert.Empty(finished);
+				EngineHost.Step(9);
+				Assert.Equal(new[] { "skill" }, finished);
+				if (model == legacy)
+					Assert.False(animator.IsPlaying());
+			}
+
+			EntityAnimator paused = EntityAnimator.CreateAnimator(legacy);
+			paused.Initialize(legacy, mono);
+			paused.Play("skill", null);
+			paused.Pause();
+			paused.Resume();
+			Assert.True(animation.IsPlaying("skill"));
+		}
+
+		[Fact]
+		public void Bundles_ForTheIPhone_AreAskedForUnderItsName()
+		{
+			var list = new BundleInfoList();
+			var info = new BundleInfo() { FilePath = "Character.iPhone", ExportFileName = "Character.iPhone", Version = 1 };
+			info.AssetList["Hero_Warrior"] = new AssetInfo() { Name = "Hero_Warrior" };
+			list.Add(info.FilePath, info);
+			BundleInfoListLoader.SaveFile(list, true);
+			string asked = null;
+			EngineHost.BundleSource = url => new AssetBundle(asked = url, new Dictionary<string, UnityEngine.Object>() { { "Hero_Warrior", Model("Hero_Warrior") } });
+			SingletonNew<AssetBundleManager>.CreateInstance();
+			SingletonNew<AssetBundleManager>.Instance.Initialize(new AssetBundleManager.AssetURLInfo() { baseURL = "bundles", patchVer = "1.0.0", platform = AssetBundleManager.AssetURLInfo.Platform.iPhone });
+
+			UnityEngine.Object loaded = null;
+			AssetBundleManager.LoadObject("Character/Hero_Warrior", o => loaded = o);
+			Assert.Equal("bundles/Development/iPhone/1.0.0/Character.iPhone", asked);
+			Assert.NotNull(loaded);
 		}
 
 		[Fact]

@@ -92,6 +92,8 @@ namespace UnityLibrary.AssetBundle
 			{
 				bundle.Unload(false);
 			}
+			// An unloaded bundle is loaded again on its next use.
+			_LoadedAssetBundles.Clear();
 			Resources.UnloadUnusedAssets();
 		}
 
@@ -159,7 +161,7 @@ namespace UnityLibrary.AssetBundle
 		public BundleDownloadInfo LoadObject( string bundleName, string assetName, System.Action<UnityEngine.Object> onAssetLoadComplete )
 		{
             bundleName = bundleName.Replace( @"\", "/" );
-			bundleName = bundleName + ".Android";
+			bundleName = bundleName + "." + _urlInfo.platform;
 
 
 			

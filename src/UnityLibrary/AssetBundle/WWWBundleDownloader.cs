@@ -77,9 +77,11 @@ namespace UnityLibrary.AssetBundle
                 return;
             }
 
+            // Set before the coroutine starts: a bundle already held completes at once and starts
+            // the next task, which must stay the current one.
             _IsDownloading = true;
-            manager.StartCoroutine(DownloadAssetBundle(info));
             curTask = new WeakReference(info);
+            manager.StartCoroutine(DownloadAssetBundle(info));
         }
 
         public override void ClearTask()
