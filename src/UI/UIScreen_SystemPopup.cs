@@ -15,7 +15,7 @@ namespace UI
         public static UIScreen_SystemPopup instance;
 
         /// <summary>
-        /// Index 0 is the dialog being shown. It is removed only in the show callback.
+        /// Index 0 is the next dialog to show. It is removed in the show callback.
         /// </summary>
         List<UIPopupDialog_System.DialogInfo> _ReserveDialogList = new List<UIPopupDialog_System.DialogInfo>();
         List<UIPopupDialog_SystemMessage.DialogInfo> _ReserveTextMessageList = new List<UIPopupDialog_SystemMessage.DialogInfo>();
@@ -250,12 +250,15 @@ namespace UI
             if (_ReserveDialogList.Count == 0)
                 return;
 
+            // A dialog still on screen waits for its answer; its buttons ask for the next one.
+            UIPopupDialog_System shown = FindChild<UIPopupDialog_System>("UIPopupDialog_System");
+            if (null != shown && shown.IsShow())
+                return;
+
             UIPopupDialog_System.DialogInfo info = _ReserveDialogList[0];
             ShowDlg<UIPopupDialog_System>("UIPopupDialog_System", false, (dlg) =>
             {
                 dlg.UpdateDialogInfo(info);
-                // Removal happens only after the dialog is ready, which keeps Count at 1 or more
-                // while it shows. Because of that, new entries do not start a second display.
                 _ReserveDialogList.RemoveAt(0);
             });
         }

@@ -156,6 +156,26 @@ namespace Game.Tests
 			Assert.Null(UIScreen_SystemPopup.instance.FindChild<UIPopupDialog_System>());
 		}
 
+		// A second mistake before the first message is answered: its message waits for the answer.
+		[Fact]
+		public void Nickname_TwoMistakes_ShowTheirMessagesOneAfterTheOther()
+		{
+			UIPopupDialog_CreateNickname dlg = OpenNickname(new List<PacketBase>());
+			Input(dlg).value = "ab";
+			dlg.OnButton_OK();
+			Input(dlg).value = "ab cd";
+			dlg.OnButton_OK();
+
+			UIPopupDialog_System popup = UIScreen_SystemPopup.instance.FindChild<UIPopupDialog_System>();
+			UILabel message = (UILabel)typeof(UIPopupDialog_System).GetField("_Label_Message", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(popup);
+			Assert.Equal(ExcelData.DataManager.GetString("IDS_TUTONICKNAME_05"), message.text);
+			popup.OnButton_OK();
+			Assert.True(popup.IsShow());
+			Assert.Equal(ExcelData.DataManager.GetString("IDS_TUTONICKNAME_07"), message.text);
+			popup.OnButton_OK();
+			Assert.False(popup.IsShow());
+		}
+
 		// Each mistake stops at its own check with its own message, and nothing is sent.
 		[Theory]
 		[InlineData("ab", "IDS_TUTONICKNAME_05")]
