@@ -297,9 +297,7 @@ namespace ToolUI
 
 				GUILayout.BeginHorizontal();
 				GUILayout.Label("덱아이디");
-				// int.Parse throws FormatException on an empty or non-numeric field. Clearing a
-				// field to retype it aborts the rest of this frame's window drawing.
-				deckInfo.ID = int.Parse(GUILayout.TextField(deckInfo.ID.ToString()));
+				deckInfo.ID = ParseField(GUILayout.TextField(deckInfo.ID.ToString()));
 				GUILayout.EndHorizontal();
 
 				GUILayout.Label("히어로 리스트");
@@ -308,20 +306,20 @@ namespace ToolUI
 
 				for(int i =0; i < deckInfo.HeroIdList.Length; ++i)
 				{
-					deckInfo.HeroIdList[i] = int.Parse(GUILayout.TextField(deckInfo.HeroIdList[i].ToString()));
+					deckInfo.HeroIdList[i] = ParseField(GUILayout.TextField(deckInfo.HeroIdList[i].ToString()));
 				}
 				
 
 				GUILayout.EndHorizontal();
 				GUILayout.Label("던전아이디");
 				
-				deckInfo.IndunID = int.Parse(GUILayout.TextArea(deckInfo.IndunID.ToString()));
+				deckInfo.IndunID = ParseField(GUILayout.TextArea(deckInfo.IndunID.ToString()));
 				
 				GUILayout.Label("시작 스테이지");
 				
 				// The stage is written only when it changes, through SetRecentStageID for the
 				// deck's current IndunID, not by direct assignment.
-				int recentStageNum = int.Parse(GUILayout.TextArea(deckInfo.RecentStageID.ToString()));
+				int recentStageNum = ParseField(GUILayout.TextArea(deckInfo.RecentStageID.ToString()));
 				if (recentStageNum != deckInfo.RecentStageID)
 				{
 					deckInfo.SetRecentStageID(deckInfo.IndunID, recentStageNum);
@@ -379,7 +377,7 @@ namespace ToolUI
 			// throws IndexOutOfRange.
 			for (int i = 0; i < 4; ++i)
 			{
-				tacticData.SlotList[i] = int.Parse(GUILayout.TextField(tacticData.SlotList[i].ToString()));
+				tacticData.SlotList[i] = ParseField(GUILayout.TextField(tacticData.SlotList[i].ToString()));
 			}
 			GUILayout.EndHorizontal();
 
@@ -390,10 +388,10 @@ namespace ToolUI
 				
 				GUILayout.BeginHorizontal("box");
 				GUILayout.Label("아이디");
-				tacticInfo.ID = int.Parse(GUILayout.TextField(tacticInfo.ID.ToString()));
+				tacticInfo.ID = ParseField(GUILayout.TextField(tacticInfo.ID.ToString()));
 				
 				GUILayout.Label("레벨");
-				tacticInfo.LV = int.Parse(GUILayout.TextField(tacticInfo.LV.ToString()));
+				tacticInfo.LV = ParseField(GUILayout.TextField(tacticInfo.LV.ToString()));
 
 				GUI.backgroundColor = Color.red;
 				if(GUILayout.Button("제거"))
@@ -497,6 +495,7 @@ namespace ToolUI
 						equipInfo.EnchantGrade = 0;
 						heroInfo.EquipInfoList.Add(equipInfo);
 					}
+					heroData.HeroList.Add(heroInfo);
 				}
  
 			}
@@ -505,6 +504,14 @@ namespace ToolUI
 		}
 		
 		string newHeroID = "0";
+
+		// An empty or non-numeric field reads as 0, so a field can be cleared and typed again.
+		static int ParseField(string text)
+		{
+			int value;
+			int.TryParse(text, out value);
+			return value;
+		}
 		
 		//Fc Data Info (return true -> Delete Info)
 		bool OnGUIHeroInfo(HeroInfo info)
@@ -526,10 +533,10 @@ namespace ToolUI
 
 
 			GUILayout.Label("레벨", GUILayout.Width(50));
-			info.LV = int.Parse(GUILayout.TextField(info.LV.ToString(), GUILayout.Width(50)));
+			info.LV = ParseField(GUILayout.TextField(info.LV.ToString(), GUILayout.Width(50)));
 			
 			GUILayout.Label("환생", GUILayout.Width(50));
-			info.Reincarnation = int.Parse(GUILayout.TextField(info.Reincarnation.ToString(), GUILayout.Width(50)));
+			info.Reincarnation = ParseField(GUILayout.TextField(info.Reincarnation.ToString(), GUILayout.Width(50)));
 
 			GUI.backgroundColor = Color.red;
 			if(GUILayout.Button("X", GUILayout.Width(50)))
@@ -550,10 +557,10 @@ namespace ToolUI
 				GUILayout.BeginHorizontal();
 				EquipInfo equipInfo = info.EquipInfoList[i];
 				GUILayout.Label("아이디", GUILayout.Width(50));
-				equipInfo.ID = int.Parse(GUILayout.TextField(equipInfo.ID.ToString(), GUILayout.Width(50)));
+				equipInfo.ID = ParseField(GUILayout.TextField(equipInfo.ID.ToString(), GUILayout.Width(50)));
 				
 				GUILayout.Label("강화", GUILayout.Width(50));
-				equipInfo.EnchantGrade = int.Parse(GUILayout.TextField(equipInfo.EnchantGrade.ToString(), GUILayout.Width(50)));
+				equipInfo.EnchantGrade = ParseField(GUILayout.TextField(equipInfo.EnchantGrade.ToString(), GUILayout.Width(50)));
 				
 				GUILayout.EndHorizontal();
 			}
@@ -568,8 +575,8 @@ namespace ToolUI
 				{
 					long l = info.RuneSNList[i];
 					// RuneSNList holds longs, but each field is parsed as int, so serial numbers
-					// beyond the int range throw here.
-					info.RuneSNList[i] = int.Parse(GUILayout.TextField(info.RuneSNList[i].ToString(), GUILayout.Width(30)));
+					// beyond the int range read as 0 here.
+					info.RuneSNList[i] = ParseField(GUILayout.TextField(info.RuneSNList[i].ToString(), GUILayout.Width(30)));
 				}
 			}
 

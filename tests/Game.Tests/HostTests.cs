@@ -109,5 +109,28 @@ namespace Game.Tests
 			Assert.Contains("tool: pressed default settings (4 decks), typed dungeon 1, stage 2, press Play", GameHost.Steps);
 			Assert.Contains("tool: StartStage (deck 0, stage 1-2)", GameHost.Steps);
 		}
+
+		// The tool's settings window: a field cleared to be typed again, and a hero typed under the
+		// empty hero list and added with its "+".
+		[Fact]
+		public void ToolSettings_AClearedFieldReadsZero_AndPlusAddsTheTypedHero()
+		{
+			EngineHost.PersistentDataPath = _Data;
+			TableAssets.LoadDataManager();
+			S2C_InitializeLoading login = new S2C_InitializeLoading();
+			login.Deck_InfoList.DeckInfoList.Add(new DeckInfo() { ID = 3, IndunID = 1, HeroIdList = new[] { 10001, 0, 0, 0 } });
+			NetDataContainer.SetData(login);
+			ToolUI.ToolUI_GameSetting setting = new ToolUI.ToolUI_GameSetting();
+			setting.Show();
+
+			EngineHost.TypeGuiField("덱아이디", "");
+			EngineHost.TypeGuiField("히어로 List", "10002");
+			EngineHost.PressGuiButton("+");
+			setting.DrawGUI(new Rect(0, 0, 480, 700));
+			Assert.Equal(0, NetDataContainer.Deck_InfoList.DeckInfoList[0].ID);
+			HeroInfo hero = Assert.Single(NetDataContainer.Hero_InfoList.HeroList);
+			Assert.Equal(10002, hero.ID);
+			Assert.Equal(4, hero.EquipInfoList.Count);
+		}
 	}
 }
