@@ -820,7 +820,7 @@ public static class UnitFactory
 		AUnitUser.CreateData data 	= new AUnitUser.CreateData();
 
 		data.UserName 	= NetCommon.NetDataContainer.UserInfo.NickName;
-		data.TeamType = TeamType.Left;
+		data.TeamType = TeamType.Right;
 		data.SN = NetCommon.NetDataContainer.GetData<NetCommon.S2C_Arena_Play>(NetCommon.PacketType.Arena_Play).OpponentSN;
 		
 		return data;
