@@ -66,6 +66,7 @@ namespace UI
             {
                 _Group_IndunInfo.SetActive(true);
                 _Group_IndunName.SetActive(true);
+                _Label_IndunName.text = ExcelData.DataManager.GetString(_IndunData.Name);
                 _Label_IndunInfo.text = ExcelData.DataManager.GetString("IDS_MAINMENU_101");
             }
             else

@@ -408,6 +408,7 @@ namespace Game.Tests
 			ready.OnButton_StartGame();
 			Step();
 			Assert.Equal(0, LocalDBManager.DB_INDUN.FarmingInfo.DeckID);
+			Assert.Equal(ExcelData.DataManager.GetString("IDS_DUNGEON_NAME_30000"), Label(Find<UIDialog_InGame_PlayInfo_Farming>(), "_Label_IndunName"));
 			// The ship's second part comes from its own bundle (Character/Ship.Android).
 			Assert.Contains(rpg.TriggerManager._Ship.GameObject.GetComponentsInChildren<Transform>(), part => part.name == "Ship2");
 			// The run lasts what the ready screen showed: the hour, cut by the deck's battle power.
