@@ -633,16 +633,16 @@ namespace NetCommon
             }
 
             StageInfo stage = null;
-            // Clears are always counted in the normal stage list, even when isHell is true.
-            if (indun.stageInfoList.ContainsKey(stageID))
+            Dictionary<int, StageInfo> stageList = isHell ? indun.stageHellInfoList : indun.stageInfoList;
+            if (stageList.ContainsKey(stageID))
             {
-                stage = indun.stageInfoList[stageID];
+                stage = stageList[stageID];
             }
             else//입장한적이 없는 바로 처리.
             {
                 stage = new StageInfo();
                 stage.ID = stageID;
-                indun.stageInfoList.Add(stageID, stage);
+                stageList.Add(stageID, stage);
             }
            
             stage.DailyStageClearCount++;

@@ -150,6 +150,10 @@ namespace Game.Tests
 			Assert.Equal(items + wave.RewardItemList.ConvertAll(i => i.Count).Sum() + done.RewardItemList.ConvertAll(i => i.Count).Sum(), TotalItems(state.Item_InfoList));
 			Assert.Equal(50, state.Hero_InfoList.Find(10001).HP);
 			Assert.Equal(1, state.Indun_InfoList.Find(1).GetStageInfo(1, false).TotalStageClearCount);
+			// The clear counter of the server's helpers keeps a hell clear apart.
+			CustomFunctions.AddStageClarCount(1, 1, true);
+			Assert.Equal(1, LocalDBManager.DB_INDUN.Find(1).stageHellInfoList[1].TotalStageClearCount);
+			Assert.Equal(1, LocalDBManager.DB_INDUN.Find(1).stageInfoList[1].TotalStageClearCount);
 
 			// A stage the deck is not playing cannot be completed.
 			Assert.Equal(ErrorCode.Deck_Dungeon_History_Invalid, Game<S2C_Deck_Indun_Stage_Complete>(new C2S_Deck_Indun_Stage_Complete { DeckID = 0, IndunID = 1, StageID = 2, IndunResultType = StageResultType.Success }).ErrorCodeEnum);
